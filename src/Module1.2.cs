@@ -1,0 +1,995 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+internal partial class Module1 {
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool oze(FirstPage* a, QObject* @object, QEvent* @event) {
+        bool b;
+        // Wheel events are consumed here, so scrolling does not change the watched widgets. Every
+        // other event passes on.
+        if (psf(@event) == QEvent.Type.Wheel) {
+            b = true;
+        } else {
+            b = false;
+        }
+        return b;
+    }
+    internal static unsafe void ozn(ud* a) {
+        otx((jo*)a);
+    }
+    internal static unsafe QStringList* ozq(QStringList* a, QStringList* b) {
+        oxc((ev*)a, (ev*)b);
+        QStringList* c = a;
+        return c;
+    }
+    internal static unsafe void pag(ue* a) {
+        oxa((ok*)a);
+    }
+    internal static unsafe void pao(MCEWizard* a) {
+        qah((QWidget*)a);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool pay(MCEWizard* a, QObject* @object, QEvent* @event) {
+        bool b;
+        // Wheel events are swallowed and all other events pass on.
+        if (psf(@event) == QEvent.Type.Wheel) {
+            b = true;
+        } else {
+            b = false;
+        }
+        return b;
+    }
+    internal static unsafe int pba(ev* a) {
+        int b = psc((QListData*)a);
+        return b;
+    }
+    internal static unsafe int pbb(ev* a) {
+        int b = psc((QListData*)a);
+        return b;
+    }
+    internal static unsafe lm* ori(lm* a, QDialogButtonBox.StandardButton f) {
+        *(int*)a = (int)f;
+        return a;
+    }
+    internal static unsafe QString* pbg(ud* a) {
+        qt_noop();
+        QString* b = pbm((jo.const_iterator*)((nint)a + 8));
+        return b;
+    }
+    internal static unsafe QString* pbh(ud* a) {
+        qt_noop();
+        QString* b = pbl((jo.const_iterator*)((nint)a + 8));
+        return b;
+    }
+    internal static unsafe lm* ori(lm* a, void** b) {
+        *(int*)a = 0;
+        return a;
+    }
+    internal static unsafe jo.const_iterator* pbj(jo* a, jo.const_iterator* b) {
+        // The count field is turned into a node pointer by pzj and used as the iterator position.
+        pbr(b, (void*)pzj(*(int*)a));
+        jo.const_iterator* c = b;
+        return c;
+    }
+    internal static unsafe jo.const_iterator* pbk(jo* a, jo.const_iterator* b) {
+        pbr(b, *(void**)a);
+        jo.const_iterator* c = b;
+        return c;
+    }
+    internal static unsafe QString* pbl(jo.const_iterator* a) {
+        // The node's key QString is read at offset 8, and pbm reads the value at offset 12.
+        QString* b = (QString*)((nint)osn(*(int*)a) + 8);
+        return b;
+    }
+    internal static unsafe QString* pbm(jo.const_iterator* a) {
+        QString* b = (QString*)((nint)osn(*(int*)a) + 12);
+        return b;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool pbn(jo.const_iterator* a, jo.const_iterator* o) {
+        int c;
+        // Iterators compare only by node address.
+        if (*(int*)a != *(int*)o) {
+            c = 1;
+        } else {
+            c = 0;
+        }
+        bool b = c != 0;
+        return b;
+    }
+    internal static unsafe ok.const_iterator* pbp(ok* a, ok.const_iterator* b) {
+        pbs(b, (void*)pzj(*(int*)a));
+        ok.const_iterator* c = b;
+        return c;
+    }
+    internal static unsafe ok.const_iterator* pbq(ok* a, ok.const_iterator* b) {
+        pbs(b, *(void**)a);
+        ok.const_iterator* c = b;
+        return c;
+    }
+    internal static unsafe jo.const_iterator* pbr(jo.const_iterator* a, void* node) {
+        *(void**)a = node;
+        return a;
+    }
+    internal static unsafe ok.const_iterator* pbs(ok.const_iterator* a, void* node) {
+        *(void**)a = node;
+        return a;
+    }
+    internal static unsafe QString* pbt(ev* a, int i) {
+        qt_noop();
+        QString* b = oym((ev.Node*)psd((QListData*)a, i));
+        return b;
+    }
+    internal static unsafe int pbw(rq* a, int i) {
+        int b;
+        // An index below 0 or at or past the count returns 0 instead of reading outside the list.
+        if (i < 0 || i >= psc((QListData*)a)) {
+            b = 0;
+        } else {
+            b = *pbx((rq.Node*)psd((QListData*)a, i));
+        }
+        return b;
+    }
+    internal static unsafe void pcc(MultiPageWidget* a) {
+        pqu((QWidget*)a);
+    }
+    internal static unsafe void pcd(MultiPageWidget* a, QWidget* page) {
+        pch(a, pcf(a), page);
+    }
+    internal static unsafe void pce(MultiPageWidget* a, int index) {
+        // The widget is removed from the stack and the entry at the same index from the list at
+        // +24, so the indices stay aligned.
+        QWidget* b = qce(*(int*)((nint)a + 20), index);
+        qcb(*(int*)((nint)a + 20), b);
+        qcg(*(int*)((nint)a + 24), index);
+    }
+    internal static unsafe int pcf(MultiPageWidget* a) {
+        int b = qcf(*(int*)((nint)a + 20));
+        return b;
+    }
+    internal static unsafe int pcg(MultiPageWidget* a) {
+        int b = qcd(*(int*)((nint)a + 20));
+        return b;
+    }
+    internal static unsafe void pci(MultiPageWidget* a, int index) {
+        // Selecting the current index again does nothing, so pmb is not raised for a repeated
+        // selection.
+        if (index != pcg(a)) {
+            // The page stack at +20 and the list at +24 are switched to the same index, keeping
+            // them in step.
+            qbk(*(int*)((nint)a + 20), index);
+            puf(*(int*)((nint)a + 24), index);
+            pmb(a, index);
+        }
+    }
+    internal static unsafe QWidget* pcj(MultiPageWidget* a, int index) {
+        QWidget* b = qce(*(int*)((nint)a + 20), index);
+        return b;
+    }
+    internal static unsafe void pcl(MultiPageWidget* a, QString* newTitle) {
+        // The title is changed in three places for the current page: the list entry, the current
+        // widget, and then pmc.
+        qch(*(int*)((nint)a + 24), pcg(a), newTitle);
+        pqw(qcc(*(int*)((nint)a + 20)), newTitle);
+        pmc(a, newTitle);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool pcm(MultiPageWidget* a, QObject* @object, QEvent* @event) {
+        bool b;
+        // Wheel events are consumed so the pages under the cursor do not react to scrolling.
+        if (psf(@event) == QEvent.Type.Wheel) {
+            b = true;
+        } else {
+            b = false;
+        }
+        return b;
+    }
+    internal static unsafe void pcw(frontPage* a) {
+        pqu((QWidget*)a);
+    }
+    internal static unsafe void pda(textAnswerPage* a) {
+        pqu((QWidget*)a);
+    }
+    internal static unsafe void pdd(checkAndCalc* a) {
+        pqu((QWidget*)a);
+    }
+    internal static unsafe void pdg(checkAndCalc* a, [MarshalAs(UnmanagedType.U1)] bool status) {
+        // The field at offset 20+28 gets the status flag.
+        psm(*(int*)((nint)a + 20 + 28), status);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool pdh(frontPage* a, QObject* @object, QEvent* @event) {
+        bool b;
+        // Wheel events are swallowed and all other events pass through.
+        if (psf(@event) == QEvent.Type.Wheel) {
+            b = true;
+        } else {
+            b = false;
+        }
+        return b;
+    }
+    internal static unsafe jk* oql(jk* a, QPainter.RenderHint f) {
+        *(int*)a = (int)f;
+        return a;
+    }
+    internal static unsafe jk* oql(jk* a, void** b) {
+        *(int*)a = 0;
+        return a;
+    }
+    internal static unsafe void pdo(questionTree* a) {
+        pum((QObject*)a);
+    }
+    /// <summary>
+    /// Six QStrings are copied at offsets 0 to 20, a QPixmap at 24 spanning up to 36, and one more
+    /// QString at 36. The offsets must follow the field layout of questionData.
+    /// </summary>
+    internal static unsafe questionData* pdq(questionData* a, questionData* b) {
+        prz((QString*)a, (QString*)b);
+        prz((QString*)((nint)a + 4), (QString*)((nint)b + 4));
+        prz((QString*)((nint)a + 8), (QString*)((nint)b + 8));
+        prz((QString*)((nint)a + 12), (QString*)((nint)b + 12));
+        prz((QString*)((nint)a + 16), (QString*)((nint)b + 16));
+        prz((QString*)((nint)a + 20), (QString*)((nint)b + 20));
+        pxr((QPixmap*)((nint)a + 24), (QPixmap*)((nint)b + 24));
+        prz((QString*)((nint)a + 36), (QString*)((nint)b + 36));
+        questionData* c = a;
+        return c;
+    }
+    internal static unsafe void pdt(jm* a) {
+        // Detaching runs only when prx on the data with 1 returns true. Otherwise the list is left
+        // as it is.
+        if (prx(*(int*)a, 1)) {
+            pdu(a);
+        }
+    }
+    internal static unsafe void pdu(jm* a) {
+        QListData.Data* b;
+        // c holds the old node start, taken before prl swaps in new data, so pdx copies from the
+        // old nodes into the new ones.
+        jm.Node* c = (jm.Node*)pqg((QListData*)a);
+        b = prl((QListData*)a);
+        pdx(a, (jm.Node*)pqg((QListData*)a), (jm.Node*)pqh((QListData*)a), c);
+        // The old block is released only when pqb on its count returns false.
+        if (!pqb((QBasicAtomicInt*)b)) {
+            pdw(a, b);
+        }
+    }
+    internal static unsafe void pdw(jm* a, QListData.Data* d) {
+        // The node array starts at d+20 with 4-byte slots. The begin index is at d+8 and the end
+        // index at d+12. For example, begin 2 and end 5 give the range d+28 up to d+40.
+        pdy(a, (jm.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (jm.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
+        // The block itself is freed only when ppz on its count with 0 returns true.
+        if (ppz((QBasicAtomicInt*)d, 0)) {
+            qFree((void*)d);
+        }
+    }
+    internal static unsafe void pdy(jm* a, jm.Node* from, jm.Node* to) {
+        // Slots are walked from the end back toward the start. Each non-null questionData is
+        // destroyed and its memory freed. Null slots are skipped.
+        while ((nint)from != (nint)to) {
+            to = (jm.Node*)((nint)to - 4);
+            questionData* b = *(questionData**)to;
+            void* c;
+            if (b != null) {
+                c = pdz(b, 1u);
+            } else {
+                c = null;
+            }
+        }
+    }
+    /// <summary>
+    /// Bit 1 of b asks for the memory to be freed after destruction. Without it, only the
+    /// destructor runs and the pointer is returned.
+    /// </summary>
+    internal static unsafe void* pdz(questionData* a, uint b) {
+        oph(a);
+        if ((b & 1u) != 0u) {
+            delete((void*)a);
+        }
+        void* c = (void*)a;
+        return c;
+    }
+    internal static unsafe QSize* peh(LineNumberArea* a, QSize* b) {
+        // The width comes from phz on the editor at +20. The height is 0.
+        qci(b, phz(*(int*)((nint)a + 20)), 0);
+        QSize* c = b;
+        return c;
+    }
+    internal static unsafe void pei(LineNumberArea* a, QPaintEvent* @event) {
+        pig(*(int*)((nint)a + 20), @event);
+    }
+    internal static unsafe void pek(LineNumberArea* a) {
+        pqu((QWidget*)a);
+    }
+    internal static unsafe void pgg(scriptPage* a, int index) {
+        // The index is stored only while the byte flag at 440 equals 1.
+        if (*(byte*)((nint)a + 440) == 1) {
+            *(int*)((nint)a + 444) = index;
+        }
+    }
+    internal static unsafe void pgh(scriptPage* a, int pos) {
+        *(int*)((nint)a + 448) = pos;
+    }
+    internal static unsafe void pgi(scriptPage* a, int pos) {
+        *(int*)((nint)a + 452) = pos;
+    }
+    internal static unsafe void pgj(scriptPage* a, int min, int max) {
+        // -1 means no saved position. The saved value is restored as it is, and min and max are
+        // not used.
+        if (*(int*)((nint)a + 20) != 0 && *(int*)((nint)a + 448) != -1) {
+            ptd(*(int*)((nint)a + 20), *(int*)((nint)a + 448));
+        }
+    }
+    internal static unsafe void pgk(scriptPage* a, int min, int max) {
+        // This works the same for the widget at +24 and the position at +452.
+        if (*(int*)((nint)a + 24) != 0 && *(int*)((nint)a + 452) != -1) {
+            ptd(*(int*)((nint)a + 24), *(int*)((nint)a + 452));
+        }
+    }
+    internal static unsafe void pgy(scriptPage* a) {
+        // Each field from +132 to +240 and from +252 to +360 gets psm with true. Fields +244 and
+        // +248 are not included.
+        psm(*(int*)((nint)a + 132), true);
+        psm(*(int*)((nint)a + 136), true);
+        psm(*(int*)((nint)a + 140), true);
+        psm(*(int*)((nint)a + 144), true);
+        psm(*(int*)((nint)a + 148), true);
+        psm(*(int*)((nint)a + 152), true);
+        psm(*(int*)((nint)a + 156), true);
+        psm(*(int*)((nint)a + 160), true);
+        psm(*(int*)((nint)a + 164), true);
+        psm(*(int*)((nint)a + 168), true);
+        psm(*(int*)((nint)a + 172), true);
+        psm(*(int*)((nint)a + 176), true);
+        psm(*(int*)((nint)a + 180), true);
+        psm(*(int*)((nint)a + 184), true);
+        psm(*(int*)((nint)a + 188), true);
+        psm(*(int*)((nint)a + 192), true);
+        psm(*(int*)((nint)a + 196), true);
+        psm(*(int*)((nint)a + 200), true);
+        psm(*(int*)((nint)a + 204), true);
+        psm(*(int*)((nint)a + 208), true);
+        psm(*(int*)((nint)a + 212), true);
+        psm(*(int*)((nint)a + 216), true);
+        psm(*(int*)((nint)a + 220), true);
+        psm(*(int*)((nint)a + 224), true);
+        psm(*(int*)((nint)a + 228), true);
+        psm(*(int*)((nint)a + 232), true);
+        psm(*(int*)((nint)a + 236), true);
+        psm(*(int*)((nint)a + 240), true);
+        psm(*(int*)((nint)a + 252), true);
+        psm(*(int*)((nint)a + 256), true);
+        psm(*(int*)((nint)a + 260), true);
+        psm(*(int*)((nint)a + 264), true);
+        psm(*(int*)((nint)a + 268), true);
+        psm(*(int*)((nint)a + 272), true);
+        psm(*(int*)((nint)a + 276), true);
+        psm(*(int*)((nint)a + 280), true);
+        psm(*(int*)((nint)a + 284), true);
+        psm(*(int*)((nint)a + 288), true);
+        psm(*(int*)((nint)a + 292), true);
+        psm(*(int*)((nint)a + 296), true);
+        psm(*(int*)((nint)a + 300), true);
+        psm(*(int*)((nint)a + 304), true);
+        psm(*(int*)((nint)a + 308), true);
+        psm(*(int*)((nint)a + 312), true);
+        psm(*(int*)((nint)a + 316), true);
+        psm(*(int*)((nint)a + 320), true);
+        psm(*(int*)((nint)a + 324), true);
+        psm(*(int*)((nint)a + 328), true);
+        psm(*(int*)((nint)a + 332), true);
+        psm(*(int*)((nint)a + 336), true);
+        psm(*(int*)((nint)a + 340), true);
+        psm(*(int*)((nint)a + 344), true);
+        psm(*(int*)((nint)a + 348), true);
+        psm(*(int*)((nint)a + 352), true);
+        psm(*(int*)((nint)a + 356), true);
+        psm(*(int*)((nint)a + 360), true);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool phu(scriptPage* a, QObject* @object, QEvent* @event) {
+        bool b;
+        // Wheel events are swallowed and all other events pass through.
+        if (psf(@event) == QEvent.Type.Wheel) {
+            b = true;
+        } else {
+            b = false;
+        }
+        return b;
+    }
+    internal static unsafe void phy(CodeEditor* a) {
+        qfz((QPlainTextEdit*)a);
+    }
+    internal static unsafe void pia(CodeEditor* a, int newBlockCount) {
+        // The left viewport margin follows phz. newBlockCount is not read, and the width is
+        // recomputed on each change.
+        qfk((QAbstractScrollArea*)a, phz(a), 0, 0, 0);
+    }
+    internal static unsafe QCompleter* pii(CodeEditor* a) {
+        QCompleter* b = *(QCompleter**)((nint)a + 24);
+        return b;
+    }
+    internal static unsafe void pil(CodeEditor* a, QFocusEvent* e) {
+        // On focus, the completer at +24, when present, is bound to this editor, so its popup
+        // serves the editor that has focus.
+        if (*(int*)((nint)a + 24) != 0) {
+            qer(*(int*)((nint)a + 24), (QWidget*)a);
+        }
+        qgh((QPlainTextEdit*)a, e);
+    }
+    internal static unsafe dv* oof(dv* a, Qt.KeyboardModifier f) {
+        *(int*)a = (int)f;
+        return a;
+    }
+    internal static unsafe int pin(dv* a) {
+        int b = *(int*)a;
+        return b;
+    }
+    internal static unsafe dv* oof(dv* a, void** b) {
+        *(int*)a = 0;
+        return a;
+    }
+    internal static unsafe int* pir(int* a, int* b) {
+        int* c;
+        // b is returned only when a is less than b, so a tie returns a.
+        if (*a < *b) {
+            c = b;
+        } else {
+            c = a;
+        }
+        return c;
+    }
+    internal static unsafe void pis(aax* a) {
+        // A null data pointer is skipped before the count is touched.
+        if (*(int*)a != 0 && !pqb(*(QBasicAtomicInt**)a)) {
+            piw(a, *(QListData.Data**)a);
+        }
+    }
+    internal static unsafe void piu(aax* a) {
+        if (prx(*(int*)a, 1)) {
+            piv(a);
+        }
+    }
+    internal static unsafe void piv(aax* a) {
+        QListData.Data* b;
+        aax.Node* c = (aax.Node*)pqg((QListData*)a);
+        b = prl((QListData*)a);
+        pja(a, (aax.Node*)pqg((QListData*)a), (aax.Node*)pqh((QListData*)a), c);
+        if (!pqb((QBasicAtomicInt*)b)) {
+            piw(a, b);
+        }
+    }
+    internal static unsafe void piw(aax* a, QListData.Data* d) {
+        // This uses the same layout as pdw: slots from d+20, with begin and end indices at d+8 and
+        // d+12, each ExtraSelection destroyed from the end back.
+        piz(a, (aax.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (aax.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
+        if (ppz((QBasicAtomicInt*)d, 0)) {
+            qFree((void*)d);
+        }
+    }
+    internal static unsafe QTextEdit.ExtraSelection* piy(QTextEdit.ExtraSelection* a, QTextEdit.ExtraSelection* b) {
+        // The cursor is at offset 0 and the char format at offset 4. Both are copied into a, which
+        // is returned for chaining.
+        qfm((QTextCursor*)a, (QTextCursor*)b);
+        qeo((QTextCharFormat*)((nint)a + 4), (QTextCharFormat*)((nint)b + 4));
+        QTextEdit.ExtraSelection* c = a;
+        return c;
+    }
+    internal static unsafe void piz(aax* a, aax.Node* from, aax.Node* to) {
+        while ((nint)from != (nint)to) {
+            to = (aax.Node*)((nint)to - 4);
+            QTextEdit.ExtraSelection* b = *(QTextEdit.ExtraSelection**)to;
+            void* c;
+            if (b != null) {
+                c = pjb(b, 1u);
+            } else {
+                c = null;
+            }
+        }
+    }
+    /// <summary>
+    /// Same flag rule: bit 1 deletes the selection after pif.
+    /// </summary>
+    internal static unsafe void* pjb(QTextEdit.ExtraSelection* a, uint b) {
+        pif(a);
+        if ((b & 1u) != 0u) {
+            delete((void*)a);
+        }
+        void* c = (void*)a;
+        return c;
+    }
+    internal static unsafe int pji(aboutDialog* a, QMetaObject.Call b, int c, void** d) {
+        // Both branches return c, so the base result passes through unchanged.
+        c = qgw((QWidget*)a, b, c, d);
+        int e;
+        if (c < 0) {
+            e = c;
+        } else {
+            e = c;
+        }
+        return e;
+    }
+    internal static unsafe int plm(FirstPage* a, QMetaObject.Call b, int c, void** d) {
+        // After the base call, c is relative to this class's slots. Slots 0 and 1 are handled
+        // here, and 2 is subtracted so the rest of the chain sees its own range.
+        c = qgw((QWidget*)a, b, c, d);
+        int e, f;
+        if (c < 0) {
+            f = c;
+        } else {
+            if (b == QMetaObject.Call.InvokeMetaMethod) {
+                e = c;
+                switch (e) {
+                case 0:
+                    oza(a);
+                    break;
+                case 1:
+                    ozb(a);
+                    break;
+                }
+                c = c - 2;
+            }
+            f = c;
+        }
+        return f;
+    }
+    internal static unsafe int pmk(textAnswerPage* a, QMetaObject.Call b, int c, void** d) {
+        c = qgw((QWidget*)a, b, c, d);
+        int e;
+        if (c < 0) {
+            e = c;
+        } else {
+            e = c;
+        }
+        return e;
+    }
+    internal static unsafe int pmz(resultsDialog* a, QMetaObject.Call b, int c, void** d) {
+        c = qgw((QWidget*)a, b, c, d);
+        int e;
+        if (c < 0) {
+            e = c;
+        } else {
+            e = c;
+        }
+        return e;
+    }
+    internal static void pnk() {
+        okr = qInitResources_mcewizard();
+    }
+    internal static unsafe qCleanupResources_mcewizard__dest_class__* pnm(qCleanupResources_mcewizard__dest_class__* a) {
+        return a;
+    }
+    internal static unsafe void pnn(qCleanupResources_mcewizard__dest_class__* a) {
+        qCleanupResources_mcewizard();
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool pnp() {
+        int a;
+        if (__native_dllmain_reason == uint.MaxValue) {
+            a = 0;
+        } else {
+            a = 1;
+        }
+        return (byte)a != 0;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool pnq() {
+        return (byte)(__native_dllmain_reason == 1u ? 1 : 0) != 0;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool pnr() {
+        return (byte)(__native_dllmain_reason == 0u ? 1 : 0) != 0;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool pns() {
+        int a;
+        if (__native_vcclrit_reason == uint.MaxValue) {
+            a = 0;
+        } else {
+            a = 1;
+        }
+        return (byte)a != 0;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool pnt() {
+        int b;
+        if (__native_dllmain_reason == uint.MaxValue) {
+            b = 0;
+        } else {
+            b = 1;
+        }
+        if ((byte)b == 0) {
+            return true;
+        }
+        int c;
+        if (__native_vcclrit_reason == uint.MaxValue) {
+            c = 0;
+        } else {
+            c = 1;
+        }
+        if ((byte)c != 0) {
+            return true;
+        }
+        int a;
+        // This is true only when the DLL entry reason is known and is neither 1 nor 0. An unknown
+        // reason, or a known vclrit reason, returns true earlier.
+        if ((byte)(__native_dllmain_reason == 1u ? 1 : 0) == 0 && (byte)(__native_dllmain_reason == 0u ? 1 : 0) == 0) {
+            a = 1;
+        } else {
+            a = 0;
+        }
+        return (byte)a != 0;
+    }
+    internal static unsafe int pnu(void* cookie) {
+        // This keeps an object alive and returns 0. The cookie is not read.
+        GC.KeepAlive((object)int.MaxValue);
+        return 0;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool pnx() {
+        int a;
+        // && binds tighter than ||. The state check applies only to the pnw branch, not to the pnv
+        // branch.
+        if (pnv() && !olp || pnw() && !olr && __native_startup_state == __enative_startup_state.__uninitialized) {
+            a = 1;
+        } else {
+            a = 0;
+        }
+        return (byte)a != 0;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool pny() {
+        return olq;
+    }
+    internal static void poa() {
+        olh = 0;
+    }
+    internal static void pob() {
+        okx = 0;
+    }
+    internal static void poc() {
+        olc = false;
+    }
+    internal static void pod() {
+        olk = j.Progress.State.NoneRequested;
+    }
+    internal static void poe() {
+        olf = j.Progress.State.NoneRequested;
+    }
+    internal static void pof() {
+        oln = j.Progress.State.NoneRequested;
+    }
+    internal static void pog() {
+        ola = j.Progress.State.NoneRequested;
+    }
+    internal static unsafe void poi(j.LanguageSupport* a) {
+        ppa((agg*)a, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        pnz();
+    }
+    [DebuggerStepThrough]
+    internal static unsafe void pom(j.LanguageSupport* a) {
+        ppa((agg*)a, "The C++ module failed to load during registration for the unload events.\n");
+        qhj(new EventHandler(por));
+    }
+    internal static void poo() {
+        _app_exit_callback();
+    }
+    internal static unsafe int pop(void* cookie) {
+        _exit_callback();
+        olp = false;
+        // The C runtime exit runs only when oma is set, and oma is cleared after that, so a second
+        // call skips it.
+        if (oma) {
+            _cexit();
+            __native_startup_state = __enative_startup_state.__uninitialized;
+            oma = false;
+        }
+        olr = false;
+        return 0;
+    }
+    [PrePrepareMethod]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    internal static void por(object source, EventArgs arguments) {
+        // okx is exchanged to 1, so this body runs at most once even if several unload events
+        // arrive. It runs only when olh is nonzero. The exit callback always runs here, but poq
+        // runs only for the caller whose decrement brings ols to zero.
+        if (olh != 0 && Interlocked.Exchange(ref okx, 1) == 0) {
+            bool a = Interlocked.Decrement(ref ols) == 0;
+            _app_exit_callback();
+            if ((byte)(a ? 1 : 0) != 0) {
+                poq();
+            }
+        }
+    }
+    [DebuggerStepThrough]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    internal static unsafe void pot(j.LanguageSupport* a, Exception innerException) {
+        try {
+            // The decrement happens before the exit callback. Whether ols reached zero is taken at
+            // that point, and poq runs only in that case.
+            bool c = (byte)(Interlocked.Decrement(ref ols) == 0 ? 1 : 0) != 0;
+            poo();
+            if (c) {
+                poq();
+            }
+        } catch (Exception b) {
+            qhi(innerException, b);
+        } catch {
+            qhi(innerException, null);
+        }
+    }
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    [DebuggerStepThrough]
+    internal static unsafe void pou(j.LanguageSupport* a) {
+        bool b = false;
+        RuntimeHelpers.PrepareConstrainedRegions();
+        // The increment sits in the finally of an empty try, so an asynchronous abort cannot land
+        // between the increment of ols and setting b. Then b tells the handlers whether ols must
+        // be taken back down.
+        try {
+            // The handle's text is set before each risky step. When a step throws, ppb reads back
+            // the message for the step that failed.
+            ppa((agg*)a, "The C++ module failed to load.\n");
+            RuntimeHelpers.PrepareConstrainedRegions();
+            try {
+            } finally {
+                Interlocked.Increment(ref ols);
+                b = true;
+            }
+            pon(a);
+        } catch (Exception c) {
+            // pot is called only when ols was incremented, so a failure before the increment never
+            // decrements ols.
+            if (b) {
+                pot(a, c);
+            }
+            qhg(ppb((agg*)a), c);
+        } catch {
+            if (b) {
+                pot(a, null);
+            }
+            qhg(ppb((agg*)a), (Exception)null);
+        }
+    }
+    internal static unsafe j.LanguageSupport* pov(j.LanguageSupport* a) {
+        poy((agg*)a);
+        return a;
+    }
+    internal static unsafe void pox(j.LanguageSupport* a) {
+        poz((agg*)a);
+    }
+    [DebuggerStepThrough]
+    internal static unsafe agg* poy(agg* a) {
+        // The handle starts with a null target. ppa later sets a message string on it, and poz
+        // must free it exactly once.
+        nint b = (nint)GCHandle.Alloc((object)null);
+        *(void**)a = b.ToPointer();
+        return a;
+    }
+    [DebuggerStepThrough]
+    internal static unsafe void poz(agg* a) {
+        nint b = new IntPtr(*(int*)a);
+        GCHandle c = (GCHandle)b;
+        // The slot is zeroed after freeing, so a stale handle value is not reused.
+        c.Free();
+        *(int*)a = 0;
+    }
+    [DebuggerStepThrough]
+    internal static unsafe agg* ppa(agg* a, string t) {
+        nint b = new IntPtr(*(int*)a);
+        GCHandle c = (GCHandle)b;
+        c.Target = (object)t;
+        return a;
+    }
+    internal static unsafe string ppb(agg* a) {
+        nint b = new IntPtr(*(int*)a);
+        GCHandle c = (GCHandle)b;
+        return (string)c.Target;
+    }
+    internal static unsafe void _AtModuleExit_m(delegate*<void> pf) {
+        // A failure to register the exit routine is treated as fatal.
+        if (_atexit_m_appdomain(pf) != 0) {
+            abort();
+        }
+    }
+    internal static unsafe std._Fac_node* ppd(std._Fac_node* a, std._Fac_node* _Nextarg, std.locale.facet* _Facptrarg) {
+        *(std._Fac_node**)a = _Nextarg;
+        *(std.locale.facet**)((nint)a + 4) = _Facptrarg;
+        return a;
+    }
+    internal static unsafe void _Fac_tidy_m() {
+        std._Fac_node* a;
+        int b;
+        bool c = false;
+        b = 0;
+        RuntimeHelpers.PrepareConstrainedRegions();
+        try {
+            RuntimeHelpers.PrepareConstrainedRegions();
+            try {
+            } finally {
+                qhm(b);
+                c = true;
+            }
+            // The head is advanced before the old node is destroyed, so omg never points at freed
+            // memory while the loop runs.
+            while (omg != null) {
+                a = omg;
+                omg = *(std._Fac_node**)omg;
+                void* d;
+                std._Fac_node* e;
+                std._Fac_node* f = a;
+                e = a;
+                d = ppf(a, 1u);
+            }
+        } finally {
+            if (c) {
+                qhn(b);
+            }
+        }
+    }
+    /// <summary>
+    /// Same flag rule as pdz: bit 1 frees the node after ppe destroys it.
+    /// </summary>
+    internal static unsafe void* ppf(std._Fac_node* a, uint b) {
+        ppe(a);
+        if ((b & 1u) != 0u) {
+            delete((void*)a);
+        }
+        return (void*)a;
+    }
+    internal static unsafe void ppg(std.locale.facet* a) {
+        // The tidy routine is registered only while the list is empty, that is, once for the first
+        // facet added. If the list later empties and refills, it is registered again.
+        if (omg == null) {
+            _AtModuleExit_m((delegate*<void>)(&_Fac_tidy_m));
+        }
+        // Each node is 8 bytes: the next pointer at offset 0 and the facet pointer at offset 4.
+        // New nodes are pushed at the head.
+        std._Fac_node* b = (std._Fac_node*)@new(8u);
+        bool d = false;
+        std._Fac_node* c;
+        try {
+            if (b != null) {
+                *(std._Fac_node**)b = omg;
+                *(std.locale.facet**)((nint)b + 4) = a;
+                c = b;
+            } else {
+                c = null;
+            }
+            d = true;
+        } finally {
+            // d stays false only if the code above throws. In that case the freshly allocated node
+            // is released.
+            if (!d) {
+                delete((void*)b);
+            }
+        }
+        omg = c;
+    }
+    [SpecialName]
+    internal static unsafe std.fg* pph(std.fg* a, std.fg* b) {
+        return a;
+    }
+    [DebuggerStepThrough]
+    internal static unsafe ValueType ppi() {
+        if (omk != null) {
+            nint a = new IntPtr(omk);
+            return (ValueType)GCHandle.FromIntPtr(a);
+        }
+        return null;
+    }
+    [DebuggerStepThrough]
+    internal static unsafe void ppj(object value) {
+        // omk is cleared before ppk stores the new value.
+        omk = 0;
+        ppk(value);
+    }
+    [DebuggerStepThrough]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ppn() {
+        int a;
+        if (ppl() == null) {
+            a = 0;
+        } else {
+            a = 1;
+        }
+        return (byte)a != 0;
+    }
+    [DebuggerStepThrough]
+    internal static unsafe void ppo() {
+        // The lock object is created only when none exists. The use count oml restarts at 0 before
+        // the increment below, so the first user leaves it at 1.
+        if (!ppn()) {
+            object a = new object();
+            omk = 0;
+            ppk(a);
+            oml = 0;
+        }
+        oml = oml + 1;
+    }
+    [DebuggerStepThrough]
+    internal static void ppp() {
+        // When the last user releases, ppm runs. Calls must pair with ppo, or oml goes negative
+        // and ppm never runs.
+        oml = oml - 1;
+        if (oml == 0) {
+            ppm();
+        }
+    }
+    [DebuggerStepThrough]
+    internal static void ppq() {
+        Monitor.Enter(ppl());
+    }
+    [DebuggerStepThrough]
+    internal static void ppr() {
+        Monitor.Exit(ppl());
+    }
+    [DebuggerStepThrough]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool pps() {
+        bool a = false;
+        // Enter and exit happen only while a lock object exists. The result tells the caller
+        // whether the lock was actually taken, so it can pair with ppt.
+        if (ppn()) {
+            Monitor.Enter(ppl());
+            a = true;
+        }
+        return a;
+    }
+    [DebuggerStepThrough]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ppt() {
+        bool a = false;
+        if (ppn()) {
+            Monitor.Exit(ppl());
+            a = true;
+        }
+        return a;
+    }
+    [DebuggerStepThrough]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ppu() {
+        ppo();
+        return ppn();
+    }
+    [DebuggerStepThrough]
+    internal static void ppv() {
+        oml = oml - 1;
+        if (oml == 0) {
+            ppm();
+        }
+    }
+    [DebuggerStepThrough]
+    internal static unsafe int _initatexit_m() {
+        bool c = true;
+        // The result is 1 only when ppu succeeded. The app-domain variant below returns 1 whatever
+        // ppu gives.
+        int b = 0;
+        if (ppu() == c) {
+            // 128 bytes hold 32 four-byte function pointers, which matches omh = 32. The begin
+            // pointer is stored encoded.
+            IntPtr a = Marshal.AllocHGlobal(128);
+            omi = (delegate*<void>*)_encode_pointer(a.ToPointer());
+            // Begin and end start equal, which means an empty exit list.
+            omj = omi;
+            omh = 32u;
+            b = 1;
+        }
+        return b;
+    }
+    [DebuggerStepThrough]
+    internal static unsafe int _initatexit_app_domain() {
+        bool b = true;
+        if (ppu() == b) {
+            IntPtr a = Marshal.AllocHGlobal(128);
+            __onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(a.ToPointer());
+            __onexitend_app_domain = __onexitbegin_app_domain;
+            __exit_list_size_app_domain = 32u;
+        }
+        return 1;
+    }
+}

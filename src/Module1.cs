@@ -1,0 +1,1472 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+internal partial class Module1
+{
+	internal unsafe static void qt_noop()
+	{
+	}
+
+	internal unsafe static QLatin1Char* omv(QLatin1Char* a, sbyte c)
+	{
+		*(sbyte*)a = c;
+		return a;
+	}
+
+	internal unsafe static void* @new(uint __unnamed000, void* _Where)
+	{
+		void* ptr = _Where;
+		return ptr;
+	}
+
+	internal unsafe static void delete(void* a, void* b)
+	{
+	}
+
+	[SpecialName]
+	internal unsafe static std._Container_base_aux* omy(std._Container_base_aux* a, std._Container_base_aux* b)
+	{
+		return a;
+	}
+
+	internal unsafe static sbyte* ona(std.logic_error* a)
+	{
+		sbyte* result = pqn((std.dd*)((IntPtr)a + 12));
+		return result;
+	}
+
+	internal unsafe static sbyte* ong(std.runtime_error* a)
+	{
+		sbyte* result = pqn((std.dd*)((IntPtr)a + 12));
+		return result;
+	}
+
+	[SpecialName]
+	internal unsafe static QStringList* ono(QStringList* a, QStringList* l)
+	{
+		ooc((ev*)a, (ev*)l);
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static du* onw(du* a, du* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static dr* onx(dr* a, dr* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	internal unsafe static dr* onx(dr* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static cz* ony(cz* a, cz* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	internal unsafe static cz* ony(cz* a, Qt.AlignmentFlag f)
+	{
+		*(int*)a = (int)f;
+		return a;
+	}
+
+	internal unsafe static cz* ony(cz* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static dq* ooa(dq* a, dq* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	internal unsafe static dq* ooa(dq* a, Qt.ImageConversionFlag f)
+	{
+		*(int*)a = (int)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static dk* oob(dk* a, dk* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ds* ood(ds* a, ds* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static dt* ooe(dt* a, dt* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static dv* oof(dv* a, dv* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static dw* oog(dw* a, dw* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static dx* ooh(dx* a, dx* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static dy* ooi(dy* a, dy* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static dz* ooj(dz* a, dz* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ea* ook(ea* a, ea* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static eb* ool(eb* a, eb* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ec* oom(ec* a, ec* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static eu* oon(eu* a, eu* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static fd* ooo(fd* a, fd* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static fe* oop(fe* a, fe* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ff* ooq(ff* a, ff* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	/// <summary>
+	/// Releases the shared list data when the last reference is dropped. A null data pointer is
+	/// skipped, and the elements are only freed once the reference count reaches zero.
+	/// </summary>
+	internal unsafe static void oor(ev* a)
+	{
+		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
+		{
+			oou(a, (QListData.Data*)(*(int*)a));
+		}
+	}
+
+	/// <summary>
+	/// Detach step: takes the old begin pointer and then detaches the list. Elements are copied
+	/// into the new buffer, and the old block is freed only when its count has dropped to zero.
+	/// </summary>
+	internal unsafe static void oos(ev* a)
+	{
+		QListData.Data* pData = null;
+		ev.Node* pFrom = (ev.Node*)pqg((QListData*)a);
+		pData = prl((QListData*)a);
+		oov(a, (ev.Node*)pqg((QListData*)a), (ev.Node*)pqh((QListData*)a), pFrom);
+		if (!pqb((QBasicAtomicInt*)pData))
+		{
+			oou(a, pData);
+		}
+	}
+
+	/// <summary>
+	/// Destroys the used element range before the block is freed. Nodes start 20 bytes into the
+	/// block, with begin and end indices stored at offsets 8 and 12 and four bytes per node.
+	/// </summary>
+	internal unsafe static void oou(ev* a, QListData.Data* d)
+	{
+		oow(a, (ev.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (ev.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		if (ppz((QBasicAtomicInt*)d, 0))
+		{
+			qFree(d);
+		}
+	}
+
+	/// <summary>
+	/// Destroys elements from the back toward from, one 4-byte node at a time. When from equals to,
+	/// nothing is destroyed.
+	/// </summary>
+	internal unsafe static void oow(ev* a, ev.Node* from, ev.Node* to)
+	{
+		while (from != to)
+		{
+			to = (ev.Node*)((IntPtr)to - 4);
+			oox((QString*)to, 0u);
+		}
+	}
+
+	/// <summary>
+	/// Bit 0 of b decides whether the memory is also released after the destructor runs. Callers
+	/// that pass 0 leave the storage to be freed by their owner.
+	/// </summary>
+	internal unsafe static void* oox(QString* a, uint b)
+	{
+		pqf(a);
+		if ((b & 1u) != 0u)
+		{
+			delete(a);
+		}
+		return a;
+	}
+
+	internal unsafe static void opa(QStringList* a)
+	{
+		oor((ev*)a);
+	}
+
+	internal unsafe static void opj(advancedPage* a)
+	{
+		pjt(a);
+	}
+
+	/// <summary>
+	/// The index is stored only when the byte flag at offset 60 equals 1; any other value drops the
+	/// call.
+	/// </summary>
+	internal unsafe static void opk(advancedPage* a, int index)
+	{
+		if (*(sbyte*)((IntPtr)a + 60) == 1)
+		{
+			*(int*)((IntPtr)a + 64) = index;
+		}
+	}
+
+	internal unsafe static void opl(advancedPage* a, int pos)
+	{
+		*(int*)((IntPtr)a + 72) = pos;
+	}
+
+	internal unsafe static void opm(advancedPage* a, int pos)
+	{
+		*(int*)((IntPtr)a + 76) = pos;
+	}
+
+	internal unsafe static void opn(advancedPage* a, int pos)
+	{
+		*(int*)((IntPtr)a + 80) = pos;
+	}
+
+	internal unsafe static void opo(advancedPage* a, int pos)
+	{
+		*(int*)((IntPtr)a + 84) = pos;
+	}
+
+	/// <summary>
+	/// Restores the saved position only when the widget at offset 28 exists and a position has been
+	/// stored, since -1 means unset. The min and max arguments are not used.
+	/// </summary>
+	internal unsafe static void opp(advancedPage* a, int min, int max)
+	{
+		if (*(int*)((IntPtr)a + 28) != 0 && *(int*)((IntPtr)a + 72) != -1)
+		{
+			ptd(*(int*)((IntPtr)a + 28), *(int*)((IntPtr)a + 72));
+		}
+	}
+
+	internal unsafe static void opq(advancedPage* a, int min, int max)
+	{
+		if (*(int*)((IntPtr)a + 32) != 0 && *(int*)((IntPtr)a + 76) != -1)
+		{
+			ptd(*(int*)((IntPtr)a + 32), *(int*)((IntPtr)a + 76));
+		}
+	}
+
+	internal unsafe static void opr(advancedPage* a, int min, int max)
+	{
+		if (*(int*)((IntPtr)a + 36) != 0 && *(int*)((IntPtr)a + 80) != -1)
+		{
+			ptd(*(int*)((IntPtr)a + 36), *(int*)((IntPtr)a + 80));
+		}
+	}
+
+	internal unsafe static void ops(advancedPage* a, int min, int max)
+	{
+		if (*(int*)((IntPtr)a + 40) != 0 && *(int*)((IntPtr)a + 84) != -1)
+		{
+			ptd(*(int*)((IntPtr)a + 40), *(int*)((IntPtr)a + 84));
+		}
+	}
+
+	/// <summary>
+	/// Event filter that consumes every wheel event so scrolling does not change the watched
+	/// controls. Every other event is passed on.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool opw(advancedPage* a, QObject* @object, QEvent* @event)
+	{
+		bool result;
+		if (psf(@event) == QEvent.Type.Wheel)
+		{
+			result = true;
+		}
+		else
+		{
+			result = false;
+		}
+		return result;
+	}
+
+	internal unsafe static eb* ool(eb* a, Qt.MatchFlag f)
+	{
+		*(int*)a = (int)f;
+		return a;
+	}
+
+	internal unsafe static jw* oqb(jw* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	internal unsafe static jy* oqc(jy* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	internal unsafe static jz* oqd(jz* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	internal unsafe static ka* oqe(ka* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	internal unsafe static kb* oqf(kb* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	internal unsafe static kc* oqg(kc* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	internal unsafe static kd* oqh(kd* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	internal unsafe static ke* oqi(ke* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	internal unsafe static kh* oqk(kh* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static jk* oql(jk* a, jk* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static jl* oqm(jl* a, jl* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	internal unsafe static int oqo(ln* a)
+	{
+		int result = psc((QListData*)a);
+		return result;
+	}
+
+	internal unsafe static int oqp(jm* a)
+	{
+		int result = psc((QListData*)a);
+		return result;
+	}
+
+	internal unsafe static eb* ool(eb* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ju* oqq(ju* a, ju* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static jw* oqb(jw* a, jw* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static jx* oqr(jx* a, jx* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static jy* oqc(jy* a, jy* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static jz* oqd(jz* a, jz* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ka* oqe(ka* a, ka* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kb* oqf(kb* a, kb* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kc* oqg(kc* a, kc* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kd* oqh(kd* a, kd* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ke* oqi(ke* a, ke* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kh* oqk(kh* a, kh* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ki* oqs(ki* a, ki* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kj* oqt(kj* a, kj* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static km* oqu(km* a, km* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kn* oqv(kn* a, kn* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kq* oqw(kq* a, kq* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kr* oqx(kr* a, kr* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ks* oqy(ks* a, ks* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kt* oqz(kt* a, kt* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ku* ora(ku* a, ku* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kv* orb(kv* a, kv* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static kw* orc(kw* a, kw* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static lf* ord(lf* a, lf* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static lg* ore(lg* a, lg* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static lh* orf(lh* a, lh* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static lk* org(lk* a, lk* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static ll* orh(ll* a, ll* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	[SpecialName]
+	internal unsafe static lm* ori(lm* a, lm* f)
+	{
+		*(int*)a = *(int*)f;
+		return a;
+	}
+
+	internal unsafe static void orj(kf* a)
+	{
+		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
+		{
+			orw(a, (QListData.Data*)(*(int*)a));
+		}
+	}
+
+	/// <summary>
+	/// Returns null for an out-of-range index instead of reading past the list.
+	/// </summary>
+	internal unsafe static customLineEdit* orm(ln* a, int i)
+	{
+		customLineEdit* result;
+		if (i < 0 || i >= psc((QListData*)a))
+		{
+			result = null;
+		}
+		else
+		{
+			result = (customLineEdit*)(*(int*)oru((ln.Node*)psd((QListData*)a, i)));
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Detaches only when the data is shared by more than one reference, so writes do not alter
+	/// other copies.
+	/// </summary>
+	internal unsafe static void orr(ln* a)
+	{
+		if (prx((QBasicAtomicInt*)(*(int*)a), 1))
+		{
+			orz(a);
+		}
+	}
+
+	internal unsafe static void ors(jo* a)
+	{
+		if (prx((QBasicAtomicInt*)(*(int*)a + 8), 1))
+		{
+			osb(a);
+		}
+	}
+
+	internal unsafe static jo.iterator* ort(jo.iterator* a, void* node)
+	{
+		*(int*)a = (int)node;
+		return a;
+	}
+
+	internal unsafe static void orw(kf* a, QListData.Data* d)
+	{
+		osh(a, (kf.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (kf.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		if (ppz((QBasicAtomicInt*)d, 0))
+		{
+			qFree(d);
+		}
+	}
+
+	internal unsafe static void orx(ln* a)
+	{
+		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
+		{
+			osi(a, (QListData.Data*)(*(int*)a));
+		}
+	}
+
+	internal unsafe static void orz(ln* a)
+	{
+		QListData.Data* pData = null;
+		ln.Node* pFrom = (ln.Node*)pqg((QListData*)a);
+		pData = prl((QListData*)a);
+		osj(a, (ln.Node*)pqg((QListData*)a), (ln.Node*)pqh((QListData*)a), pFrom);
+		if (!pqb((QBasicAtomicInt*)pData))
+		{
+			osi(a, pData);
+		}
+	}
+
+	internal unsafe static void osa(ln* a, ln.Node* n, customLineEdit** t)
+	{
+		*(int*)n = *(int*)t;
+	}
+
+	/// <summary>
+	/// Hash node match: the cheap hash comparison comes first, and the string comparison runs only
+	/// when the hashes are equal.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool osf(lt* a, uint h0, QString* key0)
+	{
+		int result;
+		if ((int)h0 == *(int*)((IntPtr)a + 4) && psb(key0, (QString*)((IntPtr)a + 8)))
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result != 0;
+	}
+
+	internal unsafe static lu* osg(lu* a, QString* key0)
+	{
+		pqc((QString*)((IntPtr)a + 8), key0);
+		return a;
+	}
+
+	/// <summary>
+	/// Each node holds a pointer to a heap object. Null entries are skipped, and flag 1 makes the
+	/// destructor also free the object.
+	/// </summary>
+	internal unsafe static void osh(kf* a, kf.Node* from, kf.Node* to)
+	{
+		while (from != to)
+		{
+			to = (kf.Node*)((IntPtr)to - 4);
+			QStyleOptionQ3ListViewItem* ptr = (QStyleOptionQ3ListViewItem*)(*(int*)to);
+			if (ptr != null)
+			{
+				osm(ptr, 1u);
+			}
+		}
+	}
+
+	internal unsafe static void osi(ln* a, QListData.Data* d)
+	{
+		oso(a, (ln.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (ln.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		if (ppz((QBasicAtomicInt*)d, 0))
+		{
+			qFree(d);
+		}
+	}
+
+	internal unsafe static void osj(ln* a, ln.Node* from, ln.Node* to, ln.Node* src)
+	{
+	}
+
+	/// <summary>
+	/// Walks every bucket and frees each chain node before the table is released. The table header
+	/// pointer itself marks the end of a chain, and the next pointer is read before the node is
+	/// freed.
+	/// </summary>
+	internal unsafe static void osk(jo* a, QHashData* d)
+	{
+		lt* end = (lt*)d;
+		lt** bucket = (lt**)(*(int*)((IntPtr)d + 4));
+		int count = *(int*)((IntPtr)d + 24);
+		// count holds the number of buckets from offset 24, so each bucket is visited exactly
+		// once.
+		while (count-- != 0)
+		{
+			lt* ptr2 = (lt*)(*(int*)bucket);
+			bucket = (lt**)((IntPtr)bucket + 4);
+			while (ptr2 != end)
+			{
+				lt* ptr3 = (lt*)(*(int*)ptr2);
+				osp(a, ptr2);
+				ptr2 = ptr3;
+			}
+		}
+		psv(d);
+	}
+
+	internal unsafe static void* osm(QStyleOptionQ3ListViewItem* a, uint b)
+	{
+		psj(a);
+		if ((b & 1u) != 0u)
+		{
+			delete(a);
+		}
+		return a;
+	}
+
+	internal unsafe static lt* osn(QHashData.Node* node)
+	{
+		lt* ptr = (lt*)node;
+		return ptr;
+	}
+
+	internal unsafe static void oso(ln* a, ln.Node* from, ln.Node* to)
+	{
+	}
+
+	internal unsafe static void osp(jo* a, lt* node)
+	{
+		osq(node, 0u);
+		pst((QHashData*)(*(int*)a), node);
+	}
+
+	internal unsafe static void* osq(lt* a, uint b)
+	{
+		osr(a);
+		if ((b & 1u) != 0u)
+		{
+			delete(a);
+		}
+		return a;
+	}
+
+	/// <summary>
+	/// Rounds half up by adding 0.5 and truncating toward zero: 2.5 gives 3, but -2.5 gives -2 and
+	/// not -3.
+	/// </summary>
+	internal unsafe static int otu(answerHandler* a, float value)
+	{
+		int result = (int)(value + 0.5);
+		return result;
+	}
+
+	internal unsafe static ds* ood(ds* a, QMessageBox.StandardButton f)
+	{
+		*(int*)a = (int)f;
+		return a;
+	}
+
+	internal unsafe static void otx(jo* a)
+	{
+		if (!pqb((QBasicAtomicInt*)(*(int*)a + 8)))
+		{
+			osk(a, (QHashData*)(*(int*)a));
+		}
+	}
+
+	internal unsafe static ds* ood(ds* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	/// <summary>
+	/// The flag at offset 20 is set before the handler is called so the handler can already see the
+	/// new state.
+	/// </summary>
+	internal unsafe static void oud(buttonPresses* a)
+	{
+		*(int*)((IntPtr)a + 20) = 1;
+		pkq(a);
+	}
+
+	internal unsafe static void oue(buttonPresses* a)
+	{
+		*(int*)((IntPtr)a + 20) = 0;
+		pkr(a);
+	}
+
+	internal static float acosf(float _X)
+	{
+		float result = (float)Math.Acos((double)_X);
+		return result;
+	}
+
+	internal static double pow(double _X, int _Y)
+	{
+		double result = ouk(_X, _Y);
+		return result;
+	}
+
+	internal static float acos(float _X)
+	{
+		float result = acosf(_X);
+		return result;
+	}
+
+	/// <summary>
+	/// Integer power by repeated squaring: each set bit of the exponent multiplies the running
+	/// product by the current square. For 3^5 the bits are 101, so the product picks up 3 and then
+	/// 81, giving 243. A negative exponent returns the reciprocal, so 2^-3 gives 0.125.
+	/// </summary>
+	internal static double ouk(double _X, int _Y)
+	{
+		uint num;
+		if (_Y >= 0)
+		{
+			num = (uint)_Y;
+		}
+		else
+		{
+			// Negating as uint keeps int.MinValue usable, because its magnitude 2147483648 does
+			// not fit in an int but fits in a uint.
+			num = (uint)(-(uint)_Y);
+		}
+		double num2 = 1.0;
+		while (true)
+		{
+			if ((num & 1u) != 0u)
+			{
+				num2 *= _X;
+			}
+			num >>= 1;
+			// Stopping here before squaring saves one multiplication and keeps _X from overflowing
+			// to infinity after the last bit is used.
+			if (num == 0u)
+			{
+				break;
+			}
+			_X *= _X;
+		}
+		double result;
+		if (_Y < 0)
+		{
+			// With a zero base and a negative exponent this divides by zero and gives infinity
+			// instead of throwing.
+			result = 1.0 / num2;
+		}
+		else
+		{
+			result = num2;
+		}
+		return result;
+	}
+
+	internal unsafe static void oup(ev* a)
+	{
+		if (prx((QBasicAtomicInt*)(*(int*)a), 1))
+		{
+			oos(a);
+		}
+	}
+
+	internal unsafe static void ouq(ok* a)
+	{
+		if (prx((QBasicAtomicInt*)(*(int*)a + 8), 1))
+		{
+			ouw(a);
+		}
+	}
+
+	internal unsafe static ok.iterator* our(ok.iterator* a, void* node)
+	{
+		*(int*)a = (int)node;
+		return a;
+	}
+
+	internal unsafe static void ous(om* a)
+	{
+		if (prx((QBasicAtomicInt*)(*(int*)a + 8), 1))
+		{
+			ouz(a);
+		}
+	}
+
+	internal unsafe static om.iterator* ouu(om.iterator* a, void* node)
+	{
+		*(int*)a = (int)node;
+		return a;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool ovd(op* a, uint h0, QString* key0)
+	{
+		int result;
+		if ((int)h0 == *(int*)((IntPtr)a + 4) && psb(key0, (QString*)((IntPtr)a + 8)))
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result != 0;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool ovf(oq* a, uint h0, QString* key0)
+	{
+		int result;
+		if ((int)h0 == *(int*)((IntPtr)a + 4) && psb(key0, (QString*)((IntPtr)a + 8)))
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result != 0;
+	}
+
+	internal unsafe static os* ovg(os* a, QString* key0)
+	{
+		pqc((QString*)((IntPtr)a + 8), key0);
+		return a;
+	}
+
+	internal unsafe static ot* ovh(ot* a, QString* key0)
+	{
+		pqc((QString*)((IntPtr)a + 8), key0);
+		return a;
+	}
+
+	internal unsafe static void ovi(ok* a, QHashData* d)
+	{
+		op* end = (op*)d;
+		op** bucket = (op**)(*(int*)((IntPtr)d + 4));
+		int count = *(int*)((IntPtr)d + 24);
+		while (count-- != 0)
+		{
+			op* ptr2 = (op*)(*(int*)bucket);
+			bucket = (op**)((IntPtr)bucket + 4);
+			while (ptr2 != end)
+			{
+				op* ptr3 = (op*)(*(int*)ptr2);
+				ovo(a, ptr2);
+				ptr2 = ptr3;
+			}
+		}
+		psv(d);
+	}
+
+	internal unsafe static void ovk(om* a, QHashData* d)
+	{
+		oq* end = (oq*)d;
+		oq** bucket = (oq**)(*(int*)((IntPtr)d + 4));
+		int count = *(int*)((IntPtr)d + 24);
+		while (count-- != 0)
+		{
+			oq* ptr2 = (oq*)(*(int*)bucket);
+			bucket = (oq**)((IntPtr)bucket + 4);
+			while (ptr2 != end)
+			{
+				oq* ptr3 = (oq*)(*(int*)ptr2);
+				ovp(a, ptr2);
+				ptr2 = ptr3;
+			}
+		}
+		psv(d);
+	}
+
+	internal unsafe static op* ovm(QHashData.Node* node)
+	{
+		op* ptr = (op*)node;
+		return ptr;
+	}
+
+	internal unsafe static oq* ovn(QHashData.Node* node)
+	{
+		oq* ptr = (oq*)node;
+		return ptr;
+	}
+
+	internal unsafe static void ovo(ok* a, op* node)
+	{
+		ovq(node, 0u);
+		pst((QHashData*)(*(int*)a), node);
+	}
+
+	internal unsafe static void ovp(om* a, oq* node)
+	{
+		ovr(node, 0u);
+		pst((QHashData*)(*(int*)a), node);
+	}
+
+	internal unsafe static void* ovq(op* a, uint b)
+	{
+		ovs(a);
+		if ((b & 1u) != 0u)
+		{
+			delete(a);
+		}
+		return a;
+	}
+
+	internal unsafe static void* ovr(oq* a, uint b)
+	{
+		ovt(a);
+		if ((b & 1u) != 0u)
+		{
+			delete(a);
+		}
+		return a;
+	}
+
+	internal unsafe static void ovs(op* a)
+	{
+		pqf((QString*)((IntPtr)a + 8));
+	}
+
+	internal unsafe static void ovt(oq* a)
+	{
+		pqf((QString*)((IntPtr)a + 8));
+	}
+
+	internal unsafe static QStringList* ono(QStringList* a)
+	{
+		ooc((ev*)a);
+		return a;
+	}
+
+	/// <summary>
+	/// Runs the calculation steps in order. The flag at offset 56 is cleared first and is checked
+	/// again after each later step, so a step that sets it stops everything after it, including the
+	/// final plc and pld calls.
+	/// </summary>
+	internal unsafe static void ovx(calculate* a)
+	{
+		*(sbyte*)((IntPtr)a + 56) = 0;
+		owx(*(int*)((IntPtr)a + 20));
+		owu(*(int*)((IntPtr)a + 8));
+		owy(*(int*)((IntPtr)a + 24));
+		owy(*(int*)((IntPtr)a + 28));
+		owc(a);
+		// Checked again after every step because owc, ovy and ovz may each set the flag.
+		if (*(sbyte*)((IntPtr)a + 56) == 0)
+		{
+			ovy(a);
+		}
+		if (*(sbyte*)((IntPtr)a + 56) == 0)
+		{
+			ovz(a);
+		}
+		if (*(sbyte*)((IntPtr)a + 56) == 0)
+		{
+			plc(a, true);
+			pld(a);
+		}
+	}
+
+	internal unsafe static void owc(calculate* a)
+	{
+		ouh(a);
+	}
+
+	/// <summary>
+	/// Smaller of two values. When either value is NaN the comparison is false and two is returned.
+	/// </summary>
+	internal unsafe static double owe(calculate* a, double one, double two)
+	{
+		double result;
+		if (one < two)
+		{
+			result = one;
+		}
+		else
+		{
+			result = two;
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Larger of two values. With NaN the comparison is false and two is returned.
+	/// </summary>
+	internal unsafe static double owf(calculate* a, double one, double two)
+	{
+		double result;
+		if (one > two)
+		{
+			result = one;
+		}
+		else
+		{
+			result = two;
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Base-2 logarithm by change of base, so 8 gives 3. Zero gives negative infinity and a
+	/// negative input gives NaN.
+	/// </summary>
+	internal unsafe static double owm(calculate* a, double input)
+	{
+		double result = Math.Log(input) / Math.Log(2.0);
+		return result;
+	}
+
+	/// <summary>
+	/// Wraps an angle toward 0..360. A negative input gets one added turn only, so -30 gives 330
+	/// but -400 gives -40, which the uint cast turns into a huge value. Inputs above 360 use the
+	/// remainder, so 370 gives 10 and 720 gives 0; exactly 360 is returned unchanged.
+	/// </summary>
+	internal unsafe static uint owq(calculate* a, int rawAngle)
+	{
+		uint result3;
+		if (rawAngle < 0)
+		{
+			result3 = (uint)(rawAngle + 360);
+		}
+		else
+		{
+			uint result2;
+			if (rawAngle > 360)
+			{
+				result2 = (uint)(rawAngle % 360);
+			}
+			else
+			{
+				result2 = (uint)rawAngle;
+			}
+			result3 = result2;
+		}
+		return result3;
+	}
+
+	internal unsafe static void owz(rq* a)
+	{
+		if (prx((QBasicAtomicInt*)(*(int*)a), 1))
+		{
+			oxf(a);
+		}
+	}
+
+	internal unsafe static void oxa(ok* a)
+	{
+		if (!pqb((QBasicAtomicInt*)(*(int*)a + 8)))
+		{
+			ovi(a, (QHashData*)(*(int*)a));
+		}
+	}
+
+	internal unsafe static void oxb(om* a)
+	{
+		if (!pqb((QBasicAtomicInt*)(*(int*)a + 8)))
+		{
+			ovk(a, (QHashData*)(*(int*)a));
+		}
+	}
+
+	internal unsafe static void oxd(rq* a)
+	{
+		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
+		{
+			oxj(a, (QListData.Data*)(*(int*)a));
+		}
+	}
+
+	internal unsafe static void oxf(rq* a)
+	{
+		QListData.Data* pData = null;
+		rq.Node* pFrom = (rq.Node*)pqg((QListData*)a);
+		pData = prl((QListData*)a);
+		oxk(a, (rq.Node*)pqg((QListData*)a), (rq.Node*)pqh((QListData*)a), pFrom);
+		if (!pqb((QBasicAtomicInt*)pData))
+		{
+			oxj(a, pData);
+		}
+	}
+
+	internal unsafe static void oxg(rq* a, rq.Node* n, int* t)
+	{
+		*(int*)n = *(int*)t;
+	}
+
+	internal unsafe static void oxj(rq* a, QListData.Data* d)
+	{
+		oxl(a, (rq.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (rq.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		if (ppz((QBasicAtomicInt*)d, 0))
+		{
+			qFree(d);
+		}
+	}
+
+	internal unsafe static void oxk(rq* a, rq.Node* from, rq.Node* to, rq.Node* src)
+	{
+	}
+
+	internal unsafe static void oxl(rq* a, rq.Node* from, rq.Node* to)
+	{
+	}
+
+	internal unsafe static QStringList* oxo(QStringList* a, QString* str)
+	{
+		ouj((ev*)a, str);
+		QStringList* result = a;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool oxv(combinePage* a, QObject* @object, QEvent* @event)
+	{
+		bool result;
+		if (psf(@event) == QEvent.Type.Wheel)
+		{
+			result = true;
+		}
+		else
+		{
+			result = false;
+		}
+		return result;
+	}
+
+	internal unsafe static void oyb(rw* a)
+	{
+		opa((QStringList*)a);
+	}
+
+	/// <summary>
+	/// Enables or disables both dependent controls together, following the state of the controlling
+	/// widget, and then refreshes the page.
+	/// </summary>
+	internal unsafe static void oyg(combinePage* a, int b)
+	{
+		if (pxc(*(int*)((IntPtr)a + 28 + 88)))
+		{
+			psm(*(int*)((IntPtr)a + 28 + 96), true);
+			psm(*(int*)((IntPtr)a + 28 + 100), true);
+		}
+		else
+		{
+			psm(*(int*)((IntPtr)a + 28 + 96), false);
+			psm(*(int*)((IntPtr)a + 28 + 100), false);
+		}
+		pli(a);
+	}
+
+	internal unsafe static eu* oon(eu* a, QIODevice.OpenModeFlag f)
+	{
+		*(int*)a = (int)f;
+		return a;
+	}
+
+	internal unsafe static ku* ora(ku* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	/// <summary>
+	/// Foreach control step: the counter at offset 4 is raised on every call, so true comes back
+	/// only on the first call after a reset and only while the current iterator is not equal to the
+	/// end iterator.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool oyi(rw* a)
+	{
+		int num = *(int*)((IntPtr)a + 4);
+		*(int*)((IntPtr)a + 4) = *(int*)((IntPtr)a + 4) + 1;
+		int result;
+		if (num == 0 && oyl((ev.const_iterator*)((IntPtr)a + 8), (ev.const_iterator*)((IntPtr)a + 12)))
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result != 0;
+	}
+
+	internal unsafe static QString* oyj(ev.const_iterator* a)
+	{
+		QString* result = oym(*(int*)a);
+		return result;
+	}
+
+	/// <summary>
+	/// Moves forward one 4-byte node pointer.
+	/// </summary>
+	internal unsafe static ev.const_iterator* oyk(ev.const_iterator* a)
+	{
+		*(int*)a = *(int*)a + 4;
+		ev.const_iterator* result = a;
+		return result;
+	}
+
+	internal unsafe static eu* oon(eu* a, void** b)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool oyl(ev.const_iterator* a, ev.const_iterator* o)
+	{
+		int result;
+		if (*(int*)a != *(int*)o)
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result != 0;
+	}
+
+	internal unsafe static QStringList* oyo(QStringList* a)
+	{
+		QStringList* result = default(QStringList*);
+		return result;
+	}
+
+	internal unsafe static rw* oyp(QForeachContainerBase* @base, QStringList* __unnamed001)
+	{
+		rw* ptr = (rw*)@base;
+		return ptr;
+	}
+
+	internal unsafe static ev.const_iterator* oyr(ev* a, ev.const_iterator* b)
+	{
+		oyt(b, (ev.Node*)pqg((QListData*)a));
+		ev.const_iterator* result = b;
+		return result;
+	}
+
+	internal unsafe static ev.const_iterator* oys(ev* a, ev.const_iterator* b)
+	{
+		oyt(b, (ev.Node*)pqh((QListData*)a));
+		ev.const_iterator* result = b;
+		return result;
+	}
+
+	internal unsafe static ev.const_iterator* oyt(ev.const_iterator* a, ev.Node* n)
+	{
+		*(int*)a = (int)n;
+		return a;
+	}
+}
