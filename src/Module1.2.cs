@@ -82,11 +82,11 @@ internal partial class Module1 {
     }
     internal static unsafe QString* pbl(jo.const_iterator* a) {
         // The node's key QString is read at offset 8, and pbm reads the value at offset 12.
-        QString* b = (QString*)((nint)osn(*(int*)a) + 8);
+        QString* b = (QString*)((nint)osn((QHashData.Node*)(*(int*)a)) + 8);
         return b;
     }
     internal static unsafe QString* pbm(jo.const_iterator* a) {
-        QString* b = (QString*)((nint)osn(*(int*)a) + 12);
+        QString* b = (QString*)((nint)osn((QHashData.Node*)(*(int*)a)) + 12);
         return b;
     }
     [return: MarshalAs(UnmanagedType.U1)]
@@ -242,7 +242,7 @@ internal partial class Module1 {
     internal static unsafe void pdt(jm* a) {
         // Detaching runs only when prx on the data with 1 returns true. Otherwise the list is left
         // as it is.
-        if (prx(*(int*)a, 1)) {
+        if (prx((QBasicAtomicInt*)(*(int*)a), 1)) {
             pdu(a);
         }
     }
@@ -295,12 +295,12 @@ internal partial class Module1 {
     }
     internal static unsafe QSize* peh(LineNumberArea* a, QSize* b) {
         // The width comes from phz on the editor at +20. The height is 0.
-        qci(b, phz(*(int*)((nint)a + 20)), 0);
+        qci(b, phz((CodeEditor*)(*(int*)((nint)a + 20))), 0);
         QSize* c = b;
         return c;
     }
     internal static unsafe void pei(LineNumberArea* a, QPaintEvent* @event) {
-        pig(*(int*)((nint)a + 20), @event);
+        pig((CodeEditor*)(*(int*)((nint)a + 20)), @event);
     }
     internal static unsafe void pek(LineNumberArea* a) {
         pqu((QWidget*)a);
@@ -450,7 +450,7 @@ internal partial class Module1 {
         }
     }
     internal static unsafe void piu(aax* a) {
-        if (prx(*(int*)a, 1)) {
+        if (prx((QBasicAtomicInt*)(*(int*)a), 1)) {
             piv(a);
         }
     }
@@ -767,7 +767,7 @@ internal partial class Module1 {
         // The handle starts with a null target. ppa later sets a message string on it, and poz
         // must free it exactly once.
         nint b = (nint)GCHandle.Alloc((object)null);
-        *(void**)a = b.ToPointer();
+        *(void**)a = ((IntPtr)b).ToPointer();
         return a;
     }
     [DebuggerStepThrough]
@@ -876,7 +876,7 @@ internal partial class Module1 {
     }
     [DebuggerStepThrough]
     internal static unsafe ValueType ppi() {
-        if (omk != null) {
+        if (omk != 0) {
             nint a = new IntPtr(omk);
             return (ValueType)GCHandle.FromIntPtr(a);
         }

@@ -862,12 +862,12 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Rounds half up by adding 0.5 and truncating toward zero: 2.5 gives 3, but -2.5 gives -2 and
-	/// not -3.
+	/// Rounds half up by adding 0.5 and rounding down: 2.5 gives 3, -2.7 gives -3, and -2.5 gives
+	/// -2.
 	/// </summary>
 	internal unsafe static int otu(answerHandler* a, float value)
 	{
-		int result = (int)(value + 0.5);
+		int result = (int)Math.Floor(value + 0.5);
 		return result;
 	}
 
@@ -1228,16 +1228,16 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Wraps an angle toward 0..360. A negative input gets one added turn only, so -30 gives 330
-	/// but -400 gives -40, which the uint cast turns into a huge value. Inputs above 360 use the
-	/// remainder, so 370 gives 10 and 720 gives 0; exactly 360 is returned unchanged.
+	/// Wraps an angle toward 0..360. A negative input is wrapped by its remainder, so -30 gives 330
+	/// and -400 gives 320. Inputs above 360 use the remainder, so 370 gives 10 and 720 gives 0;
+	/// exactly 360 is returned unchanged.
 	/// </summary>
 	internal unsafe static uint owq(calculate* a, int rawAngle)
 	{
 		uint result3;
 		if (rawAngle < 0)
 		{
-			result3 = (uint)(rawAngle + 360);
+			result3 = (uint)((rawAngle % 360 + 360) % 360);
 		}
 		else
 		{
@@ -1403,7 +1403,7 @@ internal partial class Module1
 
 	internal unsafe static QString* oyj(ev.const_iterator* a)
 	{
-		QString* result = oym(*(int*)a);
+		QString* result = oym((ev.Node*)(*(int*)a));
 		return result;
 	}
 

@@ -1,0 +1,77 @@
+using System;
+using System.Globalization;
+
+// The start: loads the module as its host does (pov, pou), then does what the rest of the
+// program does first, printing what comes back at each step. Numbers among the arguments are
+// the calculation's three inputs.
+internal static unsafe class Program {
+    static void Main(string[] args) {
+        j.LanguageSupport support;
+        Module1.pov(&support);
+        Module1.pou(&support);
+        Console.WriteLine("module started: " + (Module1.olh == 1) + ", resource trees registered: " + Module1.qtResources.Count);
+
+        QStringList list;
+        Module1.ono(&list);
+        foreach (string arg in args) {
+            QString text;
+            Module1.oxo(&list, Module1.qStringFromText(&text, arg));
+            Module1.pqf(&text);
+        }
+        Console.WriteLine("string list of " + Module1.pba((ev*)&list) + ":");
+        rw each;
+        Module1.ono((QStringList*)&each, &list);
+        *(int*)((nint)(&each) + 4) = 0;
+        Module1.oyr((ev*)&each, (ev.const_iterator*)((nint)(&each) + 8));
+        Module1.oys((ev*)&each, (ev.const_iterator*)((nint)(&each) + 12));
+        for (; Module1.oyi(&each); Module1.oyk((ev.const_iterator*)((nint)(&each) + 8))) {
+            Console.WriteLine("  " + Module1.qStringText(Module1.oyj((ev.const_iterator*)((nint)(&each) + 8))));
+            *(int*)((nint)(&each) + 4) -= 1;
+        }
+        Module1.oyb(&each);
+        Module1.opa(&list);
+
+        MultiPageWidget* pages = (MultiPageWidget*)Module1.qtNew(32);
+        *(int*)((nint)pages + 20) = (int)Module1.qtNew(20);
+        *(int*)((nint)pages + 24) = (int)Module1.qtNew(20);
+        Module1.qConnect(pages, 0, argv => Console.WriteLine("  signal currentIndexChanged(" + *(int*)argv[1] + ")"));
+        Module1.qConnect(pages, 1, argv => Console.WriteLine("  signal pageTitleChanged(" + Module1.qStringText((QString*)argv[1]) + ")"));
+        foreach (string title in new[] { "Welcome", "Details" }) {
+            QWidget* page = (QWidget*)Module1.qtNew(20);
+            QString text;
+            Module1.pqw(page, Module1.qStringFromText(&text, title));
+            Module1.pqf(&text);
+            Module1.pcd(pages, page);
+        }
+        Console.WriteLine("multi-page widget: " + Module1.pcf(pages) + " pages, current " + Module1.pcg(pages));
+        Module1.pci(pages, 1);
+        QString renamed;
+        Module1.pcl(pages, Module1.qStringFromText(&renamed, "Options"));
+        Module1.pqf(&renamed);
+        Console.WriteLine("  current " + Module1.pcg(pages) + ", titles: "
+            + string.Join(", ", Module1.qtObject((void*)*(int*)((nint)pages + 24)).Items));
+        Module1.pcc(pages);
+
+        calculate* calc = (calculate*)Module1.qtNew(60);
+        foreach (int offset in new[] { 8, 20, 24, 28 }) {
+            *(int*)((nint)calc + offset) = (int)Module1.qtNew(20);
+        }
+        double[] inputs = { double.NaN, double.NaN, double.NaN };
+        int n = 0;
+        foreach (string arg in args) {
+            if (n < 3 && double.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out double value)) {
+                inputs[n++] = value;
+            }
+        }
+        for (int i = 0; i < 3; i++) {
+            *(double*)((nint)calc + 32 + i * 8) = inputs[i];
+        }
+        Module1.qConnect(calc, 0, argv => Console.WriteLine("  signal result(" + *(bool*)argv[1] + ")"));
+        Module1.qConnect(calc, 1, argv => Console.WriteLine("  signal finished()"));
+        Console.WriteLine("calculation on " + string.Join(", ", inputs) + ":");
+        Module1.ovx(calc);
+        Console.WriteLine("  error: " + (*(sbyte*)((nint)calc + 56) != 0));
+        Module1.pum((QObject*)calc);
+        Module1.pox(&support);
+    }
+}

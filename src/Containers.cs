@@ -1,0 +1,115 @@
+using System;
+
+// The module's own container code: list and hash template members the two pieces call.
+internal partial class Module1 {
+    internal static unsafe void ooc(ev* a) {
+        // An empty list shares the library's empty block.
+        *(QListData.Data**)a = qListSharedNull();
+        qAtomicRef(*(QBasicAtomicInt**)a);
+    }
+    internal static unsafe void ooc(ev* a, ev* l) {
+        *(int*)a = *(int*)l;
+        qAtomicRef(*(QBasicAtomicInt**)a);
+    }
+    internal static unsafe void ouj(ev* a, QString* t) {
+        oup(a);
+        pqc((QString*)qListGrow((QListData*)a, 1), t);
+    }
+    internal static unsafe void oxc(ev* a, ev* l) {
+        oup(a);
+        int b = pba(l);
+        ev.Node* c = (ev.Node*)qListGrow((QListData*)a, b);
+        oov(a, c, (ev.Node*)pqh((QListData*)a), (ev.Node*)pqg((QListData*)l));
+    }
+    internal static unsafe void oov(ev* a, ev.Node* from, ev.Node* to, ev.Node* src) {
+        while ((nint)from != (nint)to) {
+            pqc((QString*)from, (QString*)src);
+            from = (ev.Node*)((nint)from + 4);
+            src = (ev.Node*)((nint)src + 4);
+        }
+    }
+    internal static unsafe void pdx(jm* a, jm.Node* from, jm.Node* to, jm.Node* src) {
+        // Each node gets its own heap copy: six QStrings at 0 to 20, the QPixmap at 24 and the
+        // QString at 36.
+        while ((nint)from != (nint)to) {
+            questionData* b = (questionData*)@new(40u);
+            questionData* c = *(questionData**)src;
+            for (int d = 0; d <= 20; d += 4) {
+                pqc((QString*)((nint)b + d), (QString*)((nint)c + d));
+            }
+            qPixmapCopy((QPixmap*)((nint)b + 24), (QPixmap*)((nint)c + 24));
+            pqc((QString*)((nint)b + 36), (QString*)((nint)c + 36));
+            *(questionData**)from = b;
+            from = (jm.Node*)((nint)from + 4);
+            src = (jm.Node*)((nint)src + 4);
+        }
+    }
+    internal static unsafe void pja(aax* a, aax.Node* from, aax.Node* to, aax.Node* src) {
+        while ((nint)from != (nint)to) {
+            QTextEdit.ExtraSelection* b = (QTextEdit.ExtraSelection*)@new(12u);
+            QTextEdit.ExtraSelection* c = *(QTextEdit.ExtraSelection**)src;
+            qTextCursorCopy((QTextCursor*)b, (QTextCursor*)c);
+            qTextCharFormatCopy((QTextCharFormat*)((nint)b + 4), (QTextCharFormat*)((nint)c + 4));
+            *(QTextEdit.ExtraSelection**)from = b;
+            from = (aax.Node*)((nint)from + 4);
+            src = (aax.Node*)((nint)src + 4);
+        }
+    }
+    internal static unsafe QString* oym(ev.Node* a) {
+        return (QString*)a;
+    }
+    internal static unsafe customLineEdit** oru(ln.Node* a) {
+        return (customLineEdit**)a;
+    }
+    internal static unsafe int* pbx(rq.Node* a) {
+        return (int*)a;
+    }
+    /// <summary>
+    /// An unshared copy of the hash data d: every node with its hash and key at +8, and for
+    /// 16-byte nodes the value at +12.
+    /// </summary>
+    static unsafe QHashData* hashCopy(int d, int nodeSize) {
+        QHashData* a = qHashCreate();
+        for (QHashData.Node* b = pzj(d); (int)b != d; b = qHashNextNode(b)) {
+            QHashData.Node* c = qHashAddNode(a, *(uint*)((nint)b + 4), nodeSize);
+            pqc((QString*)((nint)c + 8), (QString*)((nint)b + 8));
+            if (nodeSize == 16) {
+                pqc((QString*)((nint)c + 12), (QString*)((nint)b + 12));
+            }
+        }
+        return a;
+    }
+    internal static unsafe void osb(jo* a) {
+        QHashData* b = hashCopy(*(int*)a, 16);
+        otx(a);
+        *(QHashData**)a = b;
+    }
+    internal static unsafe void ouw(ok* a) {
+        QHashData* b = hashCopy(*(int*)a, 12);
+        oxa(a);
+        *(QHashData**)a = b;
+    }
+    internal static unsafe void ouz(om* a) {
+        QHashData* b = hashCopy(*(int*)a, 12);
+        oxb(a);
+        *(QHashData**)a = b;
+    }
+    internal static unsafe void osr(lt* a) {
+        pqf((QString*)((nint)a + 12));
+        pqf((QString*)((nint)a + 8));
+    }
+    internal static unsafe void oph(questionData* a) {
+        pqf((QString*)((nint)a + 36));
+        qPixmapDestroy((QPixmap*)((nint)a + 24));
+        for (int b = 20; b >= 0; b -= 4) {
+            pqf((QString*)((nint)a + b));
+        }
+    }
+    internal static unsafe void pif(QTextEdit.ExtraSelection* a) {
+        qTextCharFormatDestroy((QTextCharFormat*)((nint)a + 4));
+        qTextCursorDestroy((QTextCursor*)a);
+    }
+    internal static unsafe void ppe(std._Fac_node* a) {
+        facetRelease(*(std.locale.facet**)((nint)a + 4));
+    }
+}

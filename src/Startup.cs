@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+using System.Runtime.InteropServices;
+
+// The module's start-up and exit state and the members its start-up and exit code call.
+internal partial class Module1 {
+    internal static int okr, okx, olh, ols, oml;
+    internal static bool olc, olp, olq, olr, oma;
+    internal static j.Progress.State olk, olf, oln, ola;
+    internal static unsafe std._Fac_node* omg;
+    internal static int omk;
+    internal static uint omh, __exit_list_size_app_domain;
+    // The exit lists' encoded begin and end pointers (delegate*<void>* in the module): held as
+    // void*, since Mono 6.8 cannot lay out a static field of that type.
+    internal static unsafe void* omi, omj, __onexitbegin_app_domain, __onexitend_app_domain;
+    internal static uint __native_dllmain_reason = uint.MaxValue, __native_vcclrit_reason = uint.MaxValue;
+    internal static __enative_startup_state __native_startup_state;
+
+    internal static unsafe void pon(j.LanguageSupport* a) {
+        poi(a);
+        if (pnv()) {
+            ppa((agg*)a, "The C++ module failed to load during native initialization.\n");
+            if (__native_startup_state == __enative_startup_state.__initializing) {
+                throw new InvalidOperationException("Native initialization is already in progress.");
+            }
+            __native_startup_state = __enative_startup_state.__initializing;
+            _initatexit_m();
+            pnk();
+            olp = true;
+            oma = true;
+            __native_startup_state = __enative_startup_state.__initialized;
+        }
+        if (pnw()) {
+            ppa((agg*)a, "The C++ module failed to load during appdomain initialization.\n");
+            _initatexit_app_domain();
+            olr = true;
+        }
+        pom(a);
+        olh = 1;
+    }
+    internal static unsafe void pnz() {
+        pnu(null);
+    }
+    internal static unsafe void poq() {
+        pop(null);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool pnv() {
+        return __native_startup_state != __enative_startup_state.__initialized;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool pnw() {
+        return !olr;
+    }
+    internal static void ppk(object value) {
+        omk = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToInt32();
+    }
+    internal static object ppl() {
+        return omk == 0 ? null : GCHandle.FromIntPtr(new IntPtr(omk)).Target;
+    }
+    internal static void ppm() {
+        if (omk != 0) {
+            GCHandle.FromIntPtr(new IntPtr(omk)).Free();
+            omk = 0;
+        }
+    }
+    internal static unsafe int _atexit_m_appdomain(delegate*<void> pf) {
+        // The list holds encoded pointers and grows to twice its size when full.
+        bool a = pps();
+        try {
+            if (__onexitbegin_app_domain == null) {
+                return -1;
+            }
+            void** b = (void**)_decode_pointer(__onexitbegin_app_domain);
+            void** c = (void**)_decode_pointer(__onexitend_app_domain);
+            uint d = (uint)(c - b);
+            if (d == __exit_list_size_app_domain) {
+                try {
+                    b = (void**)Marshal.ReAllocHGlobal((IntPtr)b, (IntPtr)(d * 2 * 4));
+                } catch (OutOfMemoryException) {
+                    return -1;
+                }
+                c = b + d;
+                __exit_list_size_app_domain = d * 2;
+                __onexitbegin_app_domain = _encode_pointer(b);
+            }
+            *c = _encode_pointer(pf);
+            __onexitend_app_domain = _encode_pointer(c + 1);
+            return 0;
+        } finally {
+            if (a) {
+                ppt();
+            }
+        }
+    }
+    /// <summary>
+    /// Runs an exit list newest first, each entry decoded, then frees it. The list is taken
+    /// before it runs, so it runs once.
+    /// </summary>
+    static unsafe void runExitList(ref void* begin, ref void* end) {
+        if (begin == null) {
+            return;
+        }
+        void** a = (void**)_decode_pointer(begin);
+        void** b = (void**)_decode_pointer(end);
+        begin = null;
+        end = null;
+        while (b != a) {
+            b--;
+            ((delegate*<void>)_decode_pointer(*b))();
+        }
+        Marshal.FreeHGlobal((IntPtr)a);
+    }
+    internal static unsafe void _app_exit_callback() {
+        runExitList(ref __onexitbegin_app_domain, ref __onexitend_app_domain);
+        __exit_list_size_app_domain = 0;
+    }
+    internal static unsafe void _exit_callback() {
+        runExitList(ref omi, ref omj);
+        omh = 0;
+    }
+    internal static void qhg(string message, Exception innerException) {
+        throw new Exception(message, innerException);
+    }
+    internal static void qhi(Exception innerException, Exception nestedException) {
+        throw new AggregateException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n",
+            new[] { innerException, nestedException }.Where(e => e != null));
+    }
+    internal static void qhj(EventHandler handler) {
+        AppDomain.CurrentDomain.DomainUnload += handler;
+        AppDomain.CurrentDomain.ProcessExit += handler;
+    }
+}

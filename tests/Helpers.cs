@@ -1,0 +1,92 @@
+using Xunit;
+using static Module1;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+internal static unsafe class H {
+    // A list block whose items are the given 4-byte slots.
+    internal static void* List(params int[] slots) {
+        ev* a = (ev*)@new(4);
+        ooc(a);
+        oup(a);
+        void** b = qListGrow((QListData*)a, slots.Length);
+        for (int i = 0; i < slots.Length; i++) {
+            b[i] = (void*)slots[i];
+        }
+        return a;
+    }
+    internal static ev* Strings(params string[] items) {
+        ev* a = (ev*)@new(4);
+        ooc(a);
+        foreach (string item in items) {
+            QString b;
+            oxo((QStringList*)a, qStringFromText(&b, item));
+            pqf(&b);
+        }
+        return a;
+    }
+    internal static string Texts(ev* a) {
+        string b = "";
+        for (int i = 0; i < pba(a); i++) {
+            b += (i > 0 ? "," : "") + qStringText(pbt(a, i));
+        }
+        return b;
+    }
+    internal static QString* Str(string text) {
+        return qStringFromText((QString*)@new(4), text);
+    }
+    // A jo hash holding key=value pairs.
+    internal static jo* Hash(params string[] pairs) {
+        jo* a = (jo*)@new(4);
+        *(QHashData**)a = qHashCreate();
+        for (int i = 0; i < pairs.Length; i += 2) {
+            QString* key = Str(pairs[i]);
+            QHashData.Node* b = qHashAddNode(*(QHashData**)a, qHash(key), 16);
+            osg((lu*)b, key);
+            pqc((QString*)((nint)b + 12), Str(pairs[i + 1]));
+        }
+        return a;
+    }
+    internal static string HashTexts(int data) {
+        string a = "";
+        for (QHashData.Node* b = pzj(data); (int)b != data; b = qHashNextNode(b)) {
+            a += qStringText((QString*)((nint)b + 8)) + (*(int*)((nint)b + 12) != 0 ? "=" + qStringText((QString*)((nint)b + 12)) : "") + ";";
+        }
+        return a;
+    }
+    // A widget or object block with fresh widgets at the given offsets.
+    internal static T* With<T>(int size, params int[] offsets) where T : unmanaged {
+        byte* a = (byte*)qtNew((uint)size);
+        foreach (int offset in offsets) {
+            *(int*)(a + offset) = (int)qtNew(20);
+        }
+        return (T*)a;
+    }
+    internal static QtObject At(void* a, int offset) {
+        return qtObject((void*)*(int*)((nint)a + offset));
+    }
+    internal sealed class Seen {
+        internal int Count, Arg;
+    }
+    // Counts the signal's emissions and keeps the first 4 bytes of its last argument.
+    internal static Seen Watch(void* sender, int signal) {
+        Seen a = new Seen();
+        qConnect(sender, signal, argv => {
+            a.Count++;
+            a.Arg = argv == null ? 0 : *(int*)argv[1];
+        });
+        return a;
+    }
+    // Starts the module afresh, as its load does.
+    internal static j.LanguageSupport* Start() {
+        _app_exit_callback();
+        poq();
+        poa();
+        pob();
+        ols = 0;
+        j.LanguageSupport* a = (j.LanguageSupport*)@new(4);
+        pov(a);
+        pou(a);
+        return a;
+    }
+}

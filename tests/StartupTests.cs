@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Threading;
+using Xunit;
+using static Module1;
+
+public unsafe class StartupTests {
+    static readonly List<int> ran = new List<int>();
+    static int destroyed;
+    static void First() => ran.Add(1);
+    static void Second() => ran.Add(2);
+    static void Destroy(std.locale.facet* a) {
+        destroyed++;
+        delete(a);
+    }
+
+    [Fact]
+    public void StartUpRunsEveryStageAndUnloadRunsTheExitListsOnce() {
+        j.LanguageSupport* a = H.Start();
+        Assert.Equal(1, olh);
+        Assert.Equal(1, ols);
+        Assert.True(olp && oma && olr);
+        Assert.Equal(__enative_startup_state.__initialized, __native_startup_state);
+        Assert.Equal(1, okr);
+        Assert.False(pnx());
+        ran.Clear();
+        Assert.Equal(0, _atexit_m_appdomain(&First));
+        por(null, EventArgs.Empty);
+        por(null, EventArgs.Empty);
+        Assert.Equal(new[] { 1 }, ran);
+        Assert.Equal(0, ols);
+        Assert.Equal(__enative_startup_state.__uninitialized, __native_startup_state);
+        Assert.True(pnx());
+        pox(a);
+    }
+
+    [Fact]
+    public void AFailingStageThrowsItsMessageAndTakesTheCountBack() {
+        H.Start();
+        poq();
+        ols = 0;
+        __native_startup_state = __enative_startup_state.__initializing;
+        j.LanguageSupport* a = (j.LanguageSupport*)@new(4);
+        pov(a);
+        Exception e = Assert.Throws<Exception>(() => pou(a));
+        Assert.Equal("The C++ module failed to load during native initialization.\n", e.Message);
+        Assert.IsType<InvalidOperationException>(e.InnerException);
+        Assert.Equal(0, ols);
+        Assert.False(olr);
+        __native_startup_state = __enative_startup_state.__uninitialized;
+    }
+
+    [Fact]
+    public void EntryReasonsDecideWhatStartUpReports() {
+        Assert.True(pnt());
+        __native_dllmain_reason = 1;
+        Assert.True(pnp() && pnq() && !pnr());
+        Assert.False(pnt());
+        __native_dllmain_reason = 2;
+        Assert.True(pnt());
+        __native_vcclrit_reason = 0;
+        Assert.True(pns() && pnt());
+        __native_dllmain_reason = __native_vcclrit_reason = uint.MaxValue;
+        olh = 1;
+        olk = (j.Progress.State)2;
+        poa();
+        pod();
+        Assert.Equal(0, olh);
+        Assert.Equal(j.Progress.State.NoneRequested, olk);
+    }
+
+    [Fact]
+    public void ExitListsGrowWhenFullAndRunNewestFirstOnce() {
+        H.Start();
+        ran.Clear();
+        Assert.Equal(0, _atexit_m_appdomain(&First));
+        for (int i = 0; i < 32; i++) {
+            _AtModuleExit_m(&Second);
+        }
+        Assert.Equal(64u, __exit_list_size_app_domain);
+        _app_exit_callback();
+        _app_exit_callback();
+        Assert.Equal(33, ran.Count);
+        Assert.Equal(1, ran[32]);
+        Assert.Equal(-1, _atexit_m_appdomain(&First));
+    }
+
+    [Fact]
+    public void TheLockObjectLivesWhileItHasUsers() {
+        ppm();
+        oml = 0;
+        Assert.Null(ppi());
+        Assert.False(pps());
+        Assert.True(ppu());
+        object a = ppl();
+        Assert.True(pps());
+        Assert.True(Monitor.IsEntered(a));
+        Assert.True(ppt());
+        ppo();
+        Assert.Same(a, ppl());
+        ppp();
+        Assert.True(ppn());
+        ppv();
+        Assert.False(ppn());
+        ppj("kept");
+        Assert.Equal("kept", ((GCHandle)ppi()).Target);
+        ppm();
+    }
+
+    [Fact]
+    public void FacetsAreTidiedOnceAtExitAndEachReleased() {
+        H.Start();
+        omg = null;
+        void* before = __onexitend_app_domain;
+        std.locale.facet* f = (std.locale.facet*)@new(8), g = (std.locale.facet*)@new(8);
+        *(void**)f = *(void**)g = (delegate*<std.locale.facet*, void>)&Destroy;
+        *(int*)((nint)f + 4) = 1;
+        *(int*)((nint)g + 4) = 2;
+        ppg(f);
+        void* registered = __onexitend_app_domain;
+        ppg(g);
+        Assert.True(before != registered && registered == __onexitend_app_domain);
+        destroyed = 0;
+        _app_exit_callback();
+        Assert.True(omg == null);
+        Assert.Equal(1, destroyed);
+        Assert.Equal(1, *(int*)((nint)g + 4));
+    }
+
+    [Fact]
+    public void TheResourceTreeIsRegisteredUntilCleanUp() {
+        qtResources.Clear();
+        pnk();
+        Assert.Equal(1, okr);
+        Assert.Single(qtResources);
+        qCleanupResources_mcewizard__dest_class__ a;
+        pnn(pnm(&a));
+        Assert.Empty(qtResources);
+    }
+}
