@@ -32,18 +32,17 @@ internal static unsafe class H {
         }
         return b;
     }
-    internal static QString* Str(string text) {
-        return qStringFromText((QString*)@new(4), text);
-    }
     // A jo hash holding key=value pairs.
     internal static jo* Hash(params string[] pairs) {
         jo* a = (jo*)@new(4);
         *(QHashData**)a = qHashCreate();
         for (int i = 0; i < pairs.Length; i += 2) {
-            QString* key = Str(pairs[i]);
-            QHashData.Node* b = qHashAddNode(*(QHashData**)a, qHash(key), 16);
-            osg((lu*)b, key);
-            pqc((QString*)((nint)b + 12), Str(pairs[i + 1]));
+            QString key;
+            qStringFromText(&key, pairs[i]);
+            QHashData.Node* b = qHashAddNode(*(QHashData**)a, qHash(&key), 16);
+            osg((lu*)b, &key);
+            qStringFromText((QString*)((nint)b + 12), pairs[i + 1]);
+            pqf(&key);
         }
         return a;
     }

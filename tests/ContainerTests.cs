@@ -1,0 +1,220 @@
+using Xunit;
+using static Module1;
+
+public unsafe class ContainerTests {
+    static void* Share(void* list, int refOffset) {
+        int* a = (int*)@new(4);
+        *a = *(int*)list;
+        qAtomicRef((QBasicAtomicInt*)(*a + refOffset));
+        return a;
+    }
+
+    [Fact]
+    public void StringListCopiesShareUntilWrittenAndFreeOnce() {
+        int baseline = liveBlocks;
+        ev* a = H.Strings("x", "y");
+        QStringList* b = (QStringList*)@new(4);
+        ono(b, (QStringList*)a);
+        Assert.Equal(*(int*)a, *(int*)b);
+        QString z;
+        oxo(b, qStringFromText(&z, "z"));
+        pqf(&z);
+        Assert.NotEqual(*(int*)a, *(int*)b);
+        Assert.Equal("x,y", H.Texts(a));
+        ozq((QStringList*)a, b);
+        Assert.Equal("x,y,x,y,z", H.Texts(a));
+        Assert.Equal(3, pbb((ev*)b));
+        opa((QStringList*)a);
+        opa(b);
+        delete(a);
+        delete(b);
+        Assert.Equal(baseline, liveBlocks);
+    }
+
+    [Fact]
+    public void ForeachWalksItsOwnCopyAndStopsOnBreak() {
+        ev* a = H.Strings("a", "b", "c");
+        Assert.True(oyo((QStringList*)a) == null);
+        rw* c = oyp((QForeachContainerBase*)@new(16), oyo((QStringList*)a));
+        ono((QStringList*)c, (QStringList*)a);
+        *(int*)((nint)c + 4) = 0;
+        oyr((ev*)c, (ev.const_iterator*)((nint)c + 8));
+        oys((ev*)c, (ev.const_iterator*)((nint)c + 12));
+        opa((QStringList*)a);
+        string seen = "";
+        for (; oyi(c); oyk((ev.const_iterator*)((nint)c + 8))) {
+            seen += qStringText(oyj((ev.const_iterator*)((nint)c + 8)));
+            if (seen != "ab") {
+                *(int*)((nint)c + 4) -= 1;
+            }
+        }
+        Assert.Equal("ab", seen);
+        oyb(c);
+    }
+
+    [Fact]
+    public void PointerAndIntListsDetachBeforeWriteAndGuardTheirIndex() {
+        int baseline = liveBlocks;
+        ln* a = (ln*)H.List(11, 22);
+        ln* b = (ln*)Share(a, 0);
+        Assert.Equal(2, oqo(a));
+        Assert.True(orm(a, 1) == (customLineEdit*)22 && orm(a, 2) == null && orm(a, -1) == null);
+        orr(b);
+        customLineEdit* e = (customLineEdit*)33;
+        osa(b, (ln.Node*)psd((QListData*)b, 0), &e);
+        Assert.True(orm(a, 0) == (customLineEdit*)11 && orm(b, 0) == e);
+        rq* c = (rq*)H.List(5, 6);
+        rq* d = (rq*)Share(c, 0);
+        owz(d);
+        int seven = 7;
+        oxg(d, (rq.Node*)psd((QListData*)d, 1), &seven);
+        Assert.Equal(6, pbw(c, 1));
+        Assert.Equal(7, pbw(d, 1));
+        Assert.Equal(0, pbw(d, 2));
+        orx(a);
+        orx(b);
+        oxd(c);
+        oxd(d);
+        foreach (void* list in new void*[] { a, b, c, d }) {
+            delete(list);
+        }
+        Assert.Equal(baseline, liveBlocks);
+    }
+
+    static questionData* Question(string text) {
+        questionData* a = (questionData*)@new(40);
+        for (int i = 0; i <= 20; i += 4) {
+            qStringFromText((QString*)((nint)a + i), text + i);
+        }
+        *(int*)((nint)a + 24) = 64;
+        sharedNew((int*)((nint)a + 32), 0);
+        qStringFromText((QString*)((nint)a + 36), text);
+        return a;
+    }
+
+    [Fact]
+    public void QuestionListsCopyEachItemOnDetachAndFreeEveryCopy() {
+        int baseline = liveBlocks;
+        jm* a = (jm*)H.List((int)Question("q"));
+        jm* b = (jm*)Share(a, 0);
+        pdt(b);
+        questionData* c = *(questionData**)psd((QListData*)b, 0);
+        Assert.True(c != *(questionData**)psd((QListData*)a, 0));
+        Assert.Equal("q8", qStringText((QString*)((nint)c + 8)));
+        Assert.Equal(64, *(int*)((nint)c + 24));
+        questionData* r = Question("r");
+        pdq(c, r);
+        pdz(r, 1u);
+        Assert.Equal("r", qStringText((QString*)((nint)c + 36)));
+        Assert.Equal(1, oqp(b));
+        foreach (jm* list in new[] { a, b }) {
+            if (!pqb(*(QBasicAtomicInt**)list)) {
+                pdw(list, *(QListData.Data**)list);
+            }
+            delete(list);
+        }
+        Assert.Equal(baseline, liveBlocks);
+    }
+
+    [Fact]
+    public void SelectionAndStyleListsCopyOnDetachAndFreeEveryItem() {
+        int baseline = liveBlocks;
+        QTextEdit.ExtraSelection* s = (QTextEdit.ExtraSelection*)@new(12);
+        sharedNew((int*)s, 4)[1] = 7;
+        sharedNew((int*)((nint)s + 4), 0);
+        *(int*)((nint)s + 8) = 3;
+        aax* a = (aax*)H.List((int)s);
+        aax* b = (aax*)Share(a, 0);
+        piu(b);
+        QTextEdit.ExtraSelection* c = *(QTextEdit.ExtraSelection**)psd((QListData*)b, 0);
+        Assert.True(c != s && *(int*)c == *(int*)s);
+        Assert.Equal(3, *(int*)((nint)c + 8));
+        Assert.Equal(2, **(int**)s);
+        piy(c, s);
+        pis(a);
+        pis(b);
+        QStyleOptionQ3ListViewItem* o = (QStyleOptionQ3ListViewItem*)@new(4);
+        qStringFromText((QString*)o, "row");
+        kf* d = (kf*)H.List((int)o, 0);
+        orj(d);
+        foreach (void* list in new void*[] { a, b, d }) {
+            delete(list);
+        }
+        Assert.Equal(baseline, liveBlocks);
+    }
+
+    [Fact]
+    public void HashCopiesDetachBeforeWriteAndFreeOnce() {
+        int baseline = liveBlocks;
+        jo* a = H.Hash("k1", "v1", "k2", "v2");
+        jo* b = (jo*)Share(a, 8);
+        ors(b);
+        Assert.NotEqual(*(int*)a, *(int*)b);
+        Assert.Equal("k1=v1;k2=v2;", H.HashTexts(*(int*)b));
+        int d = *(int*)b;
+        ors(b);
+        Assert.Equal(d, *(int*)b);
+        jo.const_iterator i, end;
+        pbj(b, &i);
+        pbk(b, &end);
+        Assert.True(pbn(&i, &end));
+        lt* n = (lt*)*(int*)&i;
+        QString* key = pbl(&i);
+        Assert.Equal("k1=v1", qStringText(key) + "=" + qStringText(pbm(&i)));
+        Assert.True(osf(n, qHash(key), key));
+        Assert.False(osf(n, qHash(key) + 1, key) || osf(n, qHash(key), pbm(&i)));
+        Assert.False(pbn(&end, &end));
+        otx(a);
+        otx(b);
+        delete(a);
+        delete(b);
+        Assert.Equal(baseline, liveBlocks);
+    }
+
+    [Fact]
+    public void HashForeachReadsKeyAndValue() {
+        jo* a = H.Hash("k", "v");
+        ud* c = (ud*)Share(a, 8);
+        pbj((jo*)c, (jo.const_iterator*)((nint)c + 8));
+        Assert.Equal("k", qStringText(pbh(c)));
+        Assert.Equal("v", qStringText(pbg(c)));
+        ozn(c);
+        otx(a);
+    }
+
+    static int Set(QString* key) {
+        QHashData* a = qHashCreate();
+        ovg((os*)qHashAddNode(a, qHash(key), 12), key);
+        return (int)a;
+    }
+
+    [Fact]
+    public void KeySetsDetachBeforeWriteAndFreeOnce() {
+        int baseline = liveBlocks;
+        QString s, t;
+        qStringFromText(&s, "s");
+        qStringFromText(&t, "t");
+        int data = Set(&s);
+        ue* b = (ue*)Share(&data, 8);
+        ouq((ok*)b);
+        Assert.NotEqual(data, *(int*)b);
+        ok.const_iterator i, end;
+        op* n = ovm((QHashData.Node*)*(int*)pbp((ok*)b, &i));
+        Assert.True(ovd(n, qHash(&s), &s) && !ovd(n, qHash(&s), &t));
+        Assert.True(*(int*)pbq((ok*)b, &end) == *(int*)b);
+        pag(b);
+        oxa((ok*)&data);
+        int other = Set(&t);
+        om* e = (om*)Share(&other, 8);
+        ous(e);
+        Assert.NotEqual(other, *(int*)e);
+        Assert.True(ovf(ovn(pzj(*(int*)e)), qHash(&t), &t));
+        oxb((om*)&other);
+        oxb(e);
+        delete(b);
+        delete(e);
+        pqf(&s);
+        pqf(&t);
+        Assert.Equal(baseline, liveBlocks);
+    }
+}
