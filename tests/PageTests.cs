@@ -132,8 +132,9 @@ public unsafe class PageTests {
 
     [Fact]
     public void LineNumbersAreSizedAndPaintedForTheLinesInView() {
-        CodeEditor* e = H.With<CodeEditor>(28, 20, 24);
-        LineNumberArea* area = (LineNumberArea*)*(int*)((nint)e + 20);
+        CodeEditor* e = H.With<CodeEditor>(28, 24);
+        LineNumberArea* area = (LineNumberArea*)qtNew(24);
+        *(int*)((nint)e + 20) = (int)area;
         *(int*)((nint)area + 20) = (int)e;
         qtObject(e).Text = "a\nb\nc\nd\ne\nf\ng\nh\ni\nj\nk\nl";
         QSize size;

@@ -22,4 +22,6 @@ if [ ! -x "$dir/usr/bin/mono-sgen" ]; then
   sed "s|\$mono_libdir|$dir/usr/lib|g" "$dir/etc/mono/config" > "$dir/config"
 fi
 [ $# -eq 0 ] && exit 0
+# A crash reports at once instead of waiting on a debugger.
+export MONO_DEBUG=no-gdb-backtrace
 exec "$dir/usr/bin/mono-sgen" --config "$dir/config" "$@"
