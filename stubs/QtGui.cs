@@ -190,9 +190,6 @@ internal partial class Module1 {
     }
 
     // QPlainTextEdit, QCompleter, QAbstractScrollArea, font metrics and painting.
-    internal static unsafe void qSetPlainText(QPlainTextEdit* a, QString* text) {
-        qtObject(a).Text = qStringText(text);
-    }
     internal static unsafe int qBlockCount(QPlainTextEdit* a) {
         return qtObject(a).Text.Split('\n').Length;
     }
