@@ -12,8 +12,11 @@ internal partial class Module1 {
         qAtomicRef(*(QBasicAtomicInt**)a);
     }
     internal static unsafe void ouj(ev* a, QString* t) {
+        // The item is copied before the list grows: it may be one of the list's own.
         oup(a);
-        pqc((QString*)qListGrow((QListData*)a, 1), t);
+        QString b;
+        pqc(&b, t);
+        *(QString*)qListGrow((QListData*)a, 1) = b;
     }
     internal static unsafe void oxc(ev* a, ev* l) {
         oup(a);

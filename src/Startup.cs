@@ -15,6 +15,8 @@ internal partial class Module1 {
     internal static unsafe void* omi, omj, __onexitbegin_app_domain, __onexitend_app_domain;
     internal static uint __native_dllmain_reason = uint.MaxValue, __native_vcclrit_reason = uint.MaxValue;
     internal static __enative_startup_state __native_startup_state;
+    // The static object whose destructor (pnn) cleans the resource tree up at exit.
+    static qCleanupResources_mcewizard__dest_class__ resourceCleanup;
 
     internal static unsafe void pon(j.LanguageSupport* a) {
         poi(a);
@@ -33,10 +35,20 @@ internal partial class Module1 {
         if (pnw()) {
             ppa((agg*)a, "The C++ module failed to load during appdomain initialization.\n");
             _initatexit_app_domain();
+            // The resource tree's clean-up is exit work; the exit list it goes in exists only now.
+            fixed (qCleanupResources_mcewizard__dest_class__* b = &resourceCleanup) {
+                pnm(b);
+            }
+            _AtModuleExit_m(&resourceCleanupExit);
             olr = true;
         }
         pom(a);
         olh = 1;
+    }
+    static unsafe void resourceCleanupExit() {
+        fixed (qCleanupResources_mcewizard__dest_class__* a = &resourceCleanup) {
+            pnn(a);
+        }
     }
     internal static unsafe void pnz() {
         pnu(null);
@@ -94,8 +106,8 @@ internal partial class Module1 {
         }
     }
     /// <summary>
-    /// Runs an exit list newest first, each entry decoded, then frees it. The list is taken
-    /// before it runs, so it runs once.
+    /// Runs an exit list newest first, each entry decoded, then frees it and gives back the
+    /// lock user the list held (ppv). The list is taken before it runs, so it runs once.
     /// </summary>
     static unsafe void runExitList(ref void* begin, ref void* end) {
         if (begin == null) {
@@ -110,6 +122,7 @@ internal partial class Module1 {
             ((delegate*<void>)_decode_pointer(*b))();
         }
         Marshal.FreeHGlobal((IntPtr)a);
+        ppv();
     }
     internal static unsafe void _app_exit_callback() {
         runExitList(ref __onexitbegin_app_domain, ref __onexitend_app_domain);

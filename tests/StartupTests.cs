@@ -16,7 +16,7 @@ public unsafe class StartupTests {
     }
 
     [Fact]
-    public void StartUpRunsEveryStageAndUnloadRunsTheExitListsOnce() {
+    public void StartUpRunsEveryStageAndUnloadRunsTheExitListsOnceAndReleasesWhatItTook() {
         j.LanguageSupport* a = H.Start();
         Assert.Equal(1, olh);
         Assert.Equal(1, ols);
@@ -32,6 +32,16 @@ public unsafe class StartupTests {
         Assert.Equal(0, ols);
         Assert.Equal(__enative_startup_state.__uninitialized, __native_startup_state);
         Assert.True(pnx());
+        Assert.Empty(qtResources);
+        Assert.Equal(0, oml);
+        Assert.False(ppn());
+        pox(a);
+        a = H.Start();
+        Assert.Single(qtResources);
+        por(null, EventArgs.Empty);
+        Assert.Empty(qtResources);
+        Assert.Equal(0, oml);
+        Assert.False(ppn());
         pox(a);
     }
 
