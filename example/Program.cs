@@ -6,7 +6,7 @@ using System.Globalization;
 // the calculation's three inputs.
 internal static unsafe class Program {
     static void Main(string[] args) {
-        j.LanguageSupport support;
+        CrtImplementationDetails.LanguageSupport support;
         Module1.pov(&support);
         Module1.pou(&support);
         Console.WriteLine("module started: " + (Module1.olh == 1) + ", resource trees registered: " + Module1.qtResources.Count);
@@ -18,14 +18,14 @@ internal static unsafe class Program {
             Module1.oxo(&list, Module1.qStringFromText(&text, arg));
             Module1.pqf(&text);
         }
-        Console.WriteLine("string list of " + Module1.pba((ev*)&list) + ":");
-        rw each;
+        Console.WriteLine("string list of " + Module1.pba((QList_QString*)&list) + ":");
+        QForeachContainer_QStringList each;
         Module1.ono((QStringList*)&each, &list);
         *(int*)((nint)(&each) + 4) = 0;
-        Module1.oyr((ev*)&each, (ev.const_iterator*)((nint)(&each) + 8));
-        Module1.oys((ev*)&each, (ev.const_iterator*)((nint)(&each) + 12));
-        for (; Module1.oyi(&each); Module1.oyk((ev.const_iterator*)((nint)(&each) + 8))) {
-            Console.WriteLine("  " + Module1.qStringText(Module1.oyj((ev.const_iterator*)((nint)(&each) + 8))));
+        Module1.oyr((QList_QString*)&each, (QList_QString.const_iterator*)((nint)(&each) + 8));
+        Module1.oys((QList_QString*)&each, (QList_QString.const_iterator*)((nint)(&each) + 12));
+        for (; Module1.oyi(&each); Module1.oyk((QList_QString.const_iterator*)((nint)(&each) + 8))) {
+            Console.WriteLine("  " + Module1.qStringText(Module1.oyj((QList_QString.const_iterator*)((nint)(&each) + 8))));
             *(int*)((nint)(&each) + 4) -= 1;
         }
         Module1.oyb(&each);

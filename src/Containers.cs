@@ -2,36 +2,36 @@ using System;
 
 // The module's own container code: list and hash template members the two pieces call.
 internal partial class Module1 {
-    internal static unsafe void ooc(ev* a) {
+    internal static unsafe void ooc(QList_QString* a) {
         // An empty list shares the library's empty block.
         *(QListData.Data**)a = qListSharedNull();
         qAtomicRef(*(QBasicAtomicInt**)a);
     }
-    internal static unsafe void ooc(ev* a, ev* l) {
+    internal static unsafe void ooc(QList_QString* a, QList_QString* l) {
         *(int*)a = *(int*)l;
         qAtomicRef(*(QBasicAtomicInt**)a);
     }
-    internal static unsafe void ouj(ev* a, QString* t) {
+    internal static unsafe void ouj(QList_QString* a, QString* t) {
         // The item is copied before the list grows: it may be one of the list's own.
         oup(a);
         QString b;
         pqc(&b, t);
         *(QString*)qListGrow((QListData*)a, 1) = b;
     }
-    internal static unsafe void oxc(ev* a, ev* l) {
+    internal static unsafe void oxc(QList_QString* a, QList_QString* l) {
         oup(a);
         int b = pba(l);
-        ev.Node* c = (ev.Node*)qListGrow((QListData*)a, b);
-        oov(a, c, (ev.Node*)pqh((QListData*)a), (ev.Node*)pqg((QListData*)l));
+        QList_QString.Node* c = (QList_QString.Node*)qListGrow((QListData*)a, b);
+        oov(a, c, (QList_QString.Node*)pqh((QListData*)a), (QList_QString.Node*)pqg((QListData*)l));
     }
-    internal static unsafe void oov(ev* a, ev.Node* from, ev.Node* to, ev.Node* src) {
+    internal static unsafe void oov(QList_QString* a, QList_QString.Node* from, QList_QString.Node* to, QList_QString.Node* src) {
         while ((nint)from != (nint)to) {
             pqc((QString*)from, (QString*)src);
-            from = (ev.Node*)((nint)from + 4);
-            src = (ev.Node*)((nint)src + 4);
+            from = (QList_QString.Node*)((nint)from + 4);
+            src = (QList_QString.Node*)((nint)src + 4);
         }
     }
-    internal static unsafe void pdx(jm* a, jm.Node* from, jm.Node* to, jm.Node* src) {
+    internal static unsafe void pdx(QList_questionData* a, QList_questionData.Node* from, QList_questionData.Node* to, QList_questionData.Node* src) {
         // Each node gets its own heap copy: six QStrings at 0 to 20, the QPixmap at 24 and the
         // QString at 36.
         while ((nint)from != (nint)to) {
@@ -43,28 +43,28 @@ internal partial class Module1 {
             qPixmapCopy((QPixmap*)((nint)b + 24), (QPixmap*)((nint)c + 24));
             pqc((QString*)((nint)b + 36), (QString*)((nint)c + 36));
             *(questionData**)from = b;
-            from = (jm.Node*)((nint)from + 4);
-            src = (jm.Node*)((nint)src + 4);
+            from = (QList_questionData.Node*)((nint)from + 4);
+            src = (QList_questionData.Node*)((nint)src + 4);
         }
     }
-    internal static unsafe void pja(aax* a, aax.Node* from, aax.Node* to, aax.Node* src) {
+    internal static unsafe void pja(QList_ExtraSelection* a, QList_ExtraSelection.Node* from, QList_ExtraSelection.Node* to, QList_ExtraSelection.Node* src) {
         while ((nint)from != (nint)to) {
             QTextEdit.ExtraSelection* b = (QTextEdit.ExtraSelection*)@new(12u);
             QTextEdit.ExtraSelection* c = *(QTextEdit.ExtraSelection**)src;
             qTextCursorCopy((QTextCursor*)b, (QTextCursor*)c);
             qTextCharFormatCopy((QTextCharFormat*)((nint)b + 4), (QTextCharFormat*)((nint)c + 4));
             *(QTextEdit.ExtraSelection**)from = b;
-            from = (aax.Node*)((nint)from + 4);
-            src = (aax.Node*)((nint)src + 4);
+            from = (QList_ExtraSelection.Node*)((nint)from + 4);
+            src = (QList_ExtraSelection.Node*)((nint)src + 4);
         }
     }
-    internal static unsafe QString* oym(ev.Node* a) {
+    internal static unsafe QString* oym(QList_QString.Node* a) {
         return (QString*)a;
     }
-    internal static unsafe customLineEdit** oru(ln.Node* a) {
+    internal static unsafe customLineEdit** oru(QList_customLineEditPtr.Node* a) {
         return (customLineEdit**)a;
     }
-    internal static unsafe int* pbx(rq.Node* a) {
+    internal static unsafe int* pbx(QList_int.Node* a) {
         return (int*)a;
     }
     /// <summary>
@@ -82,7 +82,7 @@ internal partial class Module1 {
         }
         return a;
     }
-    internal static unsafe void osb(jo* a) {
+    internal static unsafe void osb(QHash_QString_QString* a) {
         QHashData* b = hashCopy(*(int*)a, 16);
         otx(a);
         *(QHashData**)a = b;
@@ -97,7 +97,7 @@ internal partial class Module1 {
         oxb(a);
         *(QHashData**)a = b;
     }
-    internal static unsafe void osr(lt* a) {
+    internal static unsafe void osr(QHashNode_QString_QString* a) {
         pqf((QString*)((nint)a + 12));
         pqf((QString*)((nint)a + 8));
     }

@@ -18,15 +18,15 @@ internal partial class Module1 {
         }
         return b;
     }
-    internal static unsafe void ozn(ud* a) {
-        otx((jo*)a);
+    internal static unsafe void ozn(QForeachContainer_QHash_QString_QString* a) {
+        otx((QHash_QString_QString*)a);
     }
     internal static unsafe QStringList* ozq(QStringList* a, QStringList* b) {
-        oxc((ev*)a, (ev*)b);
+        oxc((QList_QString*)a, (QList_QString*)b);
         QStringList* c = a;
         return c;
     }
-    internal static unsafe void pag(ue* a) {
+    internal static unsafe void pag(QForeachContainer_ok* a) {
         oxa((ok*)a);
     }
     internal static unsafe void pao(MCEWizard* a) {
@@ -43,54 +43,54 @@ internal partial class Module1 {
         }
         return b;
     }
-    internal static unsafe int pba(ev* a) {
+    internal static unsafe int pba(QList_QString* a) {
         int b = psc((QListData*)a);
         return b;
     }
-    internal static unsafe int pbb(ev* a) {
+    internal static unsafe int pbb(QList_QString* a) {
         int b = psc((QListData*)a);
         return b;
     }
-    internal static unsafe lm* ori(lm* a, QDialogButtonBox.StandardButton f) {
+    internal static unsafe QFlags_QDialogButtonBox_StandardButton* ori(QFlags_QDialogButtonBox_StandardButton* a, QDialogButtonBox.StandardButton f) {
         *(int*)a = (int)f;
         return a;
     }
-    internal static unsafe QString* pbg(ud* a) {
+    internal static unsafe QString* pbg(QForeachContainer_QHash_QString_QString* a) {
         qt_noop();
-        QString* b = pbm((jo.const_iterator*)((nint)a + 8));
+        QString* b = pbm((QHash_QString_QString.const_iterator*)((nint)a + 8));
         return b;
     }
-    internal static unsafe QString* pbh(ud* a) {
+    internal static unsafe QString* pbh(QForeachContainer_QHash_QString_QString* a) {
         qt_noop();
-        QString* b = pbl((jo.const_iterator*)((nint)a + 8));
+        QString* b = pbl((QHash_QString_QString.const_iterator*)((nint)a + 8));
         return b;
     }
-    internal static unsafe lm* ori(lm* a, void** b) {
+    internal static unsafe QFlags_QDialogButtonBox_StandardButton* ori(QFlags_QDialogButtonBox_StandardButton* a, void** b) {
         *(int*)a = 0;
         return a;
     }
-    internal static unsafe jo.const_iterator* pbj(jo* a, jo.const_iterator* b) {
+    internal static unsafe QHash_QString_QString.const_iterator* pbj(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
         // The count field is turned into a node pointer by pzj and used as the iterator position.
         pbr(b, (void*)pzj(*(int*)a));
-        jo.const_iterator* c = b;
+        QHash_QString_QString.const_iterator* c = b;
         return c;
     }
-    internal static unsafe jo.const_iterator* pbk(jo* a, jo.const_iterator* b) {
+    internal static unsafe QHash_QString_QString.const_iterator* pbk(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
         pbr(b, *(void**)a);
-        jo.const_iterator* c = b;
+        QHash_QString_QString.const_iterator* c = b;
         return c;
     }
-    internal static unsafe QString* pbl(jo.const_iterator* a) {
+    internal static unsafe QString* pbl(QHash_QString_QString.const_iterator* a) {
         // The node's key QString is read at offset 8, and pbm reads the value at offset 12.
         QString* b = (QString*)((nint)osn((QHashData.Node*)(*(int*)a)) + 8);
         return b;
     }
-    internal static unsafe QString* pbm(jo.const_iterator* a) {
+    internal static unsafe QString* pbm(QHash_QString_QString.const_iterator* a) {
         QString* b = (QString*)((nint)osn((QHashData.Node*)(*(int*)a)) + 12);
         return b;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool pbn(jo.const_iterator* a, jo.const_iterator* o) {
+    internal static unsafe bool pbn(QHash_QString_QString.const_iterator* a, QHash_QString_QString.const_iterator* o) {
         int c;
         // Iterators compare only by node address.
         if (*(int*)a != *(int*)o) {
@@ -111,7 +111,7 @@ internal partial class Module1 {
         ok.const_iterator* c = b;
         return c;
     }
-    internal static unsafe jo.const_iterator* pbr(jo.const_iterator* a, void* node) {
+    internal static unsafe QHash_QString_QString.const_iterator* pbr(QHash_QString_QString.const_iterator* a, void* node) {
         *(void**)a = node;
         return a;
     }
@@ -119,18 +119,18 @@ internal partial class Module1 {
         *(void**)a = node;
         return a;
     }
-    internal static unsafe QString* pbt(ev* a, int i) {
+    internal static unsafe QString* pbt(QList_QString* a, int i) {
         qt_noop();
-        QString* b = oym((ev.Node*)psd((QListData*)a, i));
+        QString* b = oym((QList_QString.Node*)psd((QListData*)a, i));
         return b;
     }
-    internal static unsafe int pbw(rq* a, int i) {
+    internal static unsafe int pbw(QList_int* a, int i) {
         int b;
         // An index below 0 or at or past the count returns 0 instead of reading outside the list.
         if (i < 0 || i >= psc((QListData*)a)) {
             b = 0;
         } else {
-            b = *pbx((rq.Node*)psd((QListData*)a, i));
+            b = *pbx((QList_int.Node*)psd((QListData*)a, i));
         }
         return b;
     }
@@ -212,11 +212,11 @@ internal partial class Module1 {
         }
         return b;
     }
-    internal static unsafe jk* oql(jk* a, QPainter.RenderHint f) {
+    internal static unsafe QFlags_RenderHint* oql(QFlags_RenderHint* a, QPainter.RenderHint f) {
         *(int*)a = (int)f;
         return a;
     }
-    internal static unsafe jk* oql(jk* a, void** b) {
+    internal static unsafe QFlags_RenderHint* oql(QFlags_RenderHint* a, void** b) {
         *(int*)a = 0;
         return a;
     }
@@ -239,39 +239,39 @@ internal partial class Module1 {
         questionData* c = a;
         return c;
     }
-    internal static unsafe void pdt(jm* a) {
+    internal static unsafe void pdt(QList_questionData* a) {
         // Detaching runs only when prx on the data with 1 returns true. Otherwise the list is left
         // as it is.
         if (prx((QBasicAtomicInt*)(*(int*)a), 1)) {
             pdu(a);
         }
     }
-    internal static unsafe void pdu(jm* a) {
+    internal static unsafe void pdu(QList_questionData* a) {
         QListData.Data* b;
         // c holds the old node start, taken before prl swaps in new data, so pdx copies from the
         // old nodes into the new ones.
-        jm.Node* c = (jm.Node*)pqg((QListData*)a);
+        QList_questionData.Node* c = (QList_questionData.Node*)pqg((QListData*)a);
         b = prl((QListData*)a);
-        pdx(a, (jm.Node*)pqg((QListData*)a), (jm.Node*)pqh((QListData*)a), c);
+        pdx(a, (QList_questionData.Node*)pqg((QListData*)a), (QList_questionData.Node*)pqh((QListData*)a), c);
         // The old block is released only when pqb on its count returns false.
         if (!pqb((QBasicAtomicInt*)b)) {
             pdw(a, b);
         }
     }
-    internal static unsafe void pdw(jm* a, QListData.Data* d) {
+    internal static unsafe void pdw(QList_questionData* a, QListData.Data* d) {
         // The node array starts at d+20 with 4-byte slots. The begin index is at d+8 and the end
         // index at d+12. For example, begin 2 and end 5 give the range d+28 up to d+40.
-        pdy(a, (jm.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (jm.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
+        pdy(a, (QList_questionData.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_questionData.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
         // The block itself is freed only when ppz on its count with 0 returns true.
         if (ppz((QBasicAtomicInt*)d, 0)) {
             qFree((void*)d);
         }
     }
-    internal static unsafe void pdy(jm* a, jm.Node* from, jm.Node* to) {
+    internal static unsafe void pdy(QList_questionData* a, QList_questionData.Node* from, QList_questionData.Node* to) {
         // Slots are walked from the end back toward the start. Each non-null questionData is
         // destroyed and its memory freed. Null slots are skipped.
         while ((nint)from != (nint)to) {
-            to = (jm.Node*)((nint)to - 4);
+            to = (QList_questionData.Node*)((nint)to - 4);
             questionData* b = *(questionData**)to;
             void* c;
             if (b != null) {
@@ -421,15 +421,15 @@ internal partial class Module1 {
         }
         qgh((QPlainTextEdit*)a, e);
     }
-    internal static unsafe dv* oof(dv* a, Qt.KeyboardModifier f) {
+    internal static unsafe QFlags_KeyboardModifier* oof(QFlags_KeyboardModifier* a, Qt.KeyboardModifier f) {
         *(int*)a = (int)f;
         return a;
     }
-    internal static unsafe int pin(dv* a) {
+    internal static unsafe int pin(QFlags_KeyboardModifier* a) {
         int b = *(int*)a;
         return b;
     }
-    internal static unsafe dv* oof(dv* a, void** b) {
+    internal static unsafe QFlags_KeyboardModifier* oof(QFlags_KeyboardModifier* a, void** b) {
         *(int*)a = 0;
         return a;
     }
@@ -443,30 +443,30 @@ internal partial class Module1 {
         }
         return c;
     }
-    internal static unsafe void pis(aax* a) {
+    internal static unsafe void pis(QList_ExtraSelection* a) {
         // A null data pointer is skipped before the count is touched.
         if (*(int*)a != 0 && !pqb(*(QBasicAtomicInt**)a)) {
             piw(a, *(QListData.Data**)a);
         }
     }
-    internal static unsafe void piu(aax* a) {
+    internal static unsafe void piu(QList_ExtraSelection* a) {
         if (prx((QBasicAtomicInt*)(*(int*)a), 1)) {
             piv(a);
         }
     }
-    internal static unsafe void piv(aax* a) {
+    internal static unsafe void piv(QList_ExtraSelection* a) {
         QListData.Data* b;
-        aax.Node* c = (aax.Node*)pqg((QListData*)a);
+        QList_ExtraSelection.Node* c = (QList_ExtraSelection.Node*)pqg((QListData*)a);
         b = prl((QListData*)a);
-        pja(a, (aax.Node*)pqg((QListData*)a), (aax.Node*)pqh((QListData*)a), c);
+        pja(a, (QList_ExtraSelection.Node*)pqg((QListData*)a), (QList_ExtraSelection.Node*)pqh((QListData*)a), c);
         if (!pqb((QBasicAtomicInt*)b)) {
             piw(a, b);
         }
     }
-    internal static unsafe void piw(aax* a, QListData.Data* d) {
+    internal static unsafe void piw(QList_ExtraSelection* a, QListData.Data* d) {
         // This uses the same layout as pdw: slots from d+20, with begin and end indices at d+8 and
         // d+12, each ExtraSelection destroyed from the end back.
-        piz(a, (aax.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (aax.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
+        piz(a, (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
         if (ppz((QBasicAtomicInt*)d, 0)) {
             qFree((void*)d);
         }
@@ -479,9 +479,9 @@ internal partial class Module1 {
         QTextEdit.ExtraSelection* c = a;
         return c;
     }
-    internal static unsafe void piz(aax* a, aax.Node* from, aax.Node* to) {
+    internal static unsafe void piz(QList_ExtraSelection* a, QList_ExtraSelection.Node* from, QList_ExtraSelection.Node* to) {
         while ((nint)from != (nint)to) {
-            to = (aax.Node*)((nint)to - 4);
+            to = (QList_ExtraSelection.Node*)((nint)to - 4);
             QTextEdit.ExtraSelection* b = *(QTextEdit.ExtraSelection**)to;
             void* c;
             if (b != null) {
@@ -655,24 +655,24 @@ internal partial class Module1 {
         olc = false;
     }
     internal static void pod() {
-        olk = j.Progress.State.NoneRequested;
+        olk = CrtImplementationDetails.Progress.State.NoneRequested;
     }
     internal static void poe() {
-        olf = j.Progress.State.NoneRequested;
+        olf = CrtImplementationDetails.Progress.State.NoneRequested;
     }
     internal static void pof() {
-        oln = j.Progress.State.NoneRequested;
+        oln = CrtImplementationDetails.Progress.State.NoneRequested;
     }
     internal static void pog() {
-        ola = j.Progress.State.NoneRequested;
+        ola = CrtImplementationDetails.Progress.State.NoneRequested;
     }
-    internal static unsafe void poi(j.LanguageSupport* a) {
-        ppa((agg*)a, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+    internal static unsafe void poi(CrtImplementationDetails.LanguageSupport* a) {
+        ppa((gcroot_String*)a, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         pnz();
     }
     [DebuggerStepThrough]
-    internal static unsafe void pom(j.LanguageSupport* a) {
-        ppa((agg*)a, "The C++ module failed to load during registration for the unload events.\n");
+    internal static unsafe void pom(CrtImplementationDetails.LanguageSupport* a) {
+        ppa((gcroot_String*)a, "The C++ module failed to load during registration for the unload events.\n");
         qhj(new EventHandler(por));
     }
     internal static void poo() {
@@ -707,7 +707,7 @@ internal partial class Module1 {
     }
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static unsafe void pot(j.LanguageSupport* a, Exception innerException) {
+    internal static unsafe void pot(CrtImplementationDetails.LanguageSupport* a, Exception innerException) {
         try {
             // The decrement happens before the exit callback. Whether ols reached zero is taken at
             // that point, and poq runs only in that case.
@@ -724,7 +724,7 @@ internal partial class Module1 {
     }
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
-    internal static unsafe void pou(j.LanguageSupport* a) {
+    internal static unsafe void pou(CrtImplementationDetails.LanguageSupport* a) {
         bool b = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         // The increment sits in the finally of an empty try, so an asynchronous abort cannot land
@@ -733,7 +733,7 @@ internal partial class Module1 {
         try {
             // The handle's text is set before each risky step. When a step throws, ppb reads back
             // the message for the step that failed.
-            ppa((agg*)a, "The C++ module failed to load.\n");
+            ppa((gcroot_String*)a, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try {
             } finally {
@@ -747,23 +747,23 @@ internal partial class Module1 {
             if (b) {
                 pot(a, c);
             }
-            qhg(ppb((agg*)a), c);
+            qhg(ppb((gcroot_String*)a), c);
         } catch {
             if (b) {
                 pot(a, null);
             }
-            qhg(ppb((agg*)a), (Exception)null);
+            qhg(ppb((gcroot_String*)a), (Exception)null);
         }
     }
-    internal static unsafe j.LanguageSupport* pov(j.LanguageSupport* a) {
-        poy((agg*)a);
+    internal static unsafe CrtImplementationDetails.LanguageSupport* pov(CrtImplementationDetails.LanguageSupport* a) {
+        poy((gcroot_String*)a);
         return a;
     }
-    internal static unsafe void pox(j.LanguageSupport* a) {
-        poz((agg*)a);
+    internal static unsafe void pox(CrtImplementationDetails.LanguageSupport* a) {
+        poz((gcroot_String*)a);
     }
     [DebuggerStepThrough]
-    internal static unsafe agg* poy(agg* a) {
+    internal static unsafe gcroot_String* poy(gcroot_String* a) {
         // The handle starts with a null target. ppa later sets a message string on it, and poz
         // must free it exactly once.
         nint b = (nint)GCHandle.Alloc((object)null);
@@ -771,7 +771,7 @@ internal partial class Module1 {
         return a;
     }
     [DebuggerStepThrough]
-    internal static unsafe void poz(agg* a) {
+    internal static unsafe void poz(gcroot_String* a) {
         nint b = new IntPtr(*(int*)a);
         GCHandle c = (GCHandle)b;
         // The slot is zeroed after freeing, so a stale handle value is not reused.
@@ -779,13 +779,13 @@ internal partial class Module1 {
         *(int*)a = 0;
     }
     [DebuggerStepThrough]
-    internal static unsafe agg* ppa(agg* a, string t) {
+    internal static unsafe gcroot_String* ppa(gcroot_String* a, string t) {
         nint b = new IntPtr(*(int*)a);
         GCHandle c = (GCHandle)b;
         c.Target = (object)t;
         return a;
     }
-    internal static unsafe string ppb(agg* a) {
+    internal static unsafe string ppb(gcroot_String* a) {
         nint b = new IntPtr(*(int*)a);
         GCHandle c = (GCHandle)b;
         return (string)c.Target;

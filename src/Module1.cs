@@ -32,20 +32,20 @@ internal partial class Module1
 
 	internal unsafe static sbyte* ona(std.logic_error* a)
 	{
-		sbyte* result = pqn((std.dd*)((IntPtr)a + 12));
+		sbyte* result = pqn((std.basic_string*)((IntPtr)a + 12));
 		return result;
 	}
 
 	internal unsafe static sbyte* ong(std.runtime_error* a)
 	{
-		sbyte* result = pqn((std.dd*)((IntPtr)a + 12));
+		sbyte* result = pqn((std.basic_string*)((IntPtr)a + 12));
 		return result;
 	}
 
 	[SpecialName]
 	internal unsafe static QStringList* ono(QStringList* a, QStringList* l)
 	{
-		ooc((ev*)a, (ev*)l);
+		ooc((QList_QString*)a, (QList_QString*)l);
 		return a;
 	}
 
@@ -70,32 +70,32 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static cz* ony(cz* a, cz* f)
+	internal unsafe static QFlags_AlignmentFlag* ony(QFlags_AlignmentFlag* a, QFlags_AlignmentFlag* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
-	internal unsafe static cz* ony(cz* a, Qt.AlignmentFlag f)
+	internal unsafe static QFlags_AlignmentFlag* ony(QFlags_AlignmentFlag* a, Qt.AlignmentFlag f)
 	{
 		*(int*)a = (int)f;
 		return a;
 	}
 
-	internal unsafe static cz* ony(cz* a, void** b)
+	internal unsafe static QFlags_AlignmentFlag* ony(QFlags_AlignmentFlag* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static dq* ooa(dq* a, dq* f)
+	internal unsafe static QFlags_ImageConversionFlag* ooa(QFlags_ImageConversionFlag* a, QFlags_ImageConversionFlag* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
-	internal unsafe static dq* ooa(dq* a, Qt.ImageConversionFlag f)
+	internal unsafe static QFlags_ImageConversionFlag* ooa(QFlags_ImageConversionFlag* a, Qt.ImageConversionFlag f)
 	{
 		*(int*)a = (int)f;
 		return a;
@@ -109,7 +109,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static ds* ood(ds* a, ds* f)
+	internal unsafe static QFlags_QMessageBox_StandardButton* ood(QFlags_QMessageBox_StandardButton* a, QFlags_QMessageBox_StandardButton* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
@@ -123,7 +123,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static dv* oof(dv* a, dv* f)
+	internal unsafe static QFlags_KeyboardModifier* oof(QFlags_KeyboardModifier* a, QFlags_KeyboardModifier* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
@@ -165,7 +165,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static eb* ool(eb* a, eb* f)
+	internal unsafe static QFlags_MatchFlag* ool(QFlags_MatchFlag* a, QFlags_MatchFlag* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
@@ -179,7 +179,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static eu* oon(eu* a, eu* f)
+	internal unsafe static QFlags_OpenModeFlag* oon(QFlags_OpenModeFlag* a, QFlags_OpenModeFlag* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
@@ -210,7 +210,7 @@ internal partial class Module1
 	/// Releases the shared list data when the last reference is dropped. A null data pointer is
 	/// skipped, and the elements are only freed once the reference count reaches zero.
 	/// </summary>
-	internal unsafe static void oor(ev* a)
+	internal unsafe static void oor(QList_QString* a)
 	{
 		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
 		{
@@ -222,12 +222,12 @@ internal partial class Module1
 	/// Detach step: takes the old begin pointer and then detaches the list. Elements are copied
 	/// into the new buffer, and the old block is freed only when its count has dropped to zero.
 	/// </summary>
-	internal unsafe static void oos(ev* a)
+	internal unsafe static void oos(QList_QString* a)
 	{
 		QListData.Data* pData = null;
-		ev.Node* pFrom = (ev.Node*)pqg((QListData*)a);
+		QList_QString.Node* pFrom = (QList_QString.Node*)pqg((QListData*)a);
 		pData = prl((QListData*)a);
-		oov(a, (ev.Node*)pqg((QListData*)a), (ev.Node*)pqh((QListData*)a), pFrom);
+		oov(a, (QList_QString.Node*)pqg((QListData*)a), (QList_QString.Node*)pqh((QListData*)a), pFrom);
 		if (!pqb((QBasicAtomicInt*)pData))
 		{
 			oou(a, pData);
@@ -238,9 +238,9 @@ internal partial class Module1
 	/// Destroys the used element range before the block is freed. Nodes start 20 bytes into the
 	/// block, with begin and end indices stored at offsets 8 and 12 and four bytes per node.
 	/// </summary>
-	internal unsafe static void oou(ev* a, QListData.Data* d)
+	internal unsafe static void oou(QList_QString* a, QListData.Data* d)
 	{
-		oow(a, (ev.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (ev.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		oow(a, (QList_QString.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_QString.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
 		if (ppz((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
@@ -251,11 +251,11 @@ internal partial class Module1
 	/// Destroys elements from the back toward from, one 4-byte node at a time. When from equals to,
 	/// nothing is destroyed.
 	/// </summary>
-	internal unsafe static void oow(ev* a, ev.Node* from, ev.Node* to)
+	internal unsafe static void oow(QList_QString* a, QList_QString.Node* from, QList_QString.Node* to)
 	{
 		while (from != to)
 		{
-			to = (ev.Node*)((IntPtr)to - 4);
+			to = (QList_QString.Node*)((IntPtr)to - 4);
 			oox((QString*)to, 0u);
 		}
 	}
@@ -276,7 +276,7 @@ internal partial class Module1
 
 	internal unsafe static void opa(QStringList* a)
 	{
-		oor((ev*)a);
+		oor((QList_QString*)a);
 	}
 
 	internal unsafe static void opj(advancedPage* a)
@@ -371,7 +371,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static eb* ool(eb* a, Qt.MatchFlag f)
+	internal unsafe static QFlags_MatchFlag* ool(QFlags_MatchFlag* a, Qt.MatchFlag f)
 	{
 		*(int*)a = (int)f;
 		return a;
@@ -432,7 +432,7 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static jk* oql(jk* a, jk* f)
+	internal unsafe static QFlags_RenderHint* oql(QFlags_RenderHint* a, QFlags_RenderHint* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
@@ -445,19 +445,19 @@ internal partial class Module1
 		return a;
 	}
 
-	internal unsafe static int oqo(ln* a)
+	internal unsafe static int oqo(QList_customLineEditPtr* a)
 	{
 		int result = psc((QListData*)a);
 		return result;
 	}
 
-	internal unsafe static int oqp(jm* a)
+	internal unsafe static int oqp(QList_questionData* a)
 	{
 		int result = psc((QListData*)a);
 		return result;
 	}
 
-	internal unsafe static eb* ool(eb* a, void** b)
+	internal unsafe static QFlags_MatchFlag* ool(QFlags_MatchFlag* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
@@ -653,13 +653,13 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static lm* ori(lm* a, lm* f)
+	internal unsafe static QFlags_QDialogButtonBox_StandardButton* ori(QFlags_QDialogButtonBox_StandardButton* a, QFlags_QDialogButtonBox_StandardButton* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
-	internal unsafe static void orj(kf* a)
+	internal unsafe static void orj(QList_QStyleOptionQ3ListViewItem* a)
 	{
 		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
 		{
@@ -670,7 +670,7 @@ internal partial class Module1
 	/// <summary>
 	/// Returns null for an out-of-range index instead of reading past the list.
 	/// </summary>
-	internal unsafe static customLineEdit* orm(ln* a, int i)
+	internal unsafe static customLineEdit* orm(QList_customLineEditPtr* a, int i)
 	{
 		customLineEdit* result;
 		if (i < 0 || i >= psc((QListData*)a))
@@ -679,7 +679,7 @@ internal partial class Module1
 		}
 		else
 		{
-			result = (customLineEdit*)(*(int*)oru((ln.Node*)psd((QListData*)a, i)));
+			result = (customLineEdit*)(*(int*)oru((QList_customLineEditPtr.Node*)psd((QListData*)a, i)));
 		}
 		return result;
 	}
@@ -688,7 +688,7 @@ internal partial class Module1
 	/// Detaches only when the data is shared by more than one reference, so writes do not alter
 	/// other copies.
 	/// </summary>
-	internal unsafe static void orr(ln* a)
+	internal unsafe static void orr(QList_customLineEditPtr* a)
 	{
 		if (prx((QBasicAtomicInt*)(*(int*)a), 1))
 		{
@@ -696,7 +696,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void ors(jo* a)
+	internal unsafe static void ors(QHash_QString_QString* a)
 	{
 		if (prx((QBasicAtomicInt*)(*(int*)a + 8), 1))
 		{
@@ -704,22 +704,22 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static jo.iterator* ort(jo.iterator* a, void* node)
+	internal unsafe static QHash_QString_QString.iterator* ort(QHash_QString_QString.iterator* a, void* node)
 	{
 		*(int*)a = (int)node;
 		return a;
 	}
 
-	internal unsafe static void orw(kf* a, QListData.Data* d)
+	internal unsafe static void orw(QList_QStyleOptionQ3ListViewItem* a, QListData.Data* d)
 	{
-		osh(a, (kf.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (kf.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		osh(a, (QList_QStyleOptionQ3ListViewItem.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_QStyleOptionQ3ListViewItem.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
 		if (ppz((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
 		}
 	}
 
-	internal unsafe static void orx(ln* a)
+	internal unsafe static void orx(QList_customLineEditPtr* a)
 	{
 		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
 		{
@@ -727,19 +727,19 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void orz(ln* a)
+	internal unsafe static void orz(QList_customLineEditPtr* a)
 	{
 		QListData.Data* pData = null;
-		ln.Node* pFrom = (ln.Node*)pqg((QListData*)a);
+		QList_customLineEditPtr.Node* pFrom = (QList_customLineEditPtr.Node*)pqg((QListData*)a);
 		pData = prl((QListData*)a);
-		osj(a, (ln.Node*)pqg((QListData*)a), (ln.Node*)pqh((QListData*)a), pFrom);
+		osj(a, (QList_customLineEditPtr.Node*)pqg((QListData*)a), (QList_customLineEditPtr.Node*)pqh((QListData*)a), pFrom);
 		if (!pqb((QBasicAtomicInt*)pData))
 		{
 			osi(a, pData);
 		}
 	}
 
-	internal unsafe static void osa(ln* a, ln.Node* n, customLineEdit** t)
+	internal unsafe static void osa(QList_customLineEditPtr* a, QList_customLineEditPtr.Node* n, customLineEdit** t)
 	{
 		*(int*)n = *(int*)t;
 	}
@@ -749,7 +749,7 @@ internal partial class Module1
 	/// when the hashes are equal.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool osf(lt* a, uint h0, QString* key0)
+	internal unsafe static bool osf(QHashNode_QString_QString* a, uint h0, QString* key0)
 	{
 		int result;
 		if ((int)h0 == *(int*)((IntPtr)a + 4) && psb(key0, (QString*)((IntPtr)a + 8)))
@@ -763,7 +763,7 @@ internal partial class Module1
 		return result != 0;
 	}
 
-	internal unsafe static lu* osg(lu* a, QString* key0)
+	internal unsafe static QHashDummyNode_QString_QString* osg(QHashDummyNode_QString_QString* a, QString* key0)
 	{
 		pqc((QString*)((IntPtr)a + 8), key0);
 		return a;
@@ -773,11 +773,11 @@ internal partial class Module1
 	/// Each node holds a pointer to a heap object. Null entries are skipped, and flag 1 makes the
 	/// destructor also free the object.
 	/// </summary>
-	internal unsafe static void osh(kf* a, kf.Node* from, kf.Node* to)
+	internal unsafe static void osh(QList_QStyleOptionQ3ListViewItem* a, QList_QStyleOptionQ3ListViewItem.Node* from, QList_QStyleOptionQ3ListViewItem.Node* to)
 	{
 		while (from != to)
 		{
-			to = (kf.Node*)((IntPtr)to - 4);
+			to = (QList_QStyleOptionQ3ListViewItem.Node*)((IntPtr)to - 4);
 			QStyleOptionQ3ListViewItem* ptr = (QStyleOptionQ3ListViewItem*)(*(int*)to);
 			if (ptr != null)
 			{
@@ -786,16 +786,16 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void osi(ln* a, QListData.Data* d)
+	internal unsafe static void osi(QList_customLineEditPtr* a, QListData.Data* d)
 	{
-		oso(a, (ln.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (ln.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		oso(a, (QList_customLineEditPtr.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_customLineEditPtr.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
 		if (ppz((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
 		}
 	}
 
-	internal unsafe static void osj(ln* a, ln.Node* from, ln.Node* to, ln.Node* src)
+	internal unsafe static void osj(QList_customLineEditPtr* a, QList_customLineEditPtr.Node* from, QList_customLineEditPtr.Node* to, QList_customLineEditPtr.Node* src)
 	{
 	}
 
@@ -804,20 +804,20 @@ internal partial class Module1
 	/// pointer itself marks the end of a chain, and the next pointer is read before the node is
 	/// freed.
 	/// </summary>
-	internal unsafe static void osk(jo* a, QHashData* d)
+	internal unsafe static void osk(QHash_QString_QString* a, QHashData* d)
 	{
-		lt* end = (lt*)d;
-		lt** bucket = (lt**)(*(int*)((IntPtr)d + 4));
+		QHashNode_QString_QString* end = (QHashNode_QString_QString*)d;
+		QHashNode_QString_QString** bucket = (QHashNode_QString_QString**)(*(int*)((IntPtr)d + 4));
 		int count = *(int*)((IntPtr)d + 24);
 		// count holds the number of buckets from offset 24, so each bucket is visited exactly
 		// once.
 		while (count-- != 0)
 		{
-			lt* ptr2 = (lt*)(*(int*)bucket);
-			bucket = (lt**)((IntPtr)bucket + 4);
+			QHashNode_QString_QString* ptr2 = (QHashNode_QString_QString*)(*(int*)bucket);
+			bucket = (QHashNode_QString_QString**)((IntPtr)bucket + 4);
 			while (ptr2 != end)
 			{
-				lt* ptr3 = (lt*)(*(int*)ptr2);
+				QHashNode_QString_QString* ptr3 = (QHashNode_QString_QString*)(*(int*)ptr2);
 				osp(a, ptr2);
 				ptr2 = ptr3;
 			}
@@ -835,23 +835,23 @@ internal partial class Module1
 		return a;
 	}
 
-	internal unsafe static lt* osn(QHashData.Node* node)
+	internal unsafe static QHashNode_QString_QString* osn(QHashData.Node* node)
 	{
-		lt* ptr = (lt*)node;
+		QHashNode_QString_QString* ptr = (QHashNode_QString_QString*)node;
 		return ptr;
 	}
 
-	internal unsafe static void oso(ln* a, ln.Node* from, ln.Node* to)
+	internal unsafe static void oso(QList_customLineEditPtr* a, QList_customLineEditPtr.Node* from, QList_customLineEditPtr.Node* to)
 	{
 	}
 
-	internal unsafe static void osp(jo* a, lt* node)
+	internal unsafe static void osp(QHash_QString_QString* a, QHashNode_QString_QString* node)
 	{
 		osq(node, 0u);
 		pst((QHashData*)(*(int*)a), node);
 	}
 
-	internal unsafe static void* osq(lt* a, uint b)
+	internal unsafe static void* osq(QHashNode_QString_QString* a, uint b)
 	{
 		osr(a);
 		if ((b & 1u) != 0u)
@@ -871,13 +871,13 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static ds* ood(ds* a, QMessageBox.StandardButton f)
+	internal unsafe static QFlags_QMessageBox_StandardButton* ood(QFlags_QMessageBox_StandardButton* a, QMessageBox.StandardButton f)
 	{
 		*(int*)a = (int)f;
 		return a;
 	}
 
-	internal unsafe static void otx(jo* a)
+	internal unsafe static void otx(QHash_QString_QString* a)
 	{
 		if (!pqb((QBasicAtomicInt*)(*(int*)a + 8)))
 		{
@@ -885,7 +885,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static ds* ood(ds* a, void** b)
+	internal unsafe static QFlags_QMessageBox_StandardButton* ood(QFlags_QMessageBox_StandardButton* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
@@ -973,7 +973,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void oup(ev* a)
+	internal unsafe static void oup(QList_QString* a)
 	{
 		if (prx((QBasicAtomicInt*)(*(int*)a), 1))
 		{
@@ -1010,7 +1010,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ovd(op* a, uint h0, QString* key0)
+	internal unsafe static bool ovd(QHashNode_ok* a, uint h0, QString* key0)
 	{
 		int result;
 		if ((int)h0 == *(int*)((IntPtr)a + 4) && psb(key0, (QString*)((IntPtr)a + 8)))
@@ -1025,7 +1025,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ovf(oq* a, uint h0, QString* key0)
+	internal unsafe static bool ovf(QHashNode_om* a, uint h0, QString* key0)
 	{
 		int result;
 		if ((int)h0 == *(int*)((IntPtr)a + 4) && psb(key0, (QString*)((IntPtr)a + 8)))
@@ -1039,13 +1039,13 @@ internal partial class Module1
 		return result != 0;
 	}
 
-	internal unsafe static os* ovg(os* a, QString* key0)
+	internal unsafe static QHashDummyNode_ok* ovg(QHashDummyNode_ok* a, QString* key0)
 	{
 		pqc((QString*)((IntPtr)a + 8), key0);
 		return a;
 	}
 
-	internal unsafe static ot* ovh(ot* a, QString* key0)
+	internal unsafe static QHashDummyNode_om* ovh(QHashDummyNode_om* a, QString* key0)
 	{
 		pqc((QString*)((IntPtr)a + 8), key0);
 		return a;
@@ -1053,16 +1053,16 @@ internal partial class Module1
 
 	internal unsafe static void ovi(ok* a, QHashData* d)
 	{
-		op* end = (op*)d;
-		op** bucket = (op**)(*(int*)((IntPtr)d + 4));
+		QHashNode_ok* end = (QHashNode_ok*)d;
+		QHashNode_ok** bucket = (QHashNode_ok**)(*(int*)((IntPtr)d + 4));
 		int count = *(int*)((IntPtr)d + 24);
 		while (count-- != 0)
 		{
-			op* ptr2 = (op*)(*(int*)bucket);
-			bucket = (op**)((IntPtr)bucket + 4);
+			QHashNode_ok* ptr2 = (QHashNode_ok*)(*(int*)bucket);
+			bucket = (QHashNode_ok**)((IntPtr)bucket + 4);
 			while (ptr2 != end)
 			{
-				op* ptr3 = (op*)(*(int*)ptr2);
+				QHashNode_ok* ptr3 = (QHashNode_ok*)(*(int*)ptr2);
 				ovo(a, ptr2);
 				ptr2 = ptr3;
 			}
@@ -1072,16 +1072,16 @@ internal partial class Module1
 
 	internal unsafe static void ovk(om* a, QHashData* d)
 	{
-		oq* end = (oq*)d;
-		oq** bucket = (oq**)(*(int*)((IntPtr)d + 4));
+		QHashNode_om* end = (QHashNode_om*)d;
+		QHashNode_om** bucket = (QHashNode_om**)(*(int*)((IntPtr)d + 4));
 		int count = *(int*)((IntPtr)d + 24);
 		while (count-- != 0)
 		{
-			oq* ptr2 = (oq*)(*(int*)bucket);
-			bucket = (oq**)((IntPtr)bucket + 4);
+			QHashNode_om* ptr2 = (QHashNode_om*)(*(int*)bucket);
+			bucket = (QHashNode_om**)((IntPtr)bucket + 4);
 			while (ptr2 != end)
 			{
-				oq* ptr3 = (oq*)(*(int*)ptr2);
+				QHashNode_om* ptr3 = (QHashNode_om*)(*(int*)ptr2);
 				ovp(a, ptr2);
 				ptr2 = ptr3;
 			}
@@ -1089,31 +1089,31 @@ internal partial class Module1
 		psv(d);
 	}
 
-	internal unsafe static op* ovm(QHashData.Node* node)
+	internal unsafe static QHashNode_ok* ovm(QHashData.Node* node)
 	{
-		op* ptr = (op*)node;
+		QHashNode_ok* ptr = (QHashNode_ok*)node;
 		return ptr;
 	}
 
-	internal unsafe static oq* ovn(QHashData.Node* node)
+	internal unsafe static QHashNode_om* ovn(QHashData.Node* node)
 	{
-		oq* ptr = (oq*)node;
+		QHashNode_om* ptr = (QHashNode_om*)node;
 		return ptr;
 	}
 
-	internal unsafe static void ovo(ok* a, op* node)
+	internal unsafe static void ovo(ok* a, QHashNode_ok* node)
 	{
 		ovq(node, 0u);
 		pst((QHashData*)(*(int*)a), node);
 	}
 
-	internal unsafe static void ovp(om* a, oq* node)
+	internal unsafe static void ovp(om* a, QHashNode_om* node)
 	{
 		ovr(node, 0u);
 		pst((QHashData*)(*(int*)a), node);
 	}
 
-	internal unsafe static void* ovq(op* a, uint b)
+	internal unsafe static void* ovq(QHashNode_ok* a, uint b)
 	{
 		ovs(a);
 		if ((b & 1u) != 0u)
@@ -1123,7 +1123,7 @@ internal partial class Module1
 		return a;
 	}
 
-	internal unsafe static void* ovr(oq* a, uint b)
+	internal unsafe static void* ovr(QHashNode_om* a, uint b)
 	{
 		ovt(a);
 		if ((b & 1u) != 0u)
@@ -1133,19 +1133,19 @@ internal partial class Module1
 		return a;
 	}
 
-	internal unsafe static void ovs(op* a)
+	internal unsafe static void ovs(QHashNode_ok* a)
 	{
 		pqf((QString*)((IntPtr)a + 8));
 	}
 
-	internal unsafe static void ovt(oq* a)
+	internal unsafe static void ovt(QHashNode_om* a)
 	{
 		pqf((QString*)((IntPtr)a + 8));
 	}
 
 	internal unsafe static QStringList* ono(QStringList* a)
 	{
-		ooc((ev*)a);
+		ooc((QList_QString*)a);
 		return a;
 	}
 
@@ -1255,7 +1255,7 @@ internal partial class Module1
 		return result3;
 	}
 
-	internal unsafe static void owz(rq* a)
+	internal unsafe static void owz(QList_int* a)
 	{
 		if (prx((QBasicAtomicInt*)(*(int*)a), 1))
 		{
@@ -1279,7 +1279,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void oxd(rq* a)
+	internal unsafe static void oxd(QList_int* a)
 	{
 		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
 		{
@@ -1287,43 +1287,43 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void oxf(rq* a)
+	internal unsafe static void oxf(QList_int* a)
 	{
 		QListData.Data* pData = null;
-		rq.Node* pFrom = (rq.Node*)pqg((QListData*)a);
+		QList_int.Node* pFrom = (QList_int.Node*)pqg((QListData*)a);
 		pData = prl((QListData*)a);
-		oxk(a, (rq.Node*)pqg((QListData*)a), (rq.Node*)pqh((QListData*)a), pFrom);
+		oxk(a, (QList_int.Node*)pqg((QListData*)a), (QList_int.Node*)pqh((QListData*)a), pFrom);
 		if (!pqb((QBasicAtomicInt*)pData))
 		{
 			oxj(a, pData);
 		}
 	}
 
-	internal unsafe static void oxg(rq* a, rq.Node* n, int* t)
+	internal unsafe static void oxg(QList_int* a, QList_int.Node* n, int* t)
 	{
 		*(int*)n = *(int*)t;
 	}
 
-	internal unsafe static void oxj(rq* a, QListData.Data* d)
+	internal unsafe static void oxj(QList_int* a, QListData.Data* d)
 	{
-		oxl(a, (rq.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (rq.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		oxl(a, (QList_int.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_int.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
 		if (ppz((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
 		}
 	}
 
-	internal unsafe static void oxk(rq* a, rq.Node* from, rq.Node* to, rq.Node* src)
+	internal unsafe static void oxk(QList_int* a, QList_int.Node* from, QList_int.Node* to, QList_int.Node* src)
 	{
 	}
 
-	internal unsafe static void oxl(rq* a, rq.Node* from, rq.Node* to)
+	internal unsafe static void oxl(QList_int* a, QList_int.Node* from, QList_int.Node* to)
 	{
 	}
 
 	internal unsafe static QStringList* oxo(QStringList* a, QString* str)
 	{
-		ouj((ev*)a, str);
+		ouj((QList_QString*)a, str);
 		QStringList* result = a;
 		return result;
 	}
@@ -1343,7 +1343,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void oyb(rw* a)
+	internal unsafe static void oyb(QForeachContainer_QStringList* a)
 	{
 		opa((QStringList*)a);
 	}
@@ -1367,7 +1367,7 @@ internal partial class Module1
 		pli(a);
 	}
 
-	internal unsafe static eu* oon(eu* a, QIODevice.OpenModeFlag f)
+	internal unsafe static QFlags_OpenModeFlag* oon(QFlags_OpenModeFlag* a, QIODevice.OpenModeFlag f)
 	{
 		*(int*)a = (int)f;
 		return a;
@@ -1385,12 +1385,12 @@ internal partial class Module1
 	/// end iterator.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool oyi(rw* a)
+	internal unsafe static bool oyi(QForeachContainer_QStringList* a)
 	{
 		int num = *(int*)((IntPtr)a + 4);
 		*(int*)((IntPtr)a + 4) = *(int*)((IntPtr)a + 4) + 1;
 		int result;
-		if (num == 0 && oyl((ev.const_iterator*)((IntPtr)a + 8), (ev.const_iterator*)((IntPtr)a + 12)))
+		if (num == 0 && oyl((QList_QString.const_iterator*)((IntPtr)a + 8), (QList_QString.const_iterator*)((IntPtr)a + 12)))
 		{
 			result = 1;
 		}
@@ -1401,30 +1401,30 @@ internal partial class Module1
 		return result != 0;
 	}
 
-	internal unsafe static QString* oyj(ev.const_iterator* a)
+	internal unsafe static QString* oyj(QList_QString.const_iterator* a)
 	{
-		QString* result = oym((ev.Node*)(*(int*)a));
+		QString* result = oym((QList_QString.Node*)(*(int*)a));
 		return result;
 	}
 
 	/// <summary>
 	/// Moves forward one 4-byte node pointer.
 	/// </summary>
-	internal unsafe static ev.const_iterator* oyk(ev.const_iterator* a)
+	internal unsafe static QList_QString.const_iterator* oyk(QList_QString.const_iterator* a)
 	{
 		*(int*)a = *(int*)a + 4;
-		ev.const_iterator* result = a;
+		QList_QString.const_iterator* result = a;
 		return result;
 	}
 
-	internal unsafe static eu* oon(eu* a, void** b)
+	internal unsafe static QFlags_OpenModeFlag* oon(QFlags_OpenModeFlag* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool oyl(ev.const_iterator* a, ev.const_iterator* o)
+	internal unsafe static bool oyl(QList_QString.const_iterator* a, QList_QString.const_iterator* o)
 	{
 		int result;
 		if (*(int*)a != *(int*)o)
@@ -1444,27 +1444,27 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static rw* oyp(QForeachContainerBase* @base, QStringList* __unnamed001)
+	internal unsafe static QForeachContainer_QStringList* oyp(QForeachContainerBase* @base, QStringList* __unnamed001)
 	{
-		rw* ptr = (rw*)@base;
+		QForeachContainer_QStringList* ptr = (QForeachContainer_QStringList*)@base;
 		return ptr;
 	}
 
-	internal unsafe static ev.const_iterator* oyr(ev* a, ev.const_iterator* b)
+	internal unsafe static QList_QString.const_iterator* oyr(QList_QString* a, QList_QString.const_iterator* b)
 	{
-		oyt(b, (ev.Node*)pqg((QListData*)a));
-		ev.const_iterator* result = b;
+		oyt(b, (QList_QString.Node*)pqg((QListData*)a));
+		QList_QString.const_iterator* result = b;
 		return result;
 	}
 
-	internal unsafe static ev.const_iterator* oys(ev* a, ev.const_iterator* b)
+	internal unsafe static QList_QString.const_iterator* oys(QList_QString* a, QList_QString.const_iterator* b)
 	{
-		oyt(b, (ev.Node*)pqh((QListData*)a));
-		ev.const_iterator* result = b;
+		oyt(b, (QList_QString.Node*)pqh((QListData*)a));
+		QList_QString.const_iterator* result = b;
 		return result;
 	}
 
-	internal unsafe static ev.const_iterator* oyt(ev.const_iterator* a, ev.Node* n)
+	internal unsafe static QList_QString.const_iterator* oyt(QList_QString.const_iterator* a, QList_QString.Node* n)
 	{
 		*(int*)a = (int)n;
 		return a;

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 internal partial class Module1 {
     internal static int okr, okx, olh, ols, oml;
     internal static bool olc, olp, olq, olr, oma;
-    internal static j.Progress.State olk, olf, oln, ola;
+    internal static CrtImplementationDetails.Progress.State olk, olf, oln, ola;
     internal static unsafe std._Fac_node* omg;
     internal static int omk;
     internal static uint omh, __exit_list_size_app_domain;
@@ -18,10 +18,10 @@ internal partial class Module1 {
     // The static object whose destructor (pnn) cleans the resource tree up at exit.
     static qCleanupResources_mcewizard__dest_class__ resourceCleanup;
 
-    internal static unsafe void pon(j.LanguageSupport* a) {
+    internal static unsafe void pon(CrtImplementationDetails.LanguageSupport* a) {
         poi(a);
         if (pnv()) {
-            ppa((agg*)a, "The C++ module failed to load during native initialization.\n");
+            ppa((gcroot_String*)a, "The C++ module failed to load during native initialization.\n");
             if (__native_startup_state == __enative_startup_state.__initializing) {
                 throw new InvalidOperationException("Native initialization is already in progress.");
             }
@@ -33,7 +33,7 @@ internal partial class Module1 {
             __native_startup_state = __enative_startup_state.__initialized;
         }
         if (pnw()) {
-            ppa((agg*)a, "The C++ module failed to load during appdomain initialization.\n");
+            ppa((gcroot_String*)a, "The C++ module failed to load during appdomain initialization.\n");
             _initatexit_app_domain();
             // The resource tree's clean-up is exit work; the exit list it goes in exists only now.
             fixed (qCleanupResources_mcewizard__dest_class__* b = &resourceCleanup) {

@@ -28,26 +28,26 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 40)] internal struct questionData { }
 
 // Container instances: a pointer to shared data, with 4-byte nodes.
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ev {
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QList_QString {
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct Node { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct const_iterator { }
 }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ln {
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QList_customLineEditPtr {
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct Node { }
 }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct rq {
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QList_int {
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct Node { }
 }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct jm {
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QList_questionData {
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct Node { }
 }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct aax {
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QList_ExtraSelection {
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct Node { }
 }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct kf {
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QList_QStyleOptionQ3ListViewItem {
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct Node { }
 }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct jo {
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QHash_QString_QString {
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct iterator { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct const_iterator { }
 }
@@ -59,40 +59,41 @@ using System.Runtime.InteropServices;
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct iterator { }
 }
 
-// Hash nodes: +0 next, +4 hash, +8 key, and for jo's +12 value; and their key-only forms.
-[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct lt { }
-[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct op { }
-[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct oq { }
-[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct lu { }
-[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct os { }
-[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct ot { }
+// Hash nodes: +0 next, +4 hash, +8 key, and for QHash_QString_QString's +12 value; and their
+// key-only forms.
+[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct QHashNode_QString_QString { }
+[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct QHashNode_ok { }
+[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct QHashNode_om { }
+[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct QHashDummyNode_QString_QString { }
+[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct QHashDummyNode_ok { }
+[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct QHashDummyNode_om { }
 
 // Foreach containers: +0 the container, +4 break count, +8 current, +12 end.
-[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct rw { }
-[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct ud { }
-[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct ue { }
+[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct QForeachContainer_QStringList { }
+[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct QForeachContainer_QHash_QString_QString { }
+[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct QForeachContainer_ok { }
 
 // Flag values.
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct du { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dr { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct cz { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dq { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QFlags_AlignmentFlag { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QFlags_ImageConversionFlag { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dk { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ds { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QFlags_QMessageBox_StandardButton { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dt { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dv { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QFlags_KeyboardModifier { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dw { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dx { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dy { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dz { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ea { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct eb { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QFlags_MatchFlag { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ec { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct eu { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QFlags_OpenModeFlag { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fd { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fe { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ff { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct jk { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QFlags_RenderHint { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct jl { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ju { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct jw { }
@@ -121,15 +122,15 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct lh { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct lk { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ll { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct lm { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QFlags_QDialogButtonBox_StandardButton { }
 
 // Module start-up.
-internal static class j {
+internal static class CrtImplementationDetails {
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct LanguageSupport { }
     internal static class Progress {
         internal enum State { NoneRequested }
     }
 }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct agg { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gcroot_String { }
 internal enum __enative_startup_state { __uninitialized, __initializing, __initialized }
 [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct qCleanupResources_mcewizard__dest_class__ { }

@@ -36,15 +36,15 @@ internal partial class Module1 {
     }
 
     // std::string: +0 its NUL-ended characters.
-    internal static unsafe std.dd* stdStringAssign(std.dd* a, string text) {
+    internal static unsafe std.basic_string* stdStringAssign(std.basic_string* a, string text) {
         *(int*)a = (int)Marshal.StringToHGlobalAnsi(text);
         return a;
     }
-    internal static unsafe void stdStringFree(std.dd* a) {
+    internal static unsafe void stdStringFree(std.basic_string* a) {
         Marshal.FreeHGlobal((IntPtr)(*(int*)a));
         *(int*)a = 0;
     }
-    internal static unsafe sbyte* pqn(std.dd* a) {
+    internal static unsafe sbyte* pqn(std.basic_string* a) {
         return *(sbyte**)a;
     }
 

@@ -63,7 +63,7 @@ internal struct QPainter {
 internal static class std {
     [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct _Container_base_aux { }
     [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct fg { }
-    [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dd { }           // +0 NUL-ended characters
+    [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct basic_string { }           // +0 NUL-ended characters
     [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct logic_error { }  // message string at +12
     [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct runtime_error { }
     [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct _Fac_node { }    // +0 next, +4 facet

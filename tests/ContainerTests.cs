@@ -12,7 +12,7 @@ public unsafe class ContainerTests {
     [Fact]
     public void StringListCopiesShareUntilWrittenAndFreeOnce() {
         int baseline = liveBlocks;
-        ev* a = H.Strings("x", "y");
+        QList_QString* a = H.Strings("x", "y");
         QStringList* b = (QStringList*)@new(4);
         ono(b, (QStringList*)a);
         Assert.Equal(*(int*)a, *(int*)b);
@@ -23,7 +23,7 @@ public unsafe class ContainerTests {
         Assert.Equal("x,y", H.Texts(a));
         ozq((QStringList*)a, b);
         Assert.Equal("x,y,x,y,z", H.Texts(a));
-        Assert.Equal(3, pbb((ev*)b));
+        Assert.Equal(3, pbb((QList_QString*)b));
         opa((QStringList*)a);
         opa(b);
         delete(a);
@@ -33,17 +33,17 @@ public unsafe class ContainerTests {
 
     [Fact]
     public void ForeachWalksItsOwnCopyAndStopsOnBreak() {
-        ev* a = H.Strings("a", "b", "c");
+        QList_QString* a = H.Strings("a", "b", "c");
         Assert.True(oyo((QStringList*)a) == null);
-        rw* c = oyp((QForeachContainerBase*)@new(16), oyo((QStringList*)a));
+        QForeachContainer_QStringList* c = oyp((QForeachContainerBase*)@new(16), oyo((QStringList*)a));
         ono((QStringList*)c, (QStringList*)a);
         *(int*)((nint)c + 4) = 0;
-        oyr((ev*)c, (ev.const_iterator*)((nint)c + 8));
-        oys((ev*)c, (ev.const_iterator*)((nint)c + 12));
+        oyr((QList_QString*)c, (QList_QString.const_iterator*)((nint)c + 8));
+        oys((QList_QString*)c, (QList_QString.const_iterator*)((nint)c + 12));
         opa((QStringList*)a);
         string seen = "";
-        for (; oyi(c); oyk((ev.const_iterator*)((nint)c + 8))) {
-            seen += qStringText(oyj((ev.const_iterator*)((nint)c + 8)));
+        for (; oyi(c); oyk((QList_QString.const_iterator*)((nint)c + 8))) {
+            seen += qStringText(oyj((QList_QString.const_iterator*)((nint)c + 8)));
             if (seen != "ab") {
                 *(int*)((nint)c + 4) -= 1;
             }
@@ -55,19 +55,19 @@ public unsafe class ContainerTests {
     [Fact]
     public void PointerAndIntListsDetachBeforeWriteAndGuardTheirIndex() {
         int baseline = liveBlocks;
-        ln* a = (ln*)H.List(11, 22);
-        ln* b = (ln*)Share(a, 0);
+        QList_customLineEditPtr* a = (QList_customLineEditPtr*)H.List(11, 22);
+        QList_customLineEditPtr* b = (QList_customLineEditPtr*)Share(a, 0);
         Assert.Equal(2, oqo(a));
         Assert.True(orm(a, 1) == (customLineEdit*)22 && orm(a, 2) == null && orm(a, -1) == null);
         orr(b);
         customLineEdit* e = (customLineEdit*)33;
-        osa(b, (ln.Node*)psd((QListData*)b, 0), &e);
+        osa(b, (QList_customLineEditPtr.Node*)psd((QListData*)b, 0), &e);
         Assert.True(orm(a, 0) == (customLineEdit*)11 && orm(b, 0) == e);
-        rq* c = (rq*)H.List(5, 6);
-        rq* d = (rq*)Share(c, 0);
+        QList_int* c = (QList_int*)H.List(5, 6);
+        QList_int* d = (QList_int*)Share(c, 0);
         owz(d);
         int seven = 7;
-        oxg(d, (rq.Node*)psd((QListData*)d, 1), &seven);
+        oxg(d, (QList_int.Node*)psd((QListData*)d, 1), &seven);
         Assert.Equal(6, pbw(c, 1));
         Assert.Equal(7, pbw(d, 1));
         Assert.Equal(0, pbw(d, 2));
@@ -95,8 +95,8 @@ public unsafe class ContainerTests {
     [Fact]
     public void QuestionListsCopyEachItemOnDetachAndFreeEveryCopy() {
         int baseline = liveBlocks;
-        jm* a = (jm*)H.List((int)Question("q"));
-        jm* b = (jm*)Share(a, 0);
+        QList_questionData* a = (QList_questionData*)H.List((int)Question("q"));
+        QList_questionData* b = (QList_questionData*)Share(a, 0);
         pdt(b);
         questionData* c = *(questionData**)psd((QListData*)b, 0);
         Assert.True(c != *(questionData**)psd((QListData*)a, 0));
@@ -107,7 +107,7 @@ public unsafe class ContainerTests {
         pdz(r, 1u);
         Assert.Equal("r", qStringText((QString*)((nint)c + 36)));
         Assert.Equal(1, oqp(b));
-        foreach (jm* list in new[] { a, b }) {
+        foreach (QList_questionData* list in new[] { a, b }) {
             if (!pqb(*(QBasicAtomicInt**)list)) {
                 pdw(list, *(QListData.Data**)list);
             }
@@ -123,8 +123,8 @@ public unsafe class ContainerTests {
         sharedNew((int*)s, 4)[1] = 7;
         sharedNew((int*)((nint)s + 4), 0);
         *(int*)((nint)s + 8) = 3;
-        aax* a = (aax*)H.List((int)s);
-        aax* b = (aax*)Share(a, 0);
+        QList_ExtraSelection* a = (QList_ExtraSelection*)H.List((int)s);
+        QList_ExtraSelection* b = (QList_ExtraSelection*)Share(a, 0);
         piu(b);
         QTextEdit.ExtraSelection* c = *(QTextEdit.ExtraSelection**)psd((QListData*)b, 0);
         Assert.True(c != s && *(int*)c == *(int*)s);
@@ -135,7 +135,7 @@ public unsafe class ContainerTests {
         pis(b);
         QStyleOptionQ3ListViewItem* o = (QStyleOptionQ3ListViewItem*)@new(4);
         qStringFromText((QString*)o, "row");
-        kf* d = (kf*)H.List((int)o, 0);
+        QList_QStyleOptionQ3ListViewItem* d = (QList_QStyleOptionQ3ListViewItem*)H.List((int)o, 0);
         orj(d);
         foreach (void* list in new void*[] { a, b, d }) {
             delete(list);
@@ -146,19 +146,19 @@ public unsafe class ContainerTests {
     [Fact]
     public void HashCopiesDetachBeforeWriteAndFreeOnce() {
         int baseline = liveBlocks;
-        jo* a = H.Hash("k1", "v1", "k2", "v2");
-        jo* b = (jo*)Share(a, 8);
+        QHash_QString_QString* a = H.Hash("k1", "v1", "k2", "v2");
+        QHash_QString_QString* b = (QHash_QString_QString*)Share(a, 8);
         ors(b);
         Assert.NotEqual(*(int*)a, *(int*)b);
         Assert.Equal("k1=v1;k2=v2;", H.HashTexts(*(int*)b));
         int d = *(int*)b;
         ors(b);
         Assert.Equal(d, *(int*)b);
-        jo.const_iterator i, end;
+        QHash_QString_QString.const_iterator i, end;
         pbj(b, &i);
         pbk(b, &end);
         Assert.True(pbn(&i, &end));
-        lt* n = (lt*)*(int*)&i;
+        QHashNode_QString_QString* n = (QHashNode_QString_QString*)*(int*)&i;
         QString* key = pbl(&i);
         Assert.Equal("k1=v1", qStringText(key) + "=" + qStringText(pbm(&i)));
         Assert.True(osf(n, qHash(key), key));
@@ -173,9 +173,9 @@ public unsafe class ContainerTests {
 
     [Fact]
     public void HashForeachReadsKeyAndValue() {
-        jo* a = H.Hash("k", "v");
-        ud* c = (ud*)Share(a, 8);
-        pbj((jo*)c, (jo.const_iterator*)((nint)c + 8));
+        QHash_QString_QString* a = H.Hash("k", "v");
+        QForeachContainer_QHash_QString_QString* c = (QForeachContainer_QHash_QString_QString*)Share(a, 8);
+        pbj((QHash_QString_QString*)c, (QHash_QString_QString.const_iterator*)((nint)c + 8));
         Assert.Equal("k", qStringText(pbh(c)));
         Assert.Equal("v", qStringText(pbg(c)));
         ozn(c);
@@ -184,7 +184,7 @@ public unsafe class ContainerTests {
 
     static int Set(QString* key) {
         QHashData* a = qHashCreate();
-        ovg((os*)qHashAddNode(a, qHash(key), 12), key);
+        ovg((QHashDummyNode_ok*)qHashAddNode(a, qHash(key), 12), key);
         return (int)a;
     }
 
@@ -195,11 +195,11 @@ public unsafe class ContainerTests {
         qStringFromText(&s, "s");
         qStringFromText(&t, "t");
         int data = Set(&s);
-        ue* b = (ue*)Share(&data, 8);
+        QForeachContainer_ok* b = (QForeachContainer_ok*)Share(&data, 8);
         ouq((ok*)b);
         Assert.NotEqual(data, *(int*)b);
         ok.const_iterator i, end;
-        op* n = ovm((QHashData.Node*)*(int*)pbp((ok*)b, &i));
+        QHashNode_ok* n = ovm((QHashData.Node*)*(int*)pbp((ok*)b, &i));
         Assert.True(ovd(n, qHash(&s), &s) && !ovd(n, qHash(&s), &t));
         Assert.True(*(int*)pbq((ok*)b, &end) == *(int*)b);
         pag(b);

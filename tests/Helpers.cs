@@ -6,7 +6,7 @@ using static Module1;
 internal static unsafe class H {
     // A list block whose items are the given 4-byte slots.
     internal static void* List(params int[] slots) {
-        ev* a = (ev*)@new(4);
+        QList_QString* a = (QList_QString*)@new(4);
         ooc(a);
         oup(a);
         void** b = qListGrow((QListData*)a, slots.Length);
@@ -15,8 +15,8 @@ internal static unsafe class H {
         }
         return a;
     }
-    internal static ev* Strings(params string[] items) {
-        ev* a = (ev*)@new(4);
+    internal static QList_QString* Strings(params string[] items) {
+        QList_QString* a = (QList_QString*)@new(4);
         ooc(a);
         foreach (string item in items) {
             QString b;
@@ -25,22 +25,22 @@ internal static unsafe class H {
         }
         return a;
     }
-    internal static string Texts(ev* a) {
+    internal static string Texts(QList_QString* a) {
         string b = "";
         for (int i = 0; i < pba(a); i++) {
             b += (i > 0 ? "," : "") + qStringText(pbt(a, i));
         }
         return b;
     }
-    // A jo hash holding key=value pairs.
-    internal static jo* Hash(params string[] pairs) {
-        jo* a = (jo*)@new(4);
+    // A QHash_QString_QString holding key=value pairs.
+    internal static QHash_QString_QString* Hash(params string[] pairs) {
+        QHash_QString_QString* a = (QHash_QString_QString*)@new(4);
         *(QHashData**)a = qHashCreate();
         for (int i = 0; i < pairs.Length; i += 2) {
             QString key;
             qStringFromText(&key, pairs[i]);
             QHashData.Node* b = qHashAddNode(*(QHashData**)a, qHash(&key), 16);
-            osg((lu*)b, &key);
+            osg((QHashDummyNode_QString_QString*)b, &key);
             qStringFromText((QString*)((nint)b + 12), pairs[i + 1]);
             pqf(&key);
         }
@@ -77,13 +77,13 @@ internal static unsafe class H {
         return a;
     }
     // Starts the module afresh, as its load does.
-    internal static j.LanguageSupport* Start() {
+    internal static CrtImplementationDetails.LanguageSupport* Start() {
         _app_exit_callback();
         poq();
         poa();
         pob();
         ols = 0;
-        j.LanguageSupport* a = (j.LanguageSupport*)@new(4);
+        CrtImplementationDetails.LanguageSupport* a = (CrtImplementationDetails.LanguageSupport*)@new(4);
         pov(a);
         pou(a);
         return a;

@@ -7,9 +7,9 @@ public unsafe class PageTests {
     public void FlagValuesCopyTheirBitsAndZeroFormsClear() {
         int a = 5, b = 0x20;
         Assert.Equal(0x20, *(int*)onw((du*)&a, (du*)&b));
-        Assert.Equal(4, *(int*)ony((cz*)&a, (Qt.AlignmentFlag)4));
-        Assert.Equal(0, *(int*)ony((cz*)&a, (void**)null));
-        Assert.Equal(0x20, pin((dv*)&b));
+        Assert.Equal(4, *(int*)ony((QFlags_AlignmentFlag*)&a, (Qt.AlignmentFlag)4));
+        Assert.Equal(0, *(int*)ony((QFlags_AlignmentFlag*)&a, (void**)null));
+        Assert.Equal(0x20, pin((QFlags_KeyboardModifier*)&b));
         QLatin1Char c;
         Assert.Equal(57, *(sbyte*)omv(&c, 57));
         int x = 1, y = 1;
@@ -21,12 +21,12 @@ public unsafe class PageTests {
     public void ErrorMessagesAreReadFromTheException() {
         std.logic_error e;
         std.runtime_error r;
-        stdStringAssign((std.dd*)((nint)(&e) + 12), "bad index");
-        stdStringAssign((std.dd*)((nint)(&r) + 12), "overflow");
+        stdStringAssign((std.basic_string*)((nint)(&e) + 12), "bad index");
+        stdStringAssign((std.basic_string*)((nint)(&r) + 12), "overflow");
         Assert.Equal("bad index", new string(ona(&e)));
         Assert.Equal("overflow", new string(ong(&r)));
-        stdStringFree((std.dd*)((nint)(&e) + 12));
-        stdStringFree((std.dd*)((nint)(&r) + 12));
+        stdStringFree((std.basic_string*)((nint)(&e) + 12));
+        stdStringFree((std.basic_string*)((nint)(&r) + 12));
     }
 
     [Fact]

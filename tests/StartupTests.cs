@@ -17,7 +17,7 @@ public unsafe class StartupTests {
 
     [Fact]
     public void StartUpRunsEveryStageAndUnloadRunsTheExitListsOnceAndReleasesWhatItTook() {
-        j.LanguageSupport* a = H.Start();
+        CrtImplementationDetails.LanguageSupport* a = H.Start();
         Assert.Equal(1, olh);
         Assert.Equal(1, ols);
         Assert.True(olp && oma && olr);
@@ -51,7 +51,7 @@ public unsafe class StartupTests {
         poq();
         ols = 0;
         __native_startup_state = __enative_startup_state.__initializing;
-        j.LanguageSupport* a = (j.LanguageSupport*)@new(4);
+        CrtImplementationDetails.LanguageSupport* a = (CrtImplementationDetails.LanguageSupport*)@new(4);
         pov(a);
         Exception e = Assert.Throws<Exception>(() => pou(a));
         Assert.Equal("The C++ module failed to load during native initialization.\n", e.Message);
@@ -73,11 +73,11 @@ public unsafe class StartupTests {
         Assert.True(pns() && pnt());
         __native_dllmain_reason = __native_vcclrit_reason = uint.MaxValue;
         olh = 1;
-        olk = (j.Progress.State)2;
+        olk = (CrtImplementationDetails.Progress.State)2;
         poa();
         pod();
         Assert.Equal(0, olh);
-        Assert.Equal(j.Progress.State.NoneRequested, olk);
+        Assert.Equal(CrtImplementationDetails.Progress.State.NoneRequested, olk);
     }
 
     [Fact]
