@@ -16,7 +16,7 @@ internal static unsafe class Program {
         foreach (string arg in args) {
             QString text;
             Module1.oxo(&list, Module1.qStringFromText(&text, arg));
-            Module1.pqf(&text);
+            Module1.qStringDestroy(&text);
         }
         Console.WriteLine("string list of " + Module1.pba((QList_QString*)&list) + ":");
         QForeachContainer_QStringList each;
@@ -39,15 +39,15 @@ internal static unsafe class Program {
         foreach (string title in new[] { "Welcome", "Details" }) {
             QWidget* page = (QWidget*)Module1.qtNew(20);
             QString text;
-            Module1.pqw(page, Module1.qStringFromText(&text, title));
-            Module1.pqf(&text);
+            Module1.qSetWindowTitle(page, Module1.qStringFromText(&text, title));
+            Module1.qStringDestroy(&text);
             Module1.pcd(pages, page);
         }
         Console.WriteLine("multi-page widget: " + Module1.pcf(pages) + " pages, current " + Module1.pcg(pages));
         Module1.pci(pages, 1);
         QString renamed;
         Module1.pcl(pages, Module1.qStringFromText(&renamed, "Options"));
-        Module1.pqf(&renamed);
+        Module1.qStringDestroy(&renamed);
         Console.WriteLine("  current " + Module1.pcg(pages) + ", titles: "
             + string.Join(", ", Module1.qtObject((void*)*(int*)((nint)pages + 24)).Items));
         Module1.pcc(pages);
@@ -71,7 +71,7 @@ internal static unsafe class Program {
         Console.WriteLine("calculation on " + string.Join(", ", inputs) + ":");
         Module1.ovx(calc);
         Console.WriteLine("  error: " + (*(sbyte*)((nint)calc + 56) != 0));
-        Module1.pum((QObject*)calc);
+        Module1.qObjectDestroy((QObject*)calc);
         Module1.pox(&support);
     }
 }

@@ -15,18 +15,18 @@ internal partial class Module1 {
         // The item is copied before the list grows: it may be one of the list's own.
         oup(a);
         QString b;
-        pqc(&b, t);
+        qStringCopy(&b, t);
         *(QString*)qListGrow((QListData*)a, 1) = b;
     }
     internal static unsafe void oxc(QList_QString* a, QList_QString* l) {
         oup(a);
         int b = pba(l);
         QList_QString.Node* c = (QList_QString.Node*)qListGrow((QListData*)a, b);
-        oov(a, c, (QList_QString.Node*)pqh((QListData*)a), (QList_QString.Node*)pqg((QListData*)l));
+        oov(a, c, (QList_QString.Node*)qListEnd((QListData*)a), (QList_QString.Node*)qListBegin((QListData*)l));
     }
     internal static unsafe void oov(QList_QString* a, QList_QString.Node* from, QList_QString.Node* to, QList_QString.Node* src) {
         while ((nint)from != (nint)to) {
-            pqc((QString*)from, (QString*)src);
+            qStringCopy((QString*)from, (QString*)src);
             from = (QList_QString.Node*)((nint)from + 4);
             src = (QList_QString.Node*)((nint)src + 4);
         }
@@ -38,10 +38,10 @@ internal partial class Module1 {
             questionData* b = (questionData*)@new(40u);
             questionData* c = *(questionData**)src;
             for (int d = 0; d <= 20; d += 4) {
-                pqc((QString*)((nint)b + d), (QString*)((nint)c + d));
+                qStringCopy((QString*)((nint)b + d), (QString*)((nint)c + d));
             }
             qPixmapCopy((QPixmap*)((nint)b + 24), (QPixmap*)((nint)c + 24));
-            pqc((QString*)((nint)b + 36), (QString*)((nint)c + 36));
+            qStringCopy((QString*)((nint)b + 36), (QString*)((nint)c + 36));
             *(questionData**)from = b;
             from = (QList_questionData.Node*)((nint)from + 4);
             src = (QList_questionData.Node*)((nint)src + 4);
@@ -73,11 +73,11 @@ internal partial class Module1 {
     /// </summary>
     static unsafe QHashData* hashCopy(int d, int nodeSize) {
         QHashData* a = qHashCreate();
-        for (QHashData.Node* b = pzj(d); (int)b != d; b = qHashNextNode(b)) {
+        for (QHashData.Node* b = qHashFirstNode(d); (int)b != d; b = qHashNextNode(b)) {
             QHashData.Node* c = qHashAddNode(a, *(uint*)((nint)b + 4), nodeSize);
-            pqc((QString*)((nint)c + 8), (QString*)((nint)b + 8));
+            qStringCopy((QString*)((nint)c + 8), (QString*)((nint)b + 8));
             if (nodeSize == 16) {
-                pqc((QString*)((nint)c + 12), (QString*)((nint)b + 12));
+                qStringCopy((QString*)((nint)c + 12), (QString*)((nint)b + 12));
             }
         }
         return a;
@@ -98,14 +98,14 @@ internal partial class Module1 {
         *(QHashData**)a = b;
     }
     internal static unsafe void osr(QHashNode_QString_QString* a) {
-        pqf((QString*)((nint)a + 12));
-        pqf((QString*)((nint)a + 8));
+        qStringDestroy((QString*)((nint)a + 12));
+        qStringDestroy((QString*)((nint)a + 8));
     }
     internal static unsafe void oph(questionData* a) {
-        pqf((QString*)((nint)a + 36));
+        qStringDestroy((QString*)((nint)a + 36));
         qPixmapDestroy((QPixmap*)((nint)a + 24));
         for (int b = 20; b >= 0; b -= 4) {
-            pqf((QString*)((nint)a + b));
+            qStringDestroy((QString*)((nint)a + b));
         }
     }
     internal static unsafe void pif(QTextEdit.ExtraSelection* a) {

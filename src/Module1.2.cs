@@ -11,7 +11,7 @@ internal partial class Module1 {
         bool b;
         // Wheel events are consumed here, so scrolling does not change the watched widgets. Every
         // other event passes on.
-        if (psf(@event) == QEvent.Type.Wheel) {
+        if (qEventType(@event) == QEvent.Type.Wheel) {
             b = true;
         } else {
             b = false;
@@ -30,13 +30,13 @@ internal partial class Module1 {
         oxa((ok*)a);
     }
     internal static unsafe void pao(MCEWizard* a) {
-        qah((QWidget*)a);
+        qMainWindowDestroy((QWidget*)a);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool pay(MCEWizard* a, QObject* @object, QEvent* @event) {
         bool b;
         // Wheel events are swallowed and all other events pass on.
-        if (psf(@event) == QEvent.Type.Wheel) {
+        if (qEventType(@event) == QEvent.Type.Wheel) {
             b = true;
         } else {
             b = false;
@@ -44,11 +44,11 @@ internal partial class Module1 {
         return b;
     }
     internal static unsafe int pba(QList_QString* a) {
-        int b = psc((QListData*)a);
+        int b = qListSize((QListData*)a);
         return b;
     }
     internal static unsafe int pbb(QList_QString* a) {
-        int b = psc((QListData*)a);
+        int b = qListSize((QListData*)a);
         return b;
     }
     internal static unsafe QFlags_QDialogButtonBox_StandardButton* ori(QFlags_QDialogButtonBox_StandardButton* a, QDialogButtonBox.StandardButton f) {
@@ -70,8 +70,8 @@ internal partial class Module1 {
         return a;
     }
     internal static unsafe QHash_QString_QString.const_iterator* pbj(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
-        // The count field is turned into a node pointer by pzj and used as the iterator position.
-        pbr(b, (void*)pzj(*(int*)a));
+        // The count field is turned into a node pointer by qHashFirstNode and used as the iterator position.
+        pbr(b, (void*)qHashFirstNode(*(int*)a));
         QHash_QString_QString.const_iterator* c = b;
         return c;
     }
@@ -102,7 +102,7 @@ internal partial class Module1 {
         return b;
     }
     internal static unsafe ok.const_iterator* pbp(ok* a, ok.const_iterator* b) {
-        pbs(b, (void*)pzj(*(int*)a));
+        pbs(b, (void*)qHashFirstNode(*(int*)a));
         ok.const_iterator* c = b;
         return c;
     }
@@ -121,21 +121,21 @@ internal partial class Module1 {
     }
     internal static unsafe QString* pbt(QList_QString* a, int i) {
         qt_noop();
-        QString* b = oym((QList_QString.Node*)psd((QListData*)a, i));
+        QString* b = oym((QList_QString.Node*)qListAt((QListData*)a, i));
         return b;
     }
     internal static unsafe int pbw(QList_int* a, int i) {
         int b;
         // An index below 0 or at or past the count returns 0 instead of reading outside the list.
-        if (i < 0 || i >= psc((QListData*)a)) {
+        if (i < 0 || i >= qListSize((QListData*)a)) {
             b = 0;
         } else {
-            b = *pbx((QList_int.Node*)psd((QListData*)a, i));
+            b = *pbx((QList_int.Node*)qListAt((QListData*)a, i));
         }
         return b;
     }
     internal static unsafe void pcc(MultiPageWidget* a) {
-        pqu((QWidget*)a);
+        qWidgetDestroy((QWidget*)a);
     }
     internal static unsafe void pcd(MultiPageWidget* a, QWidget* page) {
         pch(a, pcf(a), page);
@@ -143,16 +143,16 @@ internal partial class Module1 {
     internal static unsafe void pce(MultiPageWidget* a, int index) {
         // The widget is removed from the stack and the entry at the same index from the list at
         // +24, so the indices stay aligned.
-        QWidget* b = qce(*(int*)((nint)a + 20), index);
-        qcb(*(int*)((nint)a + 20), b);
-        qcg(*(int*)((nint)a + 24), index);
+        QWidget* b = qStackWidget(*(int*)((nint)a + 20), index);
+        qStackRemove(*(int*)((nint)a + 20), b);
+        qComboRemove(*(int*)((nint)a + 24), index);
     }
     internal static unsafe int pcf(MultiPageWidget* a) {
-        int b = qcf(*(int*)((nint)a + 20));
+        int b = qStackCount(*(int*)((nint)a + 20));
         return b;
     }
     internal static unsafe int pcg(MultiPageWidget* a) {
-        int b = qcd(*(int*)((nint)a + 20));
+        int b = qStackCurrentIndex(*(int*)((nint)a + 20));
         return b;
     }
     internal static unsafe void pci(MultiPageWidget* a, int index) {
@@ -161,27 +161,27 @@ internal partial class Module1 {
         if (index != pcg(a)) {
             // The page stack at +20 and the list at +24 are switched to the same index, keeping
             // them in step.
-            qbk(*(int*)((nint)a + 20), index);
-            puf(*(int*)((nint)a + 24), index);
+            qStackSetCurrentIndex(*(int*)((nint)a + 20), index);
+            qComboSetCurrentIndex(*(int*)((nint)a + 24), index);
             pmb(a, index);
         }
     }
     internal static unsafe QWidget* pcj(MultiPageWidget* a, int index) {
-        QWidget* b = qce(*(int*)((nint)a + 20), index);
+        QWidget* b = qStackWidget(*(int*)((nint)a + 20), index);
         return b;
     }
     internal static unsafe void pcl(MultiPageWidget* a, QString* newTitle) {
         // The title is changed in three places for the current page: the list entry, the current
         // widget, and then pmc.
-        qch(*(int*)((nint)a + 24), pcg(a), newTitle);
-        pqw(qcc(*(int*)((nint)a + 20)), newTitle);
+        qComboSetItemText(*(int*)((nint)a + 24), pcg(a), newTitle);
+        qSetWindowTitle(qStackCurrentWidget(*(int*)((nint)a + 20)), newTitle);
         pmc(a, newTitle);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool pcm(MultiPageWidget* a, QObject* @object, QEvent* @event) {
         bool b;
         // Wheel events are consumed so the pages under the cursor do not react to scrolling.
-        if (psf(@event) == QEvent.Type.Wheel) {
+        if (qEventType(@event) == QEvent.Type.Wheel) {
             b = true;
         } else {
             b = false;
@@ -189,23 +189,23 @@ internal partial class Module1 {
         return b;
     }
     internal static unsafe void pcw(frontPage* a) {
-        pqu((QWidget*)a);
+        qWidgetDestroy((QWidget*)a);
     }
     internal static unsafe void pda(textAnswerPage* a) {
-        pqu((QWidget*)a);
+        qWidgetDestroy((QWidget*)a);
     }
     internal static unsafe void pdd(checkAndCalc* a) {
-        pqu((QWidget*)a);
+        qWidgetDestroy((QWidget*)a);
     }
     internal static unsafe void pdg(checkAndCalc* a, [MarshalAs(UnmanagedType.U1)] bool status) {
         // The field at offset 20+28 gets the status flag.
-        psm(*(int*)((nint)a + 20 + 28), status);
+        qSetEnabled(*(int*)((nint)a + 20 + 28), status);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool pdh(frontPage* a, QObject* @object, QEvent* @event) {
         bool b;
         // Wheel events are swallowed and all other events pass through.
-        if (psf(@event) == QEvent.Type.Wheel) {
+        if (qEventType(@event) == QEvent.Type.Wheel) {
             b = true;
         } else {
             b = false;
@@ -221,40 +221,40 @@ internal partial class Module1 {
         return a;
     }
     internal static unsafe void pdo(questionTree* a) {
-        pum((QObject*)a);
+        qObjectDestroy((QObject*)a);
     }
     /// <summary>
     /// Six QStrings are copied at offsets 0 to 20, a QPixmap at 24 spanning up to 36, and one more
     /// QString at 36. The offsets must follow the field layout of questionData.
     /// </summary>
     internal static unsafe questionData* pdq(questionData* a, questionData* b) {
-        prz((QString*)a, (QString*)b);
-        prz((QString*)((nint)a + 4), (QString*)((nint)b + 4));
-        prz((QString*)((nint)a + 8), (QString*)((nint)b + 8));
-        prz((QString*)((nint)a + 12), (QString*)((nint)b + 12));
-        prz((QString*)((nint)a + 16), (QString*)((nint)b + 16));
-        prz((QString*)((nint)a + 20), (QString*)((nint)b + 20));
-        pxr((QPixmap*)((nint)a + 24), (QPixmap*)((nint)b + 24));
-        prz((QString*)((nint)a + 36), (QString*)((nint)b + 36));
+        qStringAssign((QString*)a, (QString*)b);
+        qStringAssign((QString*)((nint)a + 4), (QString*)((nint)b + 4));
+        qStringAssign((QString*)((nint)a + 8), (QString*)((nint)b + 8));
+        qStringAssign((QString*)((nint)a + 12), (QString*)((nint)b + 12));
+        qStringAssign((QString*)((nint)a + 16), (QString*)((nint)b + 16));
+        qStringAssign((QString*)((nint)a + 20), (QString*)((nint)b + 20));
+        qPixmapAssign((QPixmap*)((nint)a + 24), (QPixmap*)((nint)b + 24));
+        qStringAssign((QString*)((nint)a + 36), (QString*)((nint)b + 36));
         questionData* c = a;
         return c;
     }
     internal static unsafe void pdt(QList_questionData* a) {
-        // Detaching runs only when prx on the data with 1 returns true. Otherwise the list is left
+        // Detaching runs only when qAtomicNotEquals on the data with 1 returns true. Otherwise the list is left
         // as it is.
-        if (prx((QBasicAtomicInt*)(*(int*)a), 1)) {
+        if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1)) {
             pdu(a);
         }
     }
     internal static unsafe void pdu(QList_questionData* a) {
         QListData.Data* b;
-        // c holds the old node start, taken before prl swaps in new data, so pdx copies from the
+        // c holds the old node start, taken before qListDetach swaps in new data, so pdx copies from the
         // old nodes into the new ones.
-        QList_questionData.Node* c = (QList_questionData.Node*)pqg((QListData*)a);
-        b = prl((QListData*)a);
-        pdx(a, (QList_questionData.Node*)pqg((QListData*)a), (QList_questionData.Node*)pqh((QListData*)a), c);
-        // The old block is released only when pqb on its count returns false.
-        if (!pqb((QBasicAtomicInt*)b)) {
+        QList_questionData.Node* c = (QList_questionData.Node*)qListBegin((QListData*)a);
+        b = qListDetach((QListData*)a);
+        pdx(a, (QList_questionData.Node*)qListBegin((QListData*)a), (QList_questionData.Node*)qListEnd((QListData*)a), c);
+        // The old block is released only when qAtomicDeref on its count returns false.
+        if (!qAtomicDeref((QBasicAtomicInt*)b)) {
             pdw(a, b);
         }
     }
@@ -262,8 +262,8 @@ internal partial class Module1 {
         // The node array starts at d+20 with 4-byte slots. The begin index is at d+8 and the end
         // index at d+12. For example, begin 2 and end 5 give the range d+28 up to d+40.
         pdy(a, (QList_questionData.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_questionData.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
-        // The block itself is freed only when ppz on its count with 0 returns true.
-        if (ppz((QBasicAtomicInt*)d, 0)) {
+        // The block itself is freed only when qAtomicEquals on its count with 0 returns true.
+        if (qAtomicEquals((QBasicAtomicInt*)d, 0)) {
             qFree((void*)d);
         }
     }
@@ -295,7 +295,7 @@ internal partial class Module1 {
     }
     internal static unsafe QSize* peh(LineNumberArea* a, QSize* b) {
         // The width comes from phz on the editor at +20. The height is 0.
-        qci(b, phz((CodeEditor*)(*(int*)((nint)a + 20))), 0);
+        qSizeConstruct(b, phz((CodeEditor*)(*(int*)((nint)a + 20))), 0);
         QSize* c = b;
         return c;
     }
@@ -303,7 +303,7 @@ internal partial class Module1 {
         pig((CodeEditor*)(*(int*)((nint)a + 20)), @event);
     }
     internal static unsafe void pek(LineNumberArea* a) {
-        pqu((QWidget*)a);
+        qWidgetDestroy((QWidget*)a);
     }
     internal static unsafe void pgg(scriptPage* a, int index) {
         // The index is stored only while the byte flag at 440 equals 1.
@@ -321,80 +321,80 @@ internal partial class Module1 {
         // -1 means no saved position. The saved value is restored as it is, and min and max are
         // not used.
         if (*(int*)((nint)a + 20) != 0 && *(int*)((nint)a + 448) != -1) {
-            ptd(*(int*)((nint)a + 20), *(int*)((nint)a + 448));
+            qSetValue(*(int*)((nint)a + 20), *(int*)((nint)a + 448));
         }
     }
     internal static unsafe void pgk(scriptPage* a, int min, int max) {
         // This works the same for the widget at +24 and the position at +452.
         if (*(int*)((nint)a + 24) != 0 && *(int*)((nint)a + 452) != -1) {
-            ptd(*(int*)((nint)a + 24), *(int*)((nint)a + 452));
+            qSetValue(*(int*)((nint)a + 24), *(int*)((nint)a + 452));
         }
     }
     internal static unsafe void pgy(scriptPage* a) {
-        // Each field from +132 to +240 and from +252 to +360 gets psm with true. Fields +244 and
+        // Each field from +132 to +240 and from +252 to +360 gets qSetEnabled with true. Fields +244 and
         // +248 are not included.
-        psm(*(int*)((nint)a + 132), true);
-        psm(*(int*)((nint)a + 136), true);
-        psm(*(int*)((nint)a + 140), true);
-        psm(*(int*)((nint)a + 144), true);
-        psm(*(int*)((nint)a + 148), true);
-        psm(*(int*)((nint)a + 152), true);
-        psm(*(int*)((nint)a + 156), true);
-        psm(*(int*)((nint)a + 160), true);
-        psm(*(int*)((nint)a + 164), true);
-        psm(*(int*)((nint)a + 168), true);
-        psm(*(int*)((nint)a + 172), true);
-        psm(*(int*)((nint)a + 176), true);
-        psm(*(int*)((nint)a + 180), true);
-        psm(*(int*)((nint)a + 184), true);
-        psm(*(int*)((nint)a + 188), true);
-        psm(*(int*)((nint)a + 192), true);
-        psm(*(int*)((nint)a + 196), true);
-        psm(*(int*)((nint)a + 200), true);
-        psm(*(int*)((nint)a + 204), true);
-        psm(*(int*)((nint)a + 208), true);
-        psm(*(int*)((nint)a + 212), true);
-        psm(*(int*)((nint)a + 216), true);
-        psm(*(int*)((nint)a + 220), true);
-        psm(*(int*)((nint)a + 224), true);
-        psm(*(int*)((nint)a + 228), true);
-        psm(*(int*)((nint)a + 232), true);
-        psm(*(int*)((nint)a + 236), true);
-        psm(*(int*)((nint)a + 240), true);
-        psm(*(int*)((nint)a + 252), true);
-        psm(*(int*)((nint)a + 256), true);
-        psm(*(int*)((nint)a + 260), true);
-        psm(*(int*)((nint)a + 264), true);
-        psm(*(int*)((nint)a + 268), true);
-        psm(*(int*)((nint)a + 272), true);
-        psm(*(int*)((nint)a + 276), true);
-        psm(*(int*)((nint)a + 280), true);
-        psm(*(int*)((nint)a + 284), true);
-        psm(*(int*)((nint)a + 288), true);
-        psm(*(int*)((nint)a + 292), true);
-        psm(*(int*)((nint)a + 296), true);
-        psm(*(int*)((nint)a + 300), true);
-        psm(*(int*)((nint)a + 304), true);
-        psm(*(int*)((nint)a + 308), true);
-        psm(*(int*)((nint)a + 312), true);
-        psm(*(int*)((nint)a + 316), true);
-        psm(*(int*)((nint)a + 320), true);
-        psm(*(int*)((nint)a + 324), true);
-        psm(*(int*)((nint)a + 328), true);
-        psm(*(int*)((nint)a + 332), true);
-        psm(*(int*)((nint)a + 336), true);
-        psm(*(int*)((nint)a + 340), true);
-        psm(*(int*)((nint)a + 344), true);
-        psm(*(int*)((nint)a + 348), true);
-        psm(*(int*)((nint)a + 352), true);
-        psm(*(int*)((nint)a + 356), true);
-        psm(*(int*)((nint)a + 360), true);
+        qSetEnabled(*(int*)((nint)a + 132), true);
+        qSetEnabled(*(int*)((nint)a + 136), true);
+        qSetEnabled(*(int*)((nint)a + 140), true);
+        qSetEnabled(*(int*)((nint)a + 144), true);
+        qSetEnabled(*(int*)((nint)a + 148), true);
+        qSetEnabled(*(int*)((nint)a + 152), true);
+        qSetEnabled(*(int*)((nint)a + 156), true);
+        qSetEnabled(*(int*)((nint)a + 160), true);
+        qSetEnabled(*(int*)((nint)a + 164), true);
+        qSetEnabled(*(int*)((nint)a + 168), true);
+        qSetEnabled(*(int*)((nint)a + 172), true);
+        qSetEnabled(*(int*)((nint)a + 176), true);
+        qSetEnabled(*(int*)((nint)a + 180), true);
+        qSetEnabled(*(int*)((nint)a + 184), true);
+        qSetEnabled(*(int*)((nint)a + 188), true);
+        qSetEnabled(*(int*)((nint)a + 192), true);
+        qSetEnabled(*(int*)((nint)a + 196), true);
+        qSetEnabled(*(int*)((nint)a + 200), true);
+        qSetEnabled(*(int*)((nint)a + 204), true);
+        qSetEnabled(*(int*)((nint)a + 208), true);
+        qSetEnabled(*(int*)((nint)a + 212), true);
+        qSetEnabled(*(int*)((nint)a + 216), true);
+        qSetEnabled(*(int*)((nint)a + 220), true);
+        qSetEnabled(*(int*)((nint)a + 224), true);
+        qSetEnabled(*(int*)((nint)a + 228), true);
+        qSetEnabled(*(int*)((nint)a + 232), true);
+        qSetEnabled(*(int*)((nint)a + 236), true);
+        qSetEnabled(*(int*)((nint)a + 240), true);
+        qSetEnabled(*(int*)((nint)a + 252), true);
+        qSetEnabled(*(int*)((nint)a + 256), true);
+        qSetEnabled(*(int*)((nint)a + 260), true);
+        qSetEnabled(*(int*)((nint)a + 264), true);
+        qSetEnabled(*(int*)((nint)a + 268), true);
+        qSetEnabled(*(int*)((nint)a + 272), true);
+        qSetEnabled(*(int*)((nint)a + 276), true);
+        qSetEnabled(*(int*)((nint)a + 280), true);
+        qSetEnabled(*(int*)((nint)a + 284), true);
+        qSetEnabled(*(int*)((nint)a + 288), true);
+        qSetEnabled(*(int*)((nint)a + 292), true);
+        qSetEnabled(*(int*)((nint)a + 296), true);
+        qSetEnabled(*(int*)((nint)a + 300), true);
+        qSetEnabled(*(int*)((nint)a + 304), true);
+        qSetEnabled(*(int*)((nint)a + 308), true);
+        qSetEnabled(*(int*)((nint)a + 312), true);
+        qSetEnabled(*(int*)((nint)a + 316), true);
+        qSetEnabled(*(int*)((nint)a + 320), true);
+        qSetEnabled(*(int*)((nint)a + 324), true);
+        qSetEnabled(*(int*)((nint)a + 328), true);
+        qSetEnabled(*(int*)((nint)a + 332), true);
+        qSetEnabled(*(int*)((nint)a + 336), true);
+        qSetEnabled(*(int*)((nint)a + 340), true);
+        qSetEnabled(*(int*)((nint)a + 344), true);
+        qSetEnabled(*(int*)((nint)a + 348), true);
+        qSetEnabled(*(int*)((nint)a + 352), true);
+        qSetEnabled(*(int*)((nint)a + 356), true);
+        qSetEnabled(*(int*)((nint)a + 360), true);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool phu(scriptPage* a, QObject* @object, QEvent* @event) {
         bool b;
         // Wheel events are swallowed and all other events pass through.
-        if (psf(@event) == QEvent.Type.Wheel) {
+        if (qEventType(@event) == QEvent.Type.Wheel) {
             b = true;
         } else {
             b = false;
@@ -402,12 +402,12 @@ internal partial class Module1 {
         return b;
     }
     internal static unsafe void phy(CodeEditor* a) {
-        qfz((QPlainTextEdit*)a);
+        qPlainTextEditDestroy((QPlainTextEdit*)a);
     }
     internal static unsafe void pia(CodeEditor* a, int newBlockCount) {
         // The left viewport margin follows phz. newBlockCount is not read, and the width is
         // recomputed on each change.
-        qfk((QAbstractScrollArea*)a, phz(a), 0, 0, 0);
+        qSetViewportMargins((QAbstractScrollArea*)a, phz(a), 0, 0, 0);
     }
     internal static unsafe QCompleter* pii(CodeEditor* a) {
         QCompleter* b = *(QCompleter**)((nint)a + 24);
@@ -417,9 +417,9 @@ internal partial class Module1 {
         // On focus, the completer at +24, when present, is bound to this editor, so its popup
         // serves the editor that has focus.
         if (*(int*)((nint)a + 24) != 0) {
-            qer(*(int*)((nint)a + 24), (QWidget*)a);
+            qCompleterSetWidget(*(int*)((nint)a + 24), (QWidget*)a);
         }
-        qgh((QPlainTextEdit*)a, e);
+        qPlainTextEditFocusIn((QPlainTextEdit*)a, e);
     }
     internal static unsafe QFlags_KeyboardModifier* oof(QFlags_KeyboardModifier* a, Qt.KeyboardModifier f) {
         *(int*)a = (int)f;
@@ -445,21 +445,21 @@ internal partial class Module1 {
     }
     internal static unsafe void pis(QList_ExtraSelection* a) {
         // A null data pointer is skipped before the count is touched.
-        if (*(int*)a != 0 && !pqb(*(QBasicAtomicInt**)a)) {
+        if (*(int*)a != 0 && !qAtomicDeref(*(QBasicAtomicInt**)a)) {
             piw(a, *(QListData.Data**)a);
         }
     }
     internal static unsafe void piu(QList_ExtraSelection* a) {
-        if (prx((QBasicAtomicInt*)(*(int*)a), 1)) {
+        if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1)) {
             piv(a);
         }
     }
     internal static unsafe void piv(QList_ExtraSelection* a) {
         QListData.Data* b;
-        QList_ExtraSelection.Node* c = (QList_ExtraSelection.Node*)pqg((QListData*)a);
-        b = prl((QListData*)a);
-        pja(a, (QList_ExtraSelection.Node*)pqg((QListData*)a), (QList_ExtraSelection.Node*)pqh((QListData*)a), c);
-        if (!pqb((QBasicAtomicInt*)b)) {
+        QList_ExtraSelection.Node* c = (QList_ExtraSelection.Node*)qListBegin((QListData*)a);
+        b = qListDetach((QListData*)a);
+        pja(a, (QList_ExtraSelection.Node*)qListBegin((QListData*)a), (QList_ExtraSelection.Node*)qListEnd((QListData*)a), c);
+        if (!qAtomicDeref((QBasicAtomicInt*)b)) {
             piw(a, b);
         }
     }
@@ -467,15 +467,15 @@ internal partial class Module1 {
         // This uses the same layout as pdw: slots from d+20, with begin and end indices at d+8 and
         // d+12, each ExtraSelection destroyed from the end back.
         piz(a, (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
-        if (ppz((QBasicAtomicInt*)d, 0)) {
+        if (qAtomicEquals((QBasicAtomicInt*)d, 0)) {
             qFree((void*)d);
         }
     }
     internal static unsafe QTextEdit.ExtraSelection* piy(QTextEdit.ExtraSelection* a, QTextEdit.ExtraSelection* b) {
         // The cursor is at offset 0 and the char format at offset 4. Both are copied into a, which
         // is returned for chaining.
-        qfm((QTextCursor*)a, (QTextCursor*)b);
-        qeo((QTextCharFormat*)((nint)a + 4), (QTextCharFormat*)((nint)b + 4));
+        qTextCursorAssign((QTextCursor*)a, (QTextCursor*)b);
+        qTextCharFormatAssign((QTextCharFormat*)((nint)a + 4), (QTextCharFormat*)((nint)b + 4));
         QTextEdit.ExtraSelection* c = a;
         return c;
     }
@@ -504,7 +504,7 @@ internal partial class Module1 {
     }
     internal static unsafe int pji(aboutDialog* a, QMetaObject.Call b, int c, void** d) {
         // Both branches return c, so the base result passes through unchanged.
-        c = qgw((QWidget*)a, b, c, d);
+        c = qWidgetMetacall((QWidget*)a, b, c, d);
         int e;
         if (c < 0) {
             e = c;
@@ -516,7 +516,7 @@ internal partial class Module1 {
     internal static unsafe int plm(FirstPage* a, QMetaObject.Call b, int c, void** d) {
         // After the base call, c is relative to this class's slots. Slots 0 and 1 are handled
         // here, and 2 is subtracted so the rest of the chain sees its own range.
-        c = qgw((QWidget*)a, b, c, d);
+        c = qWidgetMetacall((QWidget*)a, b, c, d);
         int e, f;
         if (c < 0) {
             f = c;
@@ -538,7 +538,7 @@ internal partial class Module1 {
         return f;
     }
     internal static unsafe int pmk(textAnswerPage* a, QMetaObject.Call b, int c, void** d) {
-        c = qgw((QWidget*)a, b, c, d);
+        c = qWidgetMetacall((QWidget*)a, b, c, d);
         int e;
         if (c < 0) {
             e = c;
@@ -548,7 +548,7 @@ internal partial class Module1 {
         return e;
     }
     internal static unsafe int pmz(resultsDialog* a, QMetaObject.Call b, int c, void** d) {
-        c = qgw((QWidget*)a, b, c, d);
+        c = qWidgetMetacall((QWidget*)a, b, c, d);
         int e;
         if (c < 0) {
             e = c;
@@ -811,7 +811,7 @@ internal partial class Module1 {
             RuntimeHelpers.PrepareConstrainedRegions();
             try {
             } finally {
-                qhm(b);
+                stdLock(b);
                 c = true;
             }
             // The head is advanced before the old node is destroyed, so omg never points at freed
@@ -827,7 +827,7 @@ internal partial class Module1 {
             }
         } finally {
             if (c) {
-                qhn(b);
+                stdUnlock(b);
             }
         }
     }

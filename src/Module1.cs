@@ -32,13 +32,13 @@ internal partial class Module1
 
 	internal unsafe static sbyte* ona(std.logic_error* a)
 	{
-		sbyte* result = pqn((std.basic_string*)((IntPtr)a + 12));
+		sbyte* result = stdStringCStr((std.basic_string*)((IntPtr)a + 12));
 		return result;
 	}
 
 	internal unsafe static sbyte* ong(std.runtime_error* a)
 	{
-		sbyte* result = pqn((std.basic_string*)((IntPtr)a + 12));
+		sbyte* result = stdStringCStr((std.basic_string*)((IntPtr)a + 12));
 		return result;
 	}
 
@@ -212,7 +212,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void oor(QList_QString* a)
 	{
-		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
+		if (*(int*)a != 0 && !qAtomicDeref((QBasicAtomicInt*)(*(int*)a)))
 		{
 			oou(a, (QListData.Data*)(*(int*)a));
 		}
@@ -225,10 +225,10 @@ internal partial class Module1
 	internal unsafe static void oos(QList_QString* a)
 	{
 		QListData.Data* pData = null;
-		QList_QString.Node* pFrom = (QList_QString.Node*)pqg((QListData*)a);
-		pData = prl((QListData*)a);
-		oov(a, (QList_QString.Node*)pqg((QListData*)a), (QList_QString.Node*)pqh((QListData*)a), pFrom);
-		if (!pqb((QBasicAtomicInt*)pData))
+		QList_QString.Node* pFrom = (QList_QString.Node*)qListBegin((QListData*)a);
+		pData = qListDetach((QListData*)a);
+		oov(a, (QList_QString.Node*)qListBegin((QListData*)a), (QList_QString.Node*)qListEnd((QListData*)a), pFrom);
+		if (!qAtomicDeref((QBasicAtomicInt*)pData))
 		{
 			oou(a, pData);
 		}
@@ -241,7 +241,7 @@ internal partial class Module1
 	internal unsafe static void oou(QList_QString* a, QListData.Data* d)
 	{
 		oow(a, (QList_QString.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_QString.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
-		if (ppz((QBasicAtomicInt*)d, 0))
+		if (qAtomicEquals((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
 		}
@@ -266,7 +266,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void* oox(QString* a, uint b)
 	{
-		pqf(a);
+		qStringDestroy(a);
 		if ((b & 1u) != 0u)
 		{
 			delete(a);
@@ -324,7 +324,7 @@ internal partial class Module1
 	{
 		if (*(int*)((IntPtr)a + 28) != 0 && *(int*)((IntPtr)a + 72) != -1)
 		{
-			ptd(*(int*)((IntPtr)a + 28), *(int*)((IntPtr)a + 72));
+			qSetValue(*(int*)((IntPtr)a + 28), *(int*)((IntPtr)a + 72));
 		}
 	}
 
@@ -332,7 +332,7 @@ internal partial class Module1
 	{
 		if (*(int*)((IntPtr)a + 32) != 0 && *(int*)((IntPtr)a + 76) != -1)
 		{
-			ptd(*(int*)((IntPtr)a + 32), *(int*)((IntPtr)a + 76));
+			qSetValue(*(int*)((IntPtr)a + 32), *(int*)((IntPtr)a + 76));
 		}
 	}
 
@@ -340,7 +340,7 @@ internal partial class Module1
 	{
 		if (*(int*)((IntPtr)a + 36) != 0 && *(int*)((IntPtr)a + 80) != -1)
 		{
-			ptd(*(int*)((IntPtr)a + 36), *(int*)((IntPtr)a + 80));
+			qSetValue(*(int*)((IntPtr)a + 36), *(int*)((IntPtr)a + 80));
 		}
 	}
 
@@ -348,7 +348,7 @@ internal partial class Module1
 	{
 		if (*(int*)((IntPtr)a + 40) != 0 && *(int*)((IntPtr)a + 84) != -1)
 		{
-			ptd(*(int*)((IntPtr)a + 40), *(int*)((IntPtr)a + 84));
+			qSetValue(*(int*)((IntPtr)a + 40), *(int*)((IntPtr)a + 84));
 		}
 	}
 
@@ -360,7 +360,7 @@ internal partial class Module1
 	internal unsafe static bool opw(advancedPage* a, QObject* @object, QEvent* @event)
 	{
 		bool result;
-		if (psf(@event) == QEvent.Type.Wheel)
+		if (qEventType(@event) == QEvent.Type.Wheel)
 		{
 			result = true;
 		}
@@ -447,13 +447,13 @@ internal partial class Module1
 
 	internal unsafe static int oqo(QList_customLineEditPtr* a)
 	{
-		int result = psc((QListData*)a);
+		int result = qListSize((QListData*)a);
 		return result;
 	}
 
 	internal unsafe static int oqp(QList_questionData* a)
 	{
-		int result = psc((QListData*)a);
+		int result = qListSize((QListData*)a);
 		return result;
 	}
 
@@ -661,7 +661,7 @@ internal partial class Module1
 
 	internal unsafe static void orj(QList_QStyleOptionQ3ListViewItem* a)
 	{
-		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
+		if (*(int*)a != 0 && !qAtomicDeref((QBasicAtomicInt*)(*(int*)a)))
 		{
 			orw(a, (QListData.Data*)(*(int*)a));
 		}
@@ -673,13 +673,13 @@ internal partial class Module1
 	internal unsafe static customLineEdit* orm(QList_customLineEditPtr* a, int i)
 	{
 		customLineEdit* result;
-		if (i < 0 || i >= psc((QListData*)a))
+		if (i < 0 || i >= qListSize((QListData*)a))
 		{
 			result = null;
 		}
 		else
 		{
-			result = (customLineEdit*)(*(int*)oru((QList_customLineEditPtr.Node*)psd((QListData*)a, i)));
+			result = (customLineEdit*)(*(int*)oru((QList_customLineEditPtr.Node*)qListAt((QListData*)a, i)));
 		}
 		return result;
 	}
@@ -690,7 +690,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void orr(QList_customLineEditPtr* a)
 	{
-		if (prx((QBasicAtomicInt*)(*(int*)a), 1))
+		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1))
 		{
 			orz(a);
 		}
@@ -698,7 +698,7 @@ internal partial class Module1
 
 	internal unsafe static void ors(QHash_QString_QString* a)
 	{
-		if (prx((QBasicAtomicInt*)(*(int*)a + 8), 1))
+		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a + 8), 1))
 		{
 			osb(a);
 		}
@@ -713,7 +713,7 @@ internal partial class Module1
 	internal unsafe static void orw(QList_QStyleOptionQ3ListViewItem* a, QListData.Data* d)
 	{
 		osh(a, (QList_QStyleOptionQ3ListViewItem.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_QStyleOptionQ3ListViewItem.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
-		if (ppz((QBasicAtomicInt*)d, 0))
+		if (qAtomicEquals((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
 		}
@@ -721,7 +721,7 @@ internal partial class Module1
 
 	internal unsafe static void orx(QList_customLineEditPtr* a)
 	{
-		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
+		if (*(int*)a != 0 && !qAtomicDeref((QBasicAtomicInt*)(*(int*)a)))
 		{
 			osi(a, (QListData.Data*)(*(int*)a));
 		}
@@ -730,10 +730,10 @@ internal partial class Module1
 	internal unsafe static void orz(QList_customLineEditPtr* a)
 	{
 		QListData.Data* pData = null;
-		QList_customLineEditPtr.Node* pFrom = (QList_customLineEditPtr.Node*)pqg((QListData*)a);
-		pData = prl((QListData*)a);
-		osj(a, (QList_customLineEditPtr.Node*)pqg((QListData*)a), (QList_customLineEditPtr.Node*)pqh((QListData*)a), pFrom);
-		if (!pqb((QBasicAtomicInt*)pData))
+		QList_customLineEditPtr.Node* pFrom = (QList_customLineEditPtr.Node*)qListBegin((QListData*)a);
+		pData = qListDetach((QListData*)a);
+		osj(a, (QList_customLineEditPtr.Node*)qListBegin((QListData*)a), (QList_customLineEditPtr.Node*)qListEnd((QListData*)a), pFrom);
+		if (!qAtomicDeref((QBasicAtomicInt*)pData))
 		{
 			osi(a, pData);
 		}
@@ -752,7 +752,7 @@ internal partial class Module1
 	internal unsafe static bool osf(QHashNode_QString_QString* a, uint h0, QString* key0)
 	{
 		int result;
-		if ((int)h0 == *(int*)((IntPtr)a + 4) && psb(key0, (QString*)((IntPtr)a + 8)))
+		if ((int)h0 == *(int*)((IntPtr)a + 4) && qStringEquals(key0, (QString*)((IntPtr)a + 8)))
 		{
 			result = 1;
 		}
@@ -765,7 +765,7 @@ internal partial class Module1
 
 	internal unsafe static QHashDummyNode_QString_QString* osg(QHashDummyNode_QString_QString* a, QString* key0)
 	{
-		pqc((QString*)((IntPtr)a + 8), key0);
+		qStringCopy((QString*)((IntPtr)a + 8), key0);
 		return a;
 	}
 
@@ -789,7 +789,7 @@ internal partial class Module1
 	internal unsafe static void osi(QList_customLineEditPtr* a, QListData.Data* d)
 	{
 		oso(a, (QList_customLineEditPtr.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_customLineEditPtr.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
-		if (ppz((QBasicAtomicInt*)d, 0))
+		if (qAtomicEquals((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
 		}
@@ -822,12 +822,12 @@ internal partial class Module1
 				ptr2 = ptr3;
 			}
 		}
-		psv(d);
+		qHashDestroyAndFree(d);
 	}
 
 	internal unsafe static void* osm(QStyleOptionQ3ListViewItem* a, uint b)
 	{
-		psj(a);
+		qStyleOptionQ3ListViewItemDestroy(a);
 		if ((b & 1u) != 0u)
 		{
 			delete(a);
@@ -848,7 +848,7 @@ internal partial class Module1
 	internal unsafe static void osp(QHash_QString_QString* a, QHashNode_QString_QString* node)
 	{
 		osq(node, 0u);
-		pst((QHashData*)(*(int*)a), node);
+		qHashFreeNode((QHashData*)(*(int*)a), node);
 	}
 
 	internal unsafe static void* osq(QHashNode_QString_QString* a, uint b)
@@ -879,7 +879,7 @@ internal partial class Module1
 
 	internal unsafe static void otx(QHash_QString_QString* a)
 	{
-		if (!pqb((QBasicAtomicInt*)(*(int*)a + 8)))
+		if (!qAtomicDeref((QBasicAtomicInt*)(*(int*)a + 8)))
 		{
 			osk(a, (QHashData*)(*(int*)a));
 		}
@@ -975,7 +975,7 @@ internal partial class Module1
 
 	internal unsafe static void oup(QList_QString* a)
 	{
-		if (prx((QBasicAtomicInt*)(*(int*)a), 1))
+		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1))
 		{
 			oos(a);
 		}
@@ -983,7 +983,7 @@ internal partial class Module1
 
 	internal unsafe static void ouq(ok* a)
 	{
-		if (prx((QBasicAtomicInt*)(*(int*)a + 8), 1))
+		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a + 8), 1))
 		{
 			ouw(a);
 		}
@@ -997,7 +997,7 @@ internal partial class Module1
 
 	internal unsafe static void ous(om* a)
 	{
-		if (prx((QBasicAtomicInt*)(*(int*)a + 8), 1))
+		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a + 8), 1))
 		{
 			ouz(a);
 		}
@@ -1013,7 +1013,7 @@ internal partial class Module1
 	internal unsafe static bool ovd(QHashNode_ok* a, uint h0, QString* key0)
 	{
 		int result;
-		if ((int)h0 == *(int*)((IntPtr)a + 4) && psb(key0, (QString*)((IntPtr)a + 8)))
+		if ((int)h0 == *(int*)((IntPtr)a + 4) && qStringEquals(key0, (QString*)((IntPtr)a + 8)))
 		{
 			result = 1;
 		}
@@ -1028,7 +1028,7 @@ internal partial class Module1
 	internal unsafe static bool ovf(QHashNode_om* a, uint h0, QString* key0)
 	{
 		int result;
-		if ((int)h0 == *(int*)((IntPtr)a + 4) && psb(key0, (QString*)((IntPtr)a + 8)))
+		if ((int)h0 == *(int*)((IntPtr)a + 4) && qStringEquals(key0, (QString*)((IntPtr)a + 8)))
 		{
 			result = 1;
 		}
@@ -1041,13 +1041,13 @@ internal partial class Module1
 
 	internal unsafe static QHashDummyNode_ok* ovg(QHashDummyNode_ok* a, QString* key0)
 	{
-		pqc((QString*)((IntPtr)a + 8), key0);
+		qStringCopy((QString*)((IntPtr)a + 8), key0);
 		return a;
 	}
 
 	internal unsafe static QHashDummyNode_om* ovh(QHashDummyNode_om* a, QString* key0)
 	{
-		pqc((QString*)((IntPtr)a + 8), key0);
+		qStringCopy((QString*)((IntPtr)a + 8), key0);
 		return a;
 	}
 
@@ -1067,7 +1067,7 @@ internal partial class Module1
 				ptr2 = ptr3;
 			}
 		}
-		psv(d);
+		qHashDestroyAndFree(d);
 	}
 
 	internal unsafe static void ovk(om* a, QHashData* d)
@@ -1086,7 +1086,7 @@ internal partial class Module1
 				ptr2 = ptr3;
 			}
 		}
-		psv(d);
+		qHashDestroyAndFree(d);
 	}
 
 	internal unsafe static QHashNode_ok* ovm(QHashData.Node* node)
@@ -1104,13 +1104,13 @@ internal partial class Module1
 	internal unsafe static void ovo(ok* a, QHashNode_ok* node)
 	{
 		ovq(node, 0u);
-		pst((QHashData*)(*(int*)a), node);
+		qHashFreeNode((QHashData*)(*(int*)a), node);
 	}
 
 	internal unsafe static void ovp(om* a, QHashNode_om* node)
 	{
 		ovr(node, 0u);
-		pst((QHashData*)(*(int*)a), node);
+		qHashFreeNode((QHashData*)(*(int*)a), node);
 	}
 
 	internal unsafe static void* ovq(QHashNode_ok* a, uint b)
@@ -1135,12 +1135,12 @@ internal partial class Module1
 
 	internal unsafe static void ovs(QHashNode_ok* a)
 	{
-		pqf((QString*)((IntPtr)a + 8));
+		qStringDestroy((QString*)((IntPtr)a + 8));
 	}
 
 	internal unsafe static void ovt(QHashNode_om* a)
 	{
-		pqf((QString*)((IntPtr)a + 8));
+		qStringDestroy((QString*)((IntPtr)a + 8));
 	}
 
 	internal unsafe static QStringList* ono(QStringList* a)
@@ -1257,7 +1257,7 @@ internal partial class Module1
 
 	internal unsafe static void owz(QList_int* a)
 	{
-		if (prx((QBasicAtomicInt*)(*(int*)a), 1))
+		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1))
 		{
 			oxf(a);
 		}
@@ -1265,7 +1265,7 @@ internal partial class Module1
 
 	internal unsafe static void oxa(ok* a)
 	{
-		if (!pqb((QBasicAtomicInt*)(*(int*)a + 8)))
+		if (!qAtomicDeref((QBasicAtomicInt*)(*(int*)a + 8)))
 		{
 			ovi(a, (QHashData*)(*(int*)a));
 		}
@@ -1273,7 +1273,7 @@ internal partial class Module1
 
 	internal unsafe static void oxb(om* a)
 	{
-		if (!pqb((QBasicAtomicInt*)(*(int*)a + 8)))
+		if (!qAtomicDeref((QBasicAtomicInt*)(*(int*)a + 8)))
 		{
 			ovk(a, (QHashData*)(*(int*)a));
 		}
@@ -1281,7 +1281,7 @@ internal partial class Module1
 
 	internal unsafe static void oxd(QList_int* a)
 	{
-		if (*(int*)a != 0 && !pqb((QBasicAtomicInt*)(*(int*)a)))
+		if (*(int*)a != 0 && !qAtomicDeref((QBasicAtomicInt*)(*(int*)a)))
 		{
 			oxj(a, (QListData.Data*)(*(int*)a));
 		}
@@ -1290,10 +1290,10 @@ internal partial class Module1
 	internal unsafe static void oxf(QList_int* a)
 	{
 		QListData.Data* pData = null;
-		QList_int.Node* pFrom = (QList_int.Node*)pqg((QListData*)a);
-		pData = prl((QListData*)a);
-		oxk(a, (QList_int.Node*)pqg((QListData*)a), (QList_int.Node*)pqh((QListData*)a), pFrom);
-		if (!pqb((QBasicAtomicInt*)pData))
+		QList_int.Node* pFrom = (QList_int.Node*)qListBegin((QListData*)a);
+		pData = qListDetach((QListData*)a);
+		oxk(a, (QList_int.Node*)qListBegin((QListData*)a), (QList_int.Node*)qListEnd((QListData*)a), pFrom);
+		if (!qAtomicDeref((QBasicAtomicInt*)pData))
 		{
 			oxj(a, pData);
 		}
@@ -1307,7 +1307,7 @@ internal partial class Module1
 	internal unsafe static void oxj(QList_int* a, QListData.Data* d)
 	{
 		oxl(a, (QList_int.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_int.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
-		if (ppz((QBasicAtomicInt*)d, 0))
+		if (qAtomicEquals((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
 		}
@@ -1332,7 +1332,7 @@ internal partial class Module1
 	internal unsafe static bool oxv(combinePage* a, QObject* @object, QEvent* @event)
 	{
 		bool result;
-		if (psf(@event) == QEvent.Type.Wheel)
+		if (qEventType(@event) == QEvent.Type.Wheel)
 		{
 			result = true;
 		}
@@ -1354,15 +1354,15 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void oyg(combinePage* a, int b)
 	{
-		if (pxc(*(int*)((IntPtr)a + 28 + 88)))
+		if (qIsChecked(*(int*)((IntPtr)a + 28 + 88)))
 		{
-			psm(*(int*)((IntPtr)a + 28 + 96), true);
-			psm(*(int*)((IntPtr)a + 28 + 100), true);
+			qSetEnabled(*(int*)((IntPtr)a + 28 + 96), true);
+			qSetEnabled(*(int*)((IntPtr)a + 28 + 100), true);
 		}
 		else
 		{
-			psm(*(int*)((IntPtr)a + 28 + 96), false);
-			psm(*(int*)((IntPtr)a + 28 + 100), false);
+			qSetEnabled(*(int*)((IntPtr)a + 28 + 96), false);
+			qSetEnabled(*(int*)((IntPtr)a + 28 + 100), false);
 		}
 		pli(a);
 	}
@@ -1452,14 +1452,14 @@ internal partial class Module1
 
 	internal unsafe static QList_QString.const_iterator* oyr(QList_QString* a, QList_QString.const_iterator* b)
 	{
-		oyt(b, (QList_QString.Node*)pqg((QListData*)a));
+		oyt(b, (QList_QString.Node*)qListBegin((QListData*)a));
 		QList_QString.const_iterator* result = b;
 		return result;
 	}
 
 	internal unsafe static QList_QString.const_iterator* oys(QList_QString* a, QList_QString.const_iterator* b)
 	{
-		oyt(b, (QList_QString.Node*)pqh((QListData*)a));
+		oyt(b, (QList_QString.Node*)qListEnd((QListData*)a));
 		QList_QString.const_iterator* result = b;
 		return result;
 	}

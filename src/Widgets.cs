@@ -10,7 +10,7 @@ internal partial class Module1 {
         QString b;
         qWindowTitle(page, &b);
         qComboInsert(*(int*)((nint)a + 24), index, &b);
-        pqf(&b);
+        qStringDestroy(&b);
     }
     internal static unsafe void pmb(MultiPageWidget* a, int index) {
         void** b = stackalloc void*[2] { null, &index };
@@ -59,7 +59,7 @@ internal partial class Module1 {
                 QString e;
                 qStringFromText(&e, (d + 1).ToString());
                 qDrawText(*(int*)((nint)a + 20), 0, top, &e);
-                pqf(&e);
+                qStringDestroy(&e);
             }
         }
     }
@@ -73,7 +73,7 @@ internal partial class Module1 {
         return 1;
     }
     internal static unsafe void pjt(advancedPage* a) {
-        pqu((QWidget*)a);
+        qWidgetDestroy((QWidget*)a);
     }
     internal static unsafe void oza(FirstPage* a) {
         *(int*)((nint)a + 20) = 0;
@@ -82,13 +82,13 @@ internal partial class Module1 {
         *(int*)((nint)a + 20) = 1;
     }
     internal static void owu(int a) {
-        psm(a, false);
+        qSetEnabled(a, false);
     }
     internal static void owx(int a) {
-        psm(a, false);
+        qSetEnabled(a, false);
     }
     internal static void owy(int a) {
-        psm(a, false);
+        qSetEnabled(a, false);
     }
     // The three stages each check one input: a finite number above 0, or the error byte at +56.
     static unsafe void checkInput(calculate* a, int offset) {

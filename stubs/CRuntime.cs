@@ -28,10 +28,10 @@ internal partial class Module1 {
     internal static unsafe void* _decode_pointer(void* a) {
         return (void*)((int)a ^ pointerCookie);
     }
-    internal static void qhm(int a) {
+    internal static void stdLock(int a) {
         Monitor.Enter(runtimeLocks[a]);
     }
-    internal static void qhn(int a) {
+    internal static void stdUnlock(int a) {
         Monitor.Exit(runtimeLocks[a]);
     }
 
@@ -44,7 +44,7 @@ internal partial class Module1 {
         Marshal.FreeHGlobal((IntPtr)(*(int*)a));
         *(int*)a = 0;
     }
-    internal static unsafe sbyte* pqn(std.basic_string* a) {
+    internal static unsafe sbyte* stdStringCStr(std.basic_string* a) {
         return *(sbyte**)a;
     }
 

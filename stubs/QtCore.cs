@@ -30,15 +30,15 @@ internal partial class Module1 {
         Interlocked.Increment(ref *(int*)a);
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool pqb(QBasicAtomicInt* a) {
+    internal static unsafe bool qAtomicDeref(QBasicAtomicInt* a) {
         return Interlocked.Decrement(ref *(int*)a) != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool prx(QBasicAtomicInt* a, int value) {
+    internal static unsafe bool qAtomicNotEquals(QBasicAtomicInt* a, int value) {
         return *(int*)a != value;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ppz(QBasicAtomicInt* a, int value) {
+    internal static unsafe bool qAtomicEquals(QBasicAtomicInt* a, int value) {
         return *(int*)a == value;
     }
 
@@ -52,24 +52,24 @@ internal partial class Module1 {
         }
         return (QListData.Data*)listSharedNull;
     }
-    internal static unsafe void** pqg(QListData* a) {
+    internal static unsafe void** qListBegin(QListData* a) {
         int* b = *(int**)a;
         return (void**)(b + 5 + b[2]);
     }
-    internal static unsafe void** pqh(QListData* a) {
+    internal static unsafe void** qListEnd(QListData* a) {
         int* b = *(int**)a;
         return (void**)(b + 5 + b[3]);
     }
-    internal static unsafe int psc(QListData* a) {
+    internal static unsafe int qListSize(QListData* a) {
         int* b = *(int**)a;
         return b[3] - b[2];
     }
-    internal static unsafe void** psd(QListData* a, int i) {
-        return pqg(a) + i;
+    internal static unsafe void** qListAt(QListData* a, int i) {
+        return qListBegin(a) + i;
     }
     // Gives the list a new unshared block holding the same slots and returns the old block,
     // whose count the caller lowers.
-    internal static unsafe QListData.Data* prl(QListData* a) {
+    internal static unsafe QListData.Data* qListDetach(QListData* a) {
         int* b = *(int**)a;
         int c = b[3] - b[2];
         int* d = (int*)qMalloc((uint)(20 + c * 4));
@@ -124,7 +124,7 @@ internal partial class Module1 {
         }
         return (QHashData.Node*)d;
     }
-    internal static unsafe QHashData.Node* pzj(int data) {
+    internal static unsafe QHashData.Node* qHashFirstNode(int data) {
         return hashFirstFrom((int*)data, 0);
     }
     // The node after a, in bucket order; the data block itself after the last.
@@ -135,11 +135,11 @@ internal partial class Module1 {
         }
         return hashFirstFrom(b, (int)(*(uint*)((nint)a + 4) % (uint)b[6]) + 1);
     }
-    internal static unsafe void psv(QHashData* a) {
+    internal static unsafe void qHashDestroyAndFree(QHashData* a) {
         qFree(*(void**)((nint)a + 4));
         qFree(a);
     }
-    internal static unsafe void pst(QHashData* a, void* node) {
+    internal static unsafe void qHashFreeNode(QHashData* a, void* node) {
         qFree(node);
         *(int*)((nint)a + 12) -= 1;
     }
@@ -190,18 +190,18 @@ internal partial class Module1 {
         int* b = *(int**)a;
         return b == null ? "" : new string((char*)(b + 2), 0, b[1]);
     }
-    internal static unsafe void pqc(QString* a, QString* other) {
+    internal static unsafe void qStringCopy(QString* a, QString* other) {
         sharedCopy((int*)a, (int*)other);
     }
-    internal static unsafe void pqf(QString* a) {
+    internal static unsafe void qStringDestroy(QString* a) {
         sharedRelease((int*)a);
     }
-    internal static unsafe QString* prz(QString* a, QString* other) {
+    internal static unsafe QString* qStringAssign(QString* a, QString* other) {
         sharedAssign((int*)a, (int*)other);
         return a;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool psb(QString* a, QString* other) {
+    internal static unsafe bool qStringEquals(QString* a, QString* other) {
         return qStringText(a) == qStringText(other);
     }
 }

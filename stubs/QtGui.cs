@@ -39,22 +39,22 @@ internal partial class Module1 {
     }
 
     // Events: the type at +0; a paint event's rectangle at +4 left, +8 top, +12 right, +16 bottom.
-    internal static unsafe QEvent.Type psf(QEvent* a) {
+    internal static unsafe QEvent.Type qEventType(QEvent* a) {
         return *(QEvent.Type*)a;
     }
 
     // QWidget, QScrollBar, QCheckBox.
-    internal static unsafe void psm(int a, [MarshalAs(UnmanagedType.U1)] bool enabled) {
+    internal static unsafe void qSetEnabled(int a, [MarshalAs(UnmanagedType.U1)] bool enabled) {
         qtObject((void*)a).Enabled = enabled;
     }
-    internal static unsafe void ptd(int a, int value) {
+    internal static unsafe void qSetValue(int a, int value) {
         qtObject((void*)a).Value = value;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool pxc(int a) {
+    internal static unsafe bool qIsChecked(int a) {
         return qtObject((void*)a).Checked;
     }
-    internal static unsafe void pqw(QWidget* a, QString* title) {
+    internal static unsafe void qSetWindowTitle(QWidget* a, QString* title) {
         qtObject(a).Title = qStringText(title);
     }
     internal static unsafe QString* qWindowTitle(QWidget* a, QString* title) {
@@ -87,41 +87,41 @@ internal partial class Module1 {
     internal static unsafe int qStackInsert(int a, int index, QWidget* page) {
         return insertEntry(qtObject((void*)a), qtObject((void*)a).Pages, index, (int)page);
     }
-    internal static unsafe QWidget* qce(int a, int index) {
+    internal static unsafe QWidget* qStackWidget(int a, int index) {
         List<int> b = qtObject((void*)a).Pages;
         return index < 0 || index >= b.Count ? null : (QWidget*)b[index];
     }
-    internal static unsafe void qcb(int a, QWidget* page) {
+    internal static unsafe void qStackRemove(int a, QWidget* page) {
         removeEntry(qtObject((void*)a), qtObject((void*)a).Pages, qtObject((void*)a).Pages.IndexOf((int)page));
     }
-    internal static unsafe int qcf(int a) {
+    internal static unsafe int qStackCount(int a) {
         return qtObject((void*)a).Pages.Count;
     }
-    internal static unsafe int qcd(int a) {
+    internal static unsafe int qStackCurrentIndex(int a) {
         return qtObject((void*)a).Current;
     }
-    internal static unsafe void qbk(int a, int index) {
-        if (index >= 0 && index < qcf(a)) {
+    internal static unsafe void qStackSetCurrentIndex(int a, int index) {
+        if (index >= 0 && index < qStackCount(a)) {
             qtObject((void*)a).Current = index;
         }
     }
-    internal static unsafe QWidget* qcc(int a) {
-        return qce(a, qcd(a));
+    internal static unsafe QWidget* qStackCurrentWidget(int a) {
+        return qStackWidget(a, qStackCurrentIndex(a));
     }
 
     // QComboBox.
     internal static unsafe int qComboInsert(int a, int index, QString* text) {
         return insertEntry(qtObject((void*)a), qtObject((void*)a).Items, index, qStringText(text));
     }
-    internal static unsafe void qcg(int a, int index) {
+    internal static unsafe void qComboRemove(int a, int index) {
         removeEntry(qtObject((void*)a), qtObject((void*)a).Items, index);
     }
-    internal static unsafe void puf(int a, int index) {
+    internal static unsafe void qComboSetCurrentIndex(int a, int index) {
         if (index >= 0 && index < qtObject((void*)a).Items.Count) {
             qtObject((void*)a).Current = index;
         }
     }
-    internal static unsafe void qch(int a, int index, QString* text) {
+    internal static unsafe void qComboSetItemText(int a, int index, QString* text) {
         List<string> b = qtObject((void*)a).Items;
         if (index >= 0 && index < b.Count) {
             b[index] = qStringText(text);
@@ -129,33 +129,33 @@ internal partial class Module1 {
     }
 
     // Destructors.
-    internal static unsafe void pqu(QWidget* a) {
+    internal static unsafe void qWidgetDestroy(QWidget* a) {
         qtDestroy(a);
     }
-    internal static unsafe void qah(QWidget* a) {
+    internal static unsafe void qMainWindowDestroy(QWidget* a) {
         qtDestroy(a);
     }
-    internal static unsafe void pum(QObject* a) {
+    internal static unsafe void qObjectDestroy(QObject* a) {
         qtDestroy(a);
     }
-    internal static unsafe void qfz(QPlainTextEdit* a) {
+    internal static unsafe void qPlainTextEditDestroy(QPlainTextEdit* a) {
         qtDestroy(a);
     }
-    internal static unsafe void psj(QStyleOptionQ3ListViewItem* a) {
-        pqf((QString*)a);
+    internal static unsafe void qStyleOptionQ3ListViewItemDestroy(QStyleOptionQ3ListViewItem* a) {
+        qStringDestroy((QString*)a);
     }
 
     // QMetaObject: the stand-in QWidget's own methods are 0 setEnabled(bool) and
     // 1 setWindowTitle(QString); a call returns the id less their number.
-    internal static unsafe int qgw(QWidget* a, QMetaObject.Call b, int c, void** d) {
+    internal static unsafe int qWidgetMetacall(QWidget* a, QMetaObject.Call b, int c, void** d) {
         if (c < 0) {
             return c;
         }
         if (b == QMetaObject.Call.InvokeMetaMethod) {
             if (c == 0) {
-                psm((int)a, *(bool*)d[1]);
+                qSetEnabled((int)a, *(bool*)d[1]);
             } else if (c == 1) {
-                pqw(a, (QString*)d[1]);
+                qSetWindowTitle(a, (QString*)d[1]);
             }
             c -= 2;
         }
@@ -193,13 +193,13 @@ internal partial class Module1 {
     internal static unsafe int qBlockCount(QPlainTextEdit* a) {
         return qtObject(a).Text.Split('\n').Length;
     }
-    internal static unsafe void qer(int a, QWidget* widget) {
+    internal static unsafe void qCompleterSetWidget(int a, QWidget* widget) {
         qtObject((void*)a).Widget = (int)widget;
     }
-    internal static unsafe void qgh(QPlainTextEdit* a, QFocusEvent* e) {
+    internal static unsafe void qPlainTextEditFocusIn(QPlainTextEdit* a, QFocusEvent* e) {
         qtObject(a).Focused = true;
     }
-    internal static unsafe void qfk(QAbstractScrollArea* a, int left, int top, int right, int bottom) {
+    internal static unsafe void qSetViewportMargins(QAbstractScrollArea* a, int left, int top, int right, int bottom) {
         qtObject(a).Margins = new[] { left, top, right, bottom };
     }
     internal static unsafe int qFontWidth(QWidget* a, QLatin1Char* c) {
@@ -211,7 +211,7 @@ internal partial class Module1 {
     internal static unsafe void qDrawText(int a, int x, int y, QString* text) {
         qtObject((void*)a).Drawn.Add(qStringText(text));
     }
-    internal static unsafe QSize* qci(QSize* a, int w, int h) {
+    internal static unsafe QSize* qSizeConstruct(QSize* a, int w, int h) {
         *(int*)a = w;
         *(int*)((nint)a + 4) = h;
         return a;
@@ -225,7 +225,7 @@ internal partial class Module1 {
     internal static unsafe void qTextCursorDestroy(QTextCursor* a) {
         sharedRelease((int*)a);
     }
-    internal static unsafe QTextCursor* qfm(QTextCursor* a, QTextCursor* other) {
+    internal static unsafe QTextCursor* qTextCursorAssign(QTextCursor* a, QTextCursor* other) {
         sharedAssign((int*)a, (int*)other);
         return a;
     }
@@ -236,7 +236,7 @@ internal partial class Module1 {
     internal static unsafe void qTextCharFormatDestroy(QTextCharFormat* a) {
         sharedRelease((int*)a);
     }
-    internal static unsafe QTextCharFormat* qeo(QTextCharFormat* a, QTextCharFormat* other) {
+    internal static unsafe QTextCharFormat* qTextCharFormatAssign(QTextCharFormat* a, QTextCharFormat* other) {
         sharedAssign((int*)a, (int*)other);
         *(int*)((nint)a + 4) = *(int*)((nint)other + 4);
         return a;
@@ -248,7 +248,7 @@ internal partial class Module1 {
     internal static unsafe void qPixmapDestroy(QPixmap* a) {
         sharedRelease((int*)((nint)a + 8));
     }
-    internal static unsafe QPixmap* pxr(QPixmap* a, QPixmap* other) {
+    internal static unsafe QPixmap* qPixmapAssign(QPixmap* a, QPixmap* other) {
         *(long*)a = *(long*)other;
         sharedAssign((int*)((nint)a + 8), (int*)((nint)other + 8));
         return a;

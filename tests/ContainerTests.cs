@@ -18,7 +18,7 @@ public unsafe class ContainerTests {
         Assert.Equal(*(int*)a, *(int*)b);
         QString z;
         oxo(b, qStringFromText(&z, "z"));
-        pqf(&z);
+        qStringDestroy(&z);
         Assert.NotEqual(*(int*)a, *(int*)b);
         Assert.Equal("x,y", H.Texts(a));
         ozq((QStringList*)a, b);
@@ -61,13 +61,13 @@ public unsafe class ContainerTests {
         Assert.True(orm(a, 1) == (customLineEdit*)22 && orm(a, 2) == null && orm(a, -1) == null);
         orr(b);
         customLineEdit* e = (customLineEdit*)33;
-        osa(b, (QList_customLineEditPtr.Node*)psd((QListData*)b, 0), &e);
+        osa(b, (QList_customLineEditPtr.Node*)qListAt((QListData*)b, 0), &e);
         Assert.True(orm(a, 0) == (customLineEdit*)11 && orm(b, 0) == e);
         QList_int* c = (QList_int*)H.List(5, 6);
         QList_int* d = (QList_int*)Share(c, 0);
         owz(d);
         int seven = 7;
-        oxg(d, (QList_int.Node*)psd((QListData*)d, 1), &seven);
+        oxg(d, (QList_int.Node*)qListAt((QListData*)d, 1), &seven);
         Assert.Equal(6, pbw(c, 1));
         Assert.Equal(7, pbw(d, 1));
         Assert.Equal(0, pbw(d, 2));
@@ -98,8 +98,8 @@ public unsafe class ContainerTests {
         QList_questionData* a = (QList_questionData*)H.List((int)Question("q"));
         QList_questionData* b = (QList_questionData*)Share(a, 0);
         pdt(b);
-        questionData* c = *(questionData**)psd((QListData*)b, 0);
-        Assert.True(c != *(questionData**)psd((QListData*)a, 0));
+        questionData* c = *(questionData**)qListAt((QListData*)b, 0);
+        Assert.True(c != *(questionData**)qListAt((QListData*)a, 0));
         Assert.Equal("q8", qStringText((QString*)((nint)c + 8)));
         Assert.Equal(64, *(int*)((nint)c + 24));
         questionData* r = Question("r");
@@ -108,7 +108,7 @@ public unsafe class ContainerTests {
         Assert.Equal("r", qStringText((QString*)((nint)c + 36)));
         Assert.Equal(1, oqp(b));
         foreach (QList_questionData* list in new[] { a, b }) {
-            if (!pqb(*(QBasicAtomicInt**)list)) {
+            if (!qAtomicDeref(*(QBasicAtomicInt**)list)) {
                 pdw(list, *(QListData.Data**)list);
             }
             delete(list);
@@ -126,7 +126,7 @@ public unsafe class ContainerTests {
         QList_ExtraSelection* a = (QList_ExtraSelection*)H.List((int)s);
         QList_ExtraSelection* b = (QList_ExtraSelection*)Share(a, 0);
         piu(b);
-        QTextEdit.ExtraSelection* c = *(QTextEdit.ExtraSelection**)psd((QListData*)b, 0);
+        QTextEdit.ExtraSelection* c = *(QTextEdit.ExtraSelection**)qListAt((QListData*)b, 0);
         Assert.True(c != s && *(int*)c == *(int*)s);
         Assert.Equal(3, *(int*)((nint)c + 8));
         Assert.Equal(2, **(int**)s);
@@ -208,13 +208,13 @@ public unsafe class ContainerTests {
         om* e = (om*)Share(&other, 8);
         ous(e);
         Assert.NotEqual(other, *(int*)e);
-        Assert.True(ovf(ovn(pzj(*(int*)e)), qHash(&t), &t));
+        Assert.True(ovf(ovn(qHashFirstNode(*(int*)e)), qHash(&t), &t));
         oxb((om*)&other);
         oxb(e);
         delete(b);
         delete(e);
-        pqf(&s);
-        pqf(&t);
+        qStringDestroy(&s);
+        qStringDestroy(&t);
         Assert.Equal(baseline, liveBlocks);
     }
 }

@@ -21,7 +21,7 @@ internal static unsafe class H {
         foreach (string item in items) {
             QString b;
             oxo((QStringList*)a, qStringFromText(&b, item));
-            pqf(&b);
+            qStringDestroy(&b);
         }
         return a;
     }
@@ -42,13 +42,13 @@ internal static unsafe class H {
             QHashData.Node* b = qHashAddNode(*(QHashData**)a, qHash(&key), 16);
             osg((QHashDummyNode_QString_QString*)b, &key);
             qStringFromText((QString*)((nint)b + 12), pairs[i + 1]);
-            pqf(&key);
+            qStringDestroy(&key);
         }
         return a;
     }
     internal static string HashTexts(int data) {
         string a = "";
-        for (QHashData.Node* b = pzj(data); (int)b != data; b = qHashNextNode(b)) {
+        for (QHashData.Node* b = qHashFirstNode(data); (int)b != data; b = qHashNextNode(b)) {
             a += qStringText((QString*)((nint)b + 8)) + (*(int*)((nint)b + 12) != 0 ? "=" + qStringText((QString*)((nint)b + 12)) : "") + ";";
         }
         return a;
