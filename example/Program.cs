@@ -12,24 +12,24 @@ internal static unsafe class Program {
         Console.WriteLine("module started: " + (Module1.olh == 1) + ", resource trees registered: " + Module1.qtResources.Count);
 
         QStringList list;
-        Module1.ono(&list);
+        Module1.constructor(&list);
         foreach (string arg in args) {
             QString text;
-            Module1.oxo(&list, Module1.qStringFromText(&text, arg));
+            Module1.append(&list, Module1.qStringFromText(&text, arg));
             Module1.qStringDestroy(&text);
         }
-        Console.WriteLine("string list of " + Module1.pba((QList_QString*)&list) + ":");
+        Console.WriteLine("string list of " + Module1.size((QList_QString*)&list) + ":");
         QForeachContainer_QStringList each;
-        Module1.ono((QStringList*)&each, &list);
+        Module1.constructor((QStringList*)&each, &list);
         *(int*)((nint)(&each) + 4) = 0;
-        Module1.oyr((QList_QString*)&each, (QList_QString.const_iterator*)((nint)(&each) + 8));
-        Module1.oys((QList_QString*)&each, (QList_QString.const_iterator*)((nint)(&each) + 12));
-        for (; Module1.oyi(&each); Module1.oyk((QList_QString.const_iterator*)((nint)(&each) + 8))) {
-            Console.WriteLine("  " + Module1.qStringText(Module1.oyj((QList_QString.const_iterator*)((nint)(&each) + 8))));
+        Module1.constBegin((QList_QString*)&each, (QList_QString.const_iterator*)((nint)(&each) + 8));
+        Module1.constEnd((QList_QString*)&each, (QList_QString.const_iterator*)((nint)(&each) + 12));
+        for (; Module1.condition(&each); Module1.increment((QList_QString.const_iterator*)((nint)(&each) + 8))) {
+            Console.WriteLine("  " + Module1.qStringText(Module1.item((QList_QString.const_iterator*)((nint)(&each) + 8))));
             *(int*)((nint)(&each) + 4) -= 1;
         }
-        Module1.oyb(&each);
-        Module1.opa(&list);
+        Module1.destructor(&each);
+        Module1.destructor(&list);
 
         MultiPageWidget* pages = (MultiPageWidget*)Module1.qtNew(32);
         *(int*)((nint)pages + 20) = (int)Module1.qtNew(20);

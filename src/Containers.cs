@@ -2,36 +2,36 @@ using System;
 
 // The module's own container code: list and hash template members the two pieces call.
 internal partial class Module1 {
-    internal static unsafe void ooc(QList_QString* a) {
+    internal static unsafe void constructor(QList_QString* a) {
         // An empty list shares the library's empty block.
         *(QListData.Data**)a = qListSharedNull();
         qAtomicRef(*(QBasicAtomicInt**)a);
     }
-    internal static unsafe void ooc(QList_QString* a, QList_QString* l) {
+    internal static unsafe void constructor(QList_QString* a, QList_QString* l) {
         *(int*)a = *(int*)l;
         qAtomicRef(*(QBasicAtomicInt**)a);
     }
-    internal static unsafe void ouj(QList_QString* a, QString* t) {
+    internal static unsafe void append(QList_QString* a, QString* t) {
         // The item is copied before the list grows: it may be one of the list's own.
-        oup(a);
+        detach(a);
         QString b;
         qStringCopy(&b, t);
         *(QString*)qListGrow((QListData*)a, 1) = b;
     }
-    internal static unsafe void oxc(QList_QString* a, QList_QString* l) {
-        oup(a);
-        int b = pba(l);
+    internal static unsafe void append(QList_QString* a, QList_QString* l) {
+        detach(a);
+        int b = size(l);
         QList_QString.Node* c = (QList_QString.Node*)qListGrow((QListData*)a, b);
-        oov(a, c, (QList_QString.Node*)qListEnd((QListData*)a), (QList_QString.Node*)qListBegin((QListData*)l));
+        node_copy(a, c, (QList_QString.Node*)qListEnd((QListData*)a), (QList_QString.Node*)qListBegin((QListData*)l));
     }
-    internal static unsafe void oov(QList_QString* a, QList_QString.Node* from, QList_QString.Node* to, QList_QString.Node* src) {
+    internal static unsafe void node_copy(QList_QString* a, QList_QString.Node* from, QList_QString.Node* to, QList_QString.Node* src) {
         while ((nint)from != (nint)to) {
             qStringCopy((QString*)from, (QString*)src);
             from = (QList_QString.Node*)((nint)from + 4);
             src = (QList_QString.Node*)((nint)src + 4);
         }
     }
-    internal static unsafe void pdx(QList_questionData* a, QList_questionData.Node* from, QList_questionData.Node* to, QList_questionData.Node* src) {
+    internal static unsafe void node_copy(QList_questionData* a, QList_questionData.Node* from, QList_questionData.Node* to, QList_questionData.Node* src) {
         // Each node gets its own heap copy: six QStrings at 0 to 20, the QPixmap at 24 and the
         // QString at 36.
         while ((nint)from != (nint)to) {
@@ -47,7 +47,7 @@ internal partial class Module1 {
             src = (QList_questionData.Node*)((nint)src + 4);
         }
     }
-    internal static unsafe void pja(QList_ExtraSelection* a, QList_ExtraSelection.Node* from, QList_ExtraSelection.Node* to, QList_ExtraSelection.Node* src) {
+    internal static unsafe void node_copy(QList_ExtraSelection* a, QList_ExtraSelection.Node* from, QList_ExtraSelection.Node* to, QList_ExtraSelection.Node* src) {
         while ((nint)from != (nint)to) {
             QTextEdit.ExtraSelection* b = (QTextEdit.ExtraSelection*)@new(12u);
             QTextEdit.ExtraSelection* c = *(QTextEdit.ExtraSelection**)src;
@@ -58,13 +58,13 @@ internal partial class Module1 {
             src = (QList_ExtraSelection.Node*)((nint)src + 4);
         }
     }
-    internal static unsafe QString* oym(QList_QString.Node* a) {
+    internal static unsafe QString* item(QList_QString.Node* a) {
         return (QString*)a;
     }
-    internal static unsafe customLineEdit** oru(QList_customLineEditPtr.Node* a) {
+    internal static unsafe customLineEdit** item(QList_customLineEditPtr.Node* a) {
         return (customLineEdit**)a;
     }
-    internal static unsafe int* pbx(QList_int.Node* a) {
+    internal static unsafe int* item(QList_int.Node* a) {
         return (int*)a;
     }
     /// <summary>
@@ -82,37 +82,37 @@ internal partial class Module1 {
         }
         return a;
     }
-    internal static unsafe void osb(QHash_QString_QString* a) {
+    internal static unsafe void detach_helper(QHash_QString_QString* a) {
         QHashData* b = hashCopy(*(int*)a, 16);
-        otx(a);
+        destructor(a);
         *(QHashData**)a = b;
     }
-    internal static unsafe void ouw(ok* a) {
+    internal static unsafe void detach_helper(ok* a) {
         QHashData* b = hashCopy(*(int*)a, 12);
-        oxa(a);
+        destructor(a);
         *(QHashData**)a = b;
     }
-    internal static unsafe void ouz(om* a) {
+    internal static unsafe void detach_helper(om* a) {
         QHashData* b = hashCopy(*(int*)a, 12);
-        oxb(a);
+        destructor(a);
         *(QHashData**)a = b;
     }
-    internal static unsafe void osr(QHashNode_QString_QString* a) {
+    internal static unsafe void destructor(QHashNode_QString_QString* a) {
         qStringDestroy((QString*)((nint)a + 12));
         qStringDestroy((QString*)((nint)a + 8));
     }
-    internal static unsafe void oph(questionData* a) {
+    internal static unsafe void destructor(questionData* a) {
         qStringDestroy((QString*)((nint)a + 36));
         qPixmapDestroy((QPixmap*)((nint)a + 24));
         for (int b = 20; b >= 0; b -= 4) {
             qStringDestroy((QString*)((nint)a + b));
         }
     }
-    internal static unsafe void pif(QTextEdit.ExtraSelection* a) {
+    internal static unsafe void destructor(QTextEdit.ExtraSelection* a) {
         qTextCharFormatDestroy((QTextCharFormat*)((nint)a + 4));
         qTextCursorDestroy((QTextCursor*)a);
     }
-    internal static unsafe void ppe(std._Fac_node* a) {
+    internal static unsafe void destructor(std._Fac_node* a) {
         facetRelease(*(std.locale.facet**)((nint)a + 4));
     }
 }

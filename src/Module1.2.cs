@@ -18,16 +18,16 @@ internal partial class Module1 {
         }
         return b;
     }
-    internal static unsafe void ozn(QForeachContainer_QHash_QString_QString* a) {
-        otx((QHash_QString_QString*)a);
+    internal static unsafe void destructor(QForeachContainer_QHash_QString_QString* a) {
+        destructor((QHash_QString_QString*)a);
     }
-    internal static unsafe QStringList* ozq(QStringList* a, QStringList* b) {
-        oxc((QList_QString*)a, (QList_QString*)b);
+    internal static unsafe QStringList* append(QStringList* a, QStringList* b) {
+        append((QList_QString*)a, (QList_QString*)b);
         QStringList* c = a;
         return c;
     }
-    internal static unsafe void pag(QForeachContainer_ok* a) {
-        oxa((ok*)a);
+    internal static unsafe void destructor(QForeachContainer_ok* a) {
+        destructor((ok*)a);
     }
     internal static unsafe void pao(MCEWizard* a) {
         qMainWindowDestroy((QWidget*)a);
@@ -43,54 +43,54 @@ internal partial class Module1 {
         }
         return b;
     }
-    internal static unsafe int pba(QList_QString* a) {
+    internal static unsafe int size(QList_QString* a) {
         int b = qListSize((QListData*)a);
         return b;
     }
-    internal static unsafe int pbb(QList_QString* a) {
+    internal static unsafe int count(QList_QString* a) {
         int b = qListSize((QListData*)a);
         return b;
     }
-    internal static unsafe QFlags_QDialogButtonBox_StandardButton* ori(QFlags_QDialogButtonBox_StandardButton* a, QDialogButtonBox.StandardButton f) {
+    internal static unsafe QFlags_QDialogButtonBox_StandardButton* constructor(QFlags_QDialogButtonBox_StandardButton* a, QDialogButtonBox.StandardButton f) {
         *(int*)a = (int)f;
         return a;
     }
-    internal static unsafe QString* pbg(QForeachContainer_QHash_QString_QString* a) {
+    internal static unsafe QString* value(QForeachContainer_QHash_QString_QString* a) {
         qt_noop();
-        QString* b = pbm((QHash_QString_QString.const_iterator*)((nint)a + 8));
+        QString* b = value((QHash_QString_QString.const_iterator*)((nint)a + 8));
         return b;
     }
-    internal static unsafe QString* pbh(QForeachContainer_QHash_QString_QString* a) {
+    internal static unsafe QString* key(QForeachContainer_QHash_QString_QString* a) {
         qt_noop();
-        QString* b = pbl((QHash_QString_QString.const_iterator*)((nint)a + 8));
+        QString* b = key((QHash_QString_QString.const_iterator*)((nint)a + 8));
         return b;
     }
-    internal static unsafe QFlags_QDialogButtonBox_StandardButton* ori(QFlags_QDialogButtonBox_StandardButton* a, void** b) {
+    internal static unsafe QFlags_QDialogButtonBox_StandardButton* constructor(QFlags_QDialogButtonBox_StandardButton* a, void** b) {
         *(int*)a = 0;
         return a;
     }
-    internal static unsafe QHash_QString_QString.const_iterator* pbj(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
+    internal static unsafe QHash_QString_QString.const_iterator* constBegin(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
         // The count field is turned into a node pointer by qHashFirstNode and used as the iterator position.
-        pbr(b, (void*)qHashFirstNode(*(int*)a));
+        constructor(b, (void*)qHashFirstNode(*(int*)a));
         QHash_QString_QString.const_iterator* c = b;
         return c;
     }
-    internal static unsafe QHash_QString_QString.const_iterator* pbk(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
-        pbr(b, *(void**)a);
+    internal static unsafe QHash_QString_QString.const_iterator* constEnd(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
+        constructor(b, *(void**)a);
         QHash_QString_QString.const_iterator* c = b;
         return c;
     }
-    internal static unsafe QString* pbl(QHash_QString_QString.const_iterator* a) {
-        // The node's key QString is read at offset 8, and pbm reads the value at offset 12.
-        QString* b = (QString*)((nint)osn((QHashData.Node*)(*(int*)a)) + 8);
+    internal static unsafe QString* key(QHash_QString_QString.const_iterator* a) {
+        // The node's key QString is read at offset 8, and value reads the value at offset 12.
+        QString* b = (QString*)((nint)concrete_QString_QString((QHashData.Node*)(*(int*)a)) + 8);
         return b;
     }
-    internal static unsafe QString* pbm(QHash_QString_QString.const_iterator* a) {
-        QString* b = (QString*)((nint)osn((QHashData.Node*)(*(int*)a)) + 12);
+    internal static unsafe QString* value(QHash_QString_QString.const_iterator* a) {
+        QString* b = (QString*)((nint)concrete_QString_QString((QHashData.Node*)(*(int*)a)) + 12);
         return b;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool pbn(QHash_QString_QString.const_iterator* a, QHash_QString_QString.const_iterator* o) {
+    internal static unsafe bool notEquals(QHash_QString_QString.const_iterator* a, QHash_QString_QString.const_iterator* o) {
         int c;
         // Iterators compare only by node address.
         if (*(int*)a != *(int*)o) {
@@ -101,36 +101,36 @@ internal partial class Module1 {
         bool b = c != 0;
         return b;
     }
-    internal static unsafe ok.const_iterator* pbp(ok* a, ok.const_iterator* b) {
-        pbs(b, (void*)qHashFirstNode(*(int*)a));
+    internal static unsafe ok.const_iterator* constBegin(ok* a, ok.const_iterator* b) {
+        constructor(b, (void*)qHashFirstNode(*(int*)a));
         ok.const_iterator* c = b;
         return c;
     }
-    internal static unsafe ok.const_iterator* pbq(ok* a, ok.const_iterator* b) {
-        pbs(b, *(void**)a);
+    internal static unsafe ok.const_iterator* constEnd(ok* a, ok.const_iterator* b) {
+        constructor(b, *(void**)a);
         ok.const_iterator* c = b;
         return c;
     }
-    internal static unsafe QHash_QString_QString.const_iterator* pbr(QHash_QString_QString.const_iterator* a, void* node) {
+    internal static unsafe QHash_QString_QString.const_iterator* constructor(QHash_QString_QString.const_iterator* a, void* node) {
         *(void**)a = node;
         return a;
     }
-    internal static unsafe ok.const_iterator* pbs(ok.const_iterator* a, void* node) {
+    internal static unsafe ok.const_iterator* constructor(ok.const_iterator* a, void* node) {
         *(void**)a = node;
         return a;
     }
-    internal static unsafe QString* pbt(QList_QString* a, int i) {
+    internal static unsafe QString* at(QList_QString* a, int i) {
         qt_noop();
-        QString* b = oym((QList_QString.Node*)qListAt((QListData*)a, i));
+        QString* b = item((QList_QString.Node*)qListAt((QListData*)a, i));
         return b;
     }
-    internal static unsafe int pbw(QList_int* a, int i) {
+    internal static unsafe int value(QList_int* a, int i) {
         int b;
         // An index below 0 or at or past the count returns 0 instead of reading outside the list.
         if (i < 0 || i >= qListSize((QListData*)a)) {
             b = 0;
         } else {
-            b = *pbx((QList_int.Node*)qListAt((QListData*)a, i));
+            b = *item((QList_int.Node*)qListAt((QListData*)a, i));
         }
         return b;
     }
@@ -212,11 +212,11 @@ internal partial class Module1 {
         }
         return b;
     }
-    internal static unsafe QFlags_RenderHint* oql(QFlags_RenderHint* a, QPainter.RenderHint f) {
+    internal static unsafe QFlags_RenderHint* constructor(QFlags_RenderHint* a, QPainter.RenderHint f) {
         *(int*)a = (int)f;
         return a;
     }
-    internal static unsafe QFlags_RenderHint* oql(QFlags_RenderHint* a, void** b) {
+    internal static unsafe QFlags_RenderHint* constructor(QFlags_RenderHint* a, void** b) {
         *(int*)a = 0;
         return a;
     }
@@ -227,7 +227,7 @@ internal partial class Module1 {
     /// Six QStrings are copied at offsets 0 to 20, a QPixmap at 24 spanning up to 36, and one more
     /// QString at 36. The offsets must follow the field layout of questionData.
     /// </summary>
-    internal static unsafe questionData* pdq(questionData* a, questionData* b) {
+    internal static unsafe questionData* assign(questionData* a, questionData* b) {
         qStringAssign((QString*)a, (QString*)b);
         qStringAssign((QString*)((nint)a + 4), (QString*)((nint)b + 4));
         qStringAssign((QString*)((nint)a + 8), (QString*)((nint)b + 8));
@@ -239,35 +239,35 @@ internal partial class Module1 {
         questionData* c = a;
         return c;
     }
-    internal static unsafe void pdt(QList_questionData* a) {
+    internal static unsafe void detach(QList_questionData* a) {
         // Detaching runs only when qAtomicNotEquals on the data with 1 returns true. Otherwise the list is left
         // as it is.
         if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1)) {
-            pdu(a);
+            detach_helper(a);
         }
     }
-    internal static unsafe void pdu(QList_questionData* a) {
+    internal static unsafe void detach_helper(QList_questionData* a) {
         QListData.Data* b;
-        // c holds the old node start, taken before qListDetach swaps in new data, so pdx copies from the
-        // old nodes into the new ones.
+        // c holds the old node start, taken before qListDetach swaps in new data, so node_copy copies
+        // from the old nodes into the new ones.
         QList_questionData.Node* c = (QList_questionData.Node*)qListBegin((QListData*)a);
         b = qListDetach((QListData*)a);
-        pdx(a, (QList_questionData.Node*)qListBegin((QListData*)a), (QList_questionData.Node*)qListEnd((QListData*)a), c);
+        node_copy(a, (QList_questionData.Node*)qListBegin((QListData*)a), (QList_questionData.Node*)qListEnd((QListData*)a), c);
         // The old block is released only when qAtomicDeref on its count returns false.
         if (!qAtomicDeref((QBasicAtomicInt*)b)) {
-            pdw(a, b);
+            free(a, b);
         }
     }
-    internal static unsafe void pdw(QList_questionData* a, QListData.Data* d) {
+    internal static unsafe void free(QList_questionData* a, QListData.Data* d) {
         // The node array starts at d+20 with 4-byte slots. The begin index is at d+8 and the end
         // index at d+12. For example, begin 2 and end 5 give the range d+28 up to d+40.
-        pdy(a, (QList_questionData.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_questionData.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
+        node_destruct(a, (QList_questionData.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_questionData.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
         // The block itself is freed only when qAtomicEquals on its count with 0 returns true.
         if (qAtomicEquals((QBasicAtomicInt*)d, 0)) {
             qFree((void*)d);
         }
     }
-    internal static unsafe void pdy(QList_questionData* a, QList_questionData.Node* from, QList_questionData.Node* to) {
+    internal static unsafe void node_destruct(QList_questionData* a, QList_questionData.Node* from, QList_questionData.Node* to) {
         // Slots are walked from the end back toward the start. Each non-null questionData is
         // destroyed and its memory freed. Null slots are skipped.
         while ((nint)from != (nint)to) {
@@ -275,7 +275,7 @@ internal partial class Module1 {
             questionData* b = *(questionData**)to;
             void* c;
             if (b != null) {
-                c = pdz(b, 1u);
+                c = deletingDestructor(b, 1u);
             } else {
                 c = null;
             }
@@ -285,8 +285,8 @@ internal partial class Module1 {
     /// Bit 1 of b asks for the memory to be freed after destruction. Without it, only the
     /// destructor runs and the pointer is returned.
     /// </summary>
-    internal static unsafe void* pdz(questionData* a, uint b) {
-        oph(a);
+    internal static unsafe void* deletingDestructor(questionData* a, uint b) {
+        destructor(a);
         if ((b & 1u) != 0u) {
             delete((void*)a);
         }
@@ -421,19 +421,19 @@ internal partial class Module1 {
         }
         qPlainTextEditFocusIn((QPlainTextEdit*)a, e);
     }
-    internal static unsafe QFlags_KeyboardModifier* oof(QFlags_KeyboardModifier* a, Qt.KeyboardModifier f) {
+    internal static unsafe QFlags_KeyboardModifier* constructor(QFlags_KeyboardModifier* a, Qt.KeyboardModifier f) {
         *(int*)a = (int)f;
         return a;
     }
-    internal static unsafe int pin(QFlags_KeyboardModifier* a) {
+    internal static unsafe int toInt(QFlags_KeyboardModifier* a) {
         int b = *(int*)a;
         return b;
     }
-    internal static unsafe QFlags_KeyboardModifier* oof(QFlags_KeyboardModifier* a, void** b) {
+    internal static unsafe QFlags_KeyboardModifier* constructor(QFlags_KeyboardModifier* a, void** b) {
         *(int*)a = 0;
         return a;
     }
-    internal static unsafe int* pir(int* a, int* b) {
+    internal static unsafe int* max(int* a, int* b) {
         int* c;
         // b is returned only when a is less than b, so a tie returns a.
         if (*a < *b) {
@@ -443,35 +443,35 @@ internal partial class Module1 {
         }
         return c;
     }
-    internal static unsafe void pis(QList_ExtraSelection* a) {
+    internal static unsafe void destructor(QList_ExtraSelection* a) {
         // A null data pointer is skipped before the count is touched.
         if (*(int*)a != 0 && !qAtomicDeref(*(QBasicAtomicInt**)a)) {
-            piw(a, *(QListData.Data**)a);
+            free(a, *(QListData.Data**)a);
         }
     }
-    internal static unsafe void piu(QList_ExtraSelection* a) {
+    internal static unsafe void detach(QList_ExtraSelection* a) {
         if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1)) {
-            piv(a);
+            detach_helper(a);
         }
     }
-    internal static unsafe void piv(QList_ExtraSelection* a) {
+    internal static unsafe void detach_helper(QList_ExtraSelection* a) {
         QListData.Data* b;
         QList_ExtraSelection.Node* c = (QList_ExtraSelection.Node*)qListBegin((QListData*)a);
         b = qListDetach((QListData*)a);
-        pja(a, (QList_ExtraSelection.Node*)qListBegin((QListData*)a), (QList_ExtraSelection.Node*)qListEnd((QListData*)a), c);
+        node_copy(a, (QList_ExtraSelection.Node*)qListBegin((QListData*)a), (QList_ExtraSelection.Node*)qListEnd((QListData*)a), c);
         if (!qAtomicDeref((QBasicAtomicInt*)b)) {
-            piw(a, b);
+            free(a, b);
         }
     }
-    internal static unsafe void piw(QList_ExtraSelection* a, QListData.Data* d) {
-        // This uses the same layout as pdw: slots from d+20, with begin and end indices at d+8 and
-        // d+12, each ExtraSelection destroyed from the end back.
-        piz(a, (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
+    internal static unsafe void free(QList_ExtraSelection* a, QListData.Data* d) {
+        // This uses the same layout as the questionData list's free: slots from d+20, with begin and
+        // end indices at d+8 and d+12, each ExtraSelection destroyed from the end back.
+        node_destruct(a, (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
         if (qAtomicEquals((QBasicAtomicInt*)d, 0)) {
             qFree((void*)d);
         }
     }
-    internal static unsafe QTextEdit.ExtraSelection* piy(QTextEdit.ExtraSelection* a, QTextEdit.ExtraSelection* b) {
+    internal static unsafe QTextEdit.ExtraSelection* assign(QTextEdit.ExtraSelection* a, QTextEdit.ExtraSelection* b) {
         // The cursor is at offset 0 and the char format at offset 4. Both are copied into a, which
         // is returned for chaining.
         qTextCursorAssign((QTextCursor*)a, (QTextCursor*)b);
@@ -479,23 +479,23 @@ internal partial class Module1 {
         QTextEdit.ExtraSelection* c = a;
         return c;
     }
-    internal static unsafe void piz(QList_ExtraSelection* a, QList_ExtraSelection.Node* from, QList_ExtraSelection.Node* to) {
+    internal static unsafe void node_destruct(QList_ExtraSelection* a, QList_ExtraSelection.Node* from, QList_ExtraSelection.Node* to) {
         while ((nint)from != (nint)to) {
             to = (QList_ExtraSelection.Node*)((nint)to - 4);
             QTextEdit.ExtraSelection* b = *(QTextEdit.ExtraSelection**)to;
             void* c;
             if (b != null) {
-                c = pjb(b, 1u);
+                c = deletingDestructor(b, 1u);
             } else {
                 c = null;
             }
         }
     }
     /// <summary>
-    /// Same flag rule: bit 1 deletes the selection after pif.
+    /// Same flag rule: bit 1 deletes the selection after its destructor runs.
     /// </summary>
-    internal static unsafe void* pjb(QTextEdit.ExtraSelection* a, uint b) {
-        pif(a);
+    internal static unsafe void* deletingDestructor(QTextEdit.ExtraSelection* a, uint b) {
+        destructor(a);
         if ((b & 1u) != 0u) {
             delete((void*)a);
         }
@@ -796,7 +796,7 @@ internal partial class Module1 {
             abort();
         }
     }
-    internal static unsafe std._Fac_node* ppd(std._Fac_node* a, std._Fac_node* _Nextarg, std.locale.facet* _Facptrarg) {
+    internal static unsafe std._Fac_node* constructor(std._Fac_node* a, std._Fac_node* _Nextarg, std.locale.facet* _Facptrarg) {
         *(std._Fac_node**)a = _Nextarg;
         *(std.locale.facet**)((nint)a + 4) = _Facptrarg;
         return a;
@@ -814,16 +814,16 @@ internal partial class Module1 {
                 stdLock(b);
                 c = true;
             }
-            // The head is advanced before the old node is destroyed, so omg never points at freed
+            // The head is advanced before the old node is destroyed, so _Fac_head never points at freed
             // memory while the loop runs.
-            while (omg != null) {
-                a = omg;
-                omg = *(std._Fac_node**)omg;
+            while (_Fac_head != null) {
+                a = _Fac_head;
+                _Fac_head = *(std._Fac_node**)_Fac_head;
                 void* d;
                 std._Fac_node* e;
                 std._Fac_node* f = a;
                 e = a;
-                d = ppf(a, 1u);
+                d = deletingDestructor(a, 1u);
             }
         } finally {
             if (c) {
@@ -832,19 +832,20 @@ internal partial class Module1 {
         }
     }
     /// <summary>
-    /// Same flag rule as pdz: bit 1 frees the node after ppe destroys it.
+    /// Same flag rule as questionData's deletingDestructor: bit 1 frees the node after its destructor
+    /// runs.
     /// </summary>
-    internal static unsafe void* ppf(std._Fac_node* a, uint b) {
-        ppe(a);
+    internal static unsafe void* deletingDestructor(std._Fac_node* a, uint b) {
+        destructor(a);
         if ((b & 1u) != 0u) {
             delete((void*)a);
         }
         return (void*)a;
     }
-    internal static unsafe void ppg(std.locale.facet* a) {
+    internal static unsafe void _Facet_Register_m(std.locale.facet* a) {
         // The tidy routine is registered only while the list is empty, that is, once for the first
         // facet added. If the list later empties and refills, it is registered again.
-        if (omg == null) {
+        if (_Fac_head == null) {
             _AtModuleExit_m((delegate*<void>)(&_Fac_tidy_m));
         }
         // Each node is 8 bytes: the next pointer at offset 0 and the facet pointer at offset 4.
@@ -854,7 +855,7 @@ internal partial class Module1 {
         std._Fac_node* c;
         try {
             if (b != null) {
-                *(std._Fac_node**)b = omg;
+                *(std._Fac_node**)b = _Fac_head;
                 *(std.locale.facet**)((nint)b + 4) = a;
                 c = b;
             } else {
@@ -868,10 +869,10 @@ internal partial class Module1 {
                 delete((void*)b);
             }
         }
-        omg = c;
+        _Fac_head = c;
     }
     [SpecialName]
-    internal static unsafe std.fg* pph(std.fg* a, std.fg* b) {
+    internal static unsafe std.fg* assign(std.fg* a, std.fg* b) {
         return a;
     }
     [DebuggerStepThrough]

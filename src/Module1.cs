@@ -8,7 +8,7 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static QLatin1Char* omv(QLatin1Char* a, sbyte c)
+	internal unsafe static QLatin1Char* constructor(QLatin1Char* a, sbyte c)
 	{
 		*(sbyte*)a = c;
 		return a;
@@ -25,182 +25,182 @@ internal partial class Module1
 	}
 
 	[SpecialName]
-	internal unsafe static std._Container_base_aux* omy(std._Container_base_aux* a, std._Container_base_aux* b)
+	internal unsafe static std._Container_base_aux* assign(std._Container_base_aux* a, std._Container_base_aux* b)
 	{
 		return a;
 	}
 
-	internal unsafe static sbyte* ona(std.logic_error* a)
+	internal unsafe static sbyte* what(std.logic_error* a)
 	{
 		sbyte* result = stdStringCStr((std.basic_string*)((IntPtr)a + 12));
 		return result;
 	}
 
-	internal unsafe static sbyte* ong(std.runtime_error* a)
+	internal unsafe static sbyte* what(std.runtime_error* a)
 	{
 		sbyte* result = stdStringCStr((std.basic_string*)((IntPtr)a + 12));
 		return result;
 	}
 
 	[SpecialName]
-	internal unsafe static QStringList* ono(QStringList* a, QStringList* l)
+	internal unsafe static QStringList* constructor(QStringList* a, QStringList* l)
 	{
-		ooc((QList_QString*)a, (QList_QString*)l);
+		constructor((QList_QString*)a, (QList_QString*)l);
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static du* onw(du* a, du* f)
+	internal unsafe static du* constructor(du* a, du* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static dr* onx(dr* a, dr* f)
+	internal unsafe static dr* constructor(dr* a, dr* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
-	internal unsafe static dr* onx(dr* a, void** b)
+	internal unsafe static dr* constructor(dr* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static QFlags_AlignmentFlag* ony(QFlags_AlignmentFlag* a, QFlags_AlignmentFlag* f)
+	internal unsafe static QFlags_AlignmentFlag* constructor(QFlags_AlignmentFlag* a, QFlags_AlignmentFlag* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
-	internal unsafe static QFlags_AlignmentFlag* ony(QFlags_AlignmentFlag* a, Qt.AlignmentFlag f)
+	internal unsafe static QFlags_AlignmentFlag* constructor(QFlags_AlignmentFlag* a, Qt.AlignmentFlag f)
 	{
 		*(int*)a = (int)f;
 		return a;
 	}
 
-	internal unsafe static QFlags_AlignmentFlag* ony(QFlags_AlignmentFlag* a, void** b)
+	internal unsafe static QFlags_AlignmentFlag* constructor(QFlags_AlignmentFlag* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static QFlags_ImageConversionFlag* ooa(QFlags_ImageConversionFlag* a, QFlags_ImageConversionFlag* f)
+	internal unsafe static QFlags_ImageConversionFlag* constructor(QFlags_ImageConversionFlag* a, QFlags_ImageConversionFlag* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
-	internal unsafe static QFlags_ImageConversionFlag* ooa(QFlags_ImageConversionFlag* a, Qt.ImageConversionFlag f)
+	internal unsafe static QFlags_ImageConversionFlag* constructor(QFlags_ImageConversionFlag* a, Qt.ImageConversionFlag f)
 	{
 		*(int*)a = (int)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static dk* oob(dk* a, dk* f)
+	internal unsafe static dk* constructor(dk* a, dk* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static QFlags_QMessageBox_StandardButton* ood(QFlags_QMessageBox_StandardButton* a, QFlags_QMessageBox_StandardButton* f)
+	internal unsafe static QFlags_QMessageBox_StandardButton* constructor(QFlags_QMessageBox_StandardButton* a, QFlags_QMessageBox_StandardButton* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static dt* ooe(dt* a, dt* f)
+	internal unsafe static dt* constructor(dt* a, dt* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static QFlags_KeyboardModifier* oof(QFlags_KeyboardModifier* a, QFlags_KeyboardModifier* f)
+	internal unsafe static QFlags_KeyboardModifier* constructor(QFlags_KeyboardModifier* a, QFlags_KeyboardModifier* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static dw* oog(dw* a, dw* f)
+	internal unsafe static dw* constructor(dw* a, dw* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static dx* ooh(dx* a, dx* f)
+	internal unsafe static dx* constructor(dx* a, dx* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static dy* ooi(dy* a, dy* f)
+	internal unsafe static dy* constructor(dy* a, dy* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static dz* ooj(dz* a, dz* f)
+	internal unsafe static dz* constructor(dz* a, dz* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static ea* ook(ea* a, ea* f)
+	internal unsafe static ea* constructor(ea* a, ea* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static QFlags_MatchFlag* ool(QFlags_MatchFlag* a, QFlags_MatchFlag* f)
+	internal unsafe static QFlags_MatchFlag* constructor(QFlags_MatchFlag* a, QFlags_MatchFlag* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static ec* oom(ec* a, ec* f)
+	internal unsafe static ec* constructor(ec* a, ec* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static QFlags_OpenModeFlag* oon(QFlags_OpenModeFlag* a, QFlags_OpenModeFlag* f)
+	internal unsafe static QFlags_OpenModeFlag* constructor(QFlags_OpenModeFlag* a, QFlags_OpenModeFlag* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static fd* ooo(fd* a, fd* f)
+	internal unsafe static fd* constructor(fd* a, fd* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static fe* oop(fe* a, fe* f)
+	internal unsafe static fe* constructor(fe* a, fe* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static ff* ooq(ff* a, ff* f)
+	internal unsafe static ff* constructor(ff* a, ff* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
@@ -210,11 +210,11 @@ internal partial class Module1
 	/// Releases the shared list data when the last reference is dropped. A null data pointer is
 	/// skipped, and the elements are only freed once the reference count reaches zero.
 	/// </summary>
-	internal unsafe static void oor(QList_QString* a)
+	internal unsafe static void destructor(QList_QString* a)
 	{
 		if (*(int*)a != 0 && !qAtomicDeref((QBasicAtomicInt*)(*(int*)a)))
 		{
-			oou(a, (QListData.Data*)(*(int*)a));
+			free(a, (QListData.Data*)(*(int*)a));
 		}
 	}
 
@@ -222,15 +222,15 @@ internal partial class Module1
 	/// Detach step: takes the old begin pointer and then detaches the list. Elements are copied
 	/// into the new buffer, and the old block is freed only when its count has dropped to zero.
 	/// </summary>
-	internal unsafe static void oos(QList_QString* a)
+	internal unsafe static void detach_helper(QList_QString* a)
 	{
 		QListData.Data* pData = null;
 		QList_QString.Node* pFrom = (QList_QString.Node*)qListBegin((QListData*)a);
 		pData = qListDetach((QListData*)a);
-		oov(a, (QList_QString.Node*)qListBegin((QListData*)a), (QList_QString.Node*)qListEnd((QListData*)a), pFrom);
+		node_copy(a, (QList_QString.Node*)qListBegin((QListData*)a), (QList_QString.Node*)qListEnd((QListData*)a), pFrom);
 		if (!qAtomicDeref((QBasicAtomicInt*)pData))
 		{
-			oou(a, pData);
+			free(a, pData);
 		}
 	}
 
@@ -238,9 +238,9 @@ internal partial class Module1
 	/// Destroys the used element range before the block is freed. Nodes start 20 bytes into the
 	/// block, with begin and end indices stored at offsets 8 and 12 and four bytes per node.
 	/// </summary>
-	internal unsafe static void oou(QList_QString* a, QListData.Data* d)
+	internal unsafe static void free(QList_QString* a, QListData.Data* d)
 	{
-		oow(a, (QList_QString.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_QString.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		node_destruct(a, (QList_QString.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_QString.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
 		if (qAtomicEquals((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
@@ -251,12 +251,12 @@ internal partial class Module1
 	/// Destroys elements from the back toward from, one 4-byte node at a time. When from equals to,
 	/// nothing is destroyed.
 	/// </summary>
-	internal unsafe static void oow(QList_QString* a, QList_QString.Node* from, QList_QString.Node* to)
+	internal unsafe static void node_destruct(QList_QString* a, QList_QString.Node* from, QList_QString.Node* to)
 	{
 		while (from != to)
 		{
 			to = (QList_QString.Node*)((IntPtr)to - 4);
-			oox((QString*)to, 0u);
+			deletingDestructor((QString*)to, 0u);
 		}
 	}
 
@@ -264,7 +264,7 @@ internal partial class Module1
 	/// Bit 0 of b decides whether the memory is also released after the destructor runs. Callers
 	/// that pass 0 leave the storage to be freed by their owner.
 	/// </summary>
-	internal unsafe static void* oox(QString* a, uint b)
+	internal unsafe static void* deletingDestructor(QString* a, uint b)
 	{
 		qStringDestroy(a);
 		if ((b & 1u) != 0u)
@@ -274,9 +274,9 @@ internal partial class Module1
 		return a;
 	}
 
-	internal unsafe static void opa(QStringList* a)
+	internal unsafe static void destructor(QStringList* a)
 	{
-		oor((QList_QString*)a);
+		destructor((QList_QString*)a);
 	}
 
 	internal unsafe static void opj(advancedPage* a)
@@ -371,306 +371,306 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static QFlags_MatchFlag* ool(QFlags_MatchFlag* a, Qt.MatchFlag f)
+	internal unsafe static QFlags_MatchFlag* constructor(QFlags_MatchFlag* a, Qt.MatchFlag f)
 	{
 		*(int*)a = (int)f;
 		return a;
 	}
 
-	internal unsafe static jw* oqb(jw* a, void** b)
+	internal unsafe static jw* constructor(jw* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
-	internal unsafe static jy* oqc(jy* a, void** b)
+	internal unsafe static jy* constructor(jy* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
-	internal unsafe static jz* oqd(jz* a, void** b)
+	internal unsafe static jz* constructor(jz* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
-	internal unsafe static ka* oqe(ka* a, void** b)
+	internal unsafe static ka* constructor(ka* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
-	internal unsafe static kb* oqf(kb* a, void** b)
+	internal unsafe static kb* constructor(kb* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
-	internal unsafe static kc* oqg(kc* a, void** b)
+	internal unsafe static kc* constructor(kc* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
-	internal unsafe static kd* oqh(kd* a, void** b)
+	internal unsafe static kd* constructor(kd* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
-	internal unsafe static ke* oqi(ke* a, void** b)
+	internal unsafe static ke* constructor(ke* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
-	internal unsafe static kh* oqk(kh* a, void** b)
+	internal unsafe static kh* constructor(kh* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static QFlags_RenderHint* oql(QFlags_RenderHint* a, QFlags_RenderHint* f)
+	internal unsafe static QFlags_RenderHint* constructor(QFlags_RenderHint* a, QFlags_RenderHint* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static jl* oqm(jl* a, jl* f)
+	internal unsafe static jl* constructor(jl* a, jl* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
-	internal unsafe static int oqo(QList_customLineEditPtr* a)
+	internal unsafe static int size(QList_customLineEditPtr* a)
 	{
 		int result = qListSize((QListData*)a);
 		return result;
 	}
 
-	internal unsafe static int oqp(QList_questionData* a)
+	internal unsafe static int size(QList_questionData* a)
 	{
 		int result = qListSize((QListData*)a);
 		return result;
 	}
 
-	internal unsafe static QFlags_MatchFlag* ool(QFlags_MatchFlag* a, void** b)
+	internal unsafe static QFlags_MatchFlag* constructor(QFlags_MatchFlag* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static ju* oqq(ju* a, ju* f)
+	internal unsafe static ju* constructor(ju* a, ju* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static jw* oqb(jw* a, jw* f)
+	internal unsafe static jw* constructor(jw* a, jw* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static jx* oqr(jx* a, jx* f)
+	internal unsafe static jx* constructor(jx* a, jx* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static jy* oqc(jy* a, jy* f)
+	internal unsafe static jy* constructor(jy* a, jy* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static jz* oqd(jz* a, jz* f)
+	internal unsafe static jz* constructor(jz* a, jz* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static ka* oqe(ka* a, ka* f)
+	internal unsafe static ka* constructor(ka* a, ka* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kb* oqf(kb* a, kb* f)
+	internal unsafe static kb* constructor(kb* a, kb* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kc* oqg(kc* a, kc* f)
+	internal unsafe static kc* constructor(kc* a, kc* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kd* oqh(kd* a, kd* f)
+	internal unsafe static kd* constructor(kd* a, kd* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static ke* oqi(ke* a, ke* f)
+	internal unsafe static ke* constructor(ke* a, ke* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kh* oqk(kh* a, kh* f)
+	internal unsafe static kh* constructor(kh* a, kh* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static ki* oqs(ki* a, ki* f)
+	internal unsafe static ki* constructor(ki* a, ki* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kj* oqt(kj* a, kj* f)
+	internal unsafe static kj* constructor(kj* a, kj* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static km* oqu(km* a, km* f)
+	internal unsafe static km* constructor(km* a, km* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kn* oqv(kn* a, kn* f)
+	internal unsafe static kn* constructor(kn* a, kn* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kq* oqw(kq* a, kq* f)
+	internal unsafe static kq* constructor(kq* a, kq* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kr* oqx(kr* a, kr* f)
+	internal unsafe static kr* constructor(kr* a, kr* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static ks* oqy(ks* a, ks* f)
+	internal unsafe static ks* constructor(ks* a, ks* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kt* oqz(kt* a, kt* f)
+	internal unsafe static kt* constructor(kt* a, kt* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static ku* ora(ku* a, ku* f)
+	internal unsafe static ku* constructor(ku* a, ku* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kv* orb(kv* a, kv* f)
+	internal unsafe static kv* constructor(kv* a, kv* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static kw* orc(kw* a, kw* f)
+	internal unsafe static kw* constructor(kw* a, kw* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static lf* ord(lf* a, lf* f)
+	internal unsafe static lf* constructor(lf* a, lf* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static lg* ore(lg* a, lg* f)
+	internal unsafe static lg* constructor(lg* a, lg* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static lh* orf(lh* a, lh* f)
+	internal unsafe static lh* constructor(lh* a, lh* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static lk* org(lk* a, lk* f)
+	internal unsafe static lk* constructor(lk* a, lk* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static ll* orh(ll* a, ll* f)
+	internal unsafe static ll* constructor(ll* a, ll* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
 	[SpecialName]
-	internal unsafe static QFlags_QDialogButtonBox_StandardButton* ori(QFlags_QDialogButtonBox_StandardButton* a, QFlags_QDialogButtonBox_StandardButton* f)
+	internal unsafe static QFlags_QDialogButtonBox_StandardButton* constructor(QFlags_QDialogButtonBox_StandardButton* a, QFlags_QDialogButtonBox_StandardButton* f)
 	{
 		*(int*)a = *(int*)f;
 		return a;
 	}
 
-	internal unsafe static void orj(QList_QStyleOptionQ3ListViewItem* a)
+	internal unsafe static void destructor(QList_QStyleOptionQ3ListViewItem* a)
 	{
 		if (*(int*)a != 0 && !qAtomicDeref((QBasicAtomicInt*)(*(int*)a)))
 		{
-			orw(a, (QListData.Data*)(*(int*)a));
+			free(a, (QListData.Data*)(*(int*)a));
 		}
 	}
 
 	/// <summary>
 	/// Returns null for an out-of-range index instead of reading past the list.
 	/// </summary>
-	internal unsafe static customLineEdit* orm(QList_customLineEditPtr* a, int i)
+	internal unsafe static customLineEdit* value(QList_customLineEditPtr* a, int i)
 	{
 		customLineEdit* result;
 		if (i < 0 || i >= qListSize((QListData*)a))
@@ -679,7 +679,7 @@ internal partial class Module1
 		}
 		else
 		{
-			result = (customLineEdit*)(*(int*)oru((QList_customLineEditPtr.Node*)qListAt((QListData*)a, i)));
+			result = (customLineEdit*)(*(int*)item((QList_customLineEditPtr.Node*)qListAt((QListData*)a, i)));
 		}
 		return result;
 	}
@@ -688,58 +688,58 @@ internal partial class Module1
 	/// Detaches only when the data is shared by more than one reference, so writes do not alter
 	/// other copies.
 	/// </summary>
-	internal unsafe static void orr(QList_customLineEditPtr* a)
+	internal unsafe static void detach(QList_customLineEditPtr* a)
 	{
 		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1))
 		{
-			orz(a);
+			detach_helper(a);
 		}
 	}
 
-	internal unsafe static void ors(QHash_QString_QString* a)
+	internal unsafe static void detach(QHash_QString_QString* a)
 	{
 		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a + 8), 1))
 		{
-			osb(a);
+			detach_helper(a);
 		}
 	}
 
-	internal unsafe static QHash_QString_QString.iterator* ort(QHash_QString_QString.iterator* a, void* node)
+	internal unsafe static QHash_QString_QString.iterator* constructor(QHash_QString_QString.iterator* a, void* node)
 	{
 		*(int*)a = (int)node;
 		return a;
 	}
 
-	internal unsafe static void orw(QList_QStyleOptionQ3ListViewItem* a, QListData.Data* d)
+	internal unsafe static void free(QList_QStyleOptionQ3ListViewItem* a, QListData.Data* d)
 	{
-		osh(a, (QList_QStyleOptionQ3ListViewItem.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_QStyleOptionQ3ListViewItem.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		node_destruct(a, (QList_QStyleOptionQ3ListViewItem.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_QStyleOptionQ3ListViewItem.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
 		if (qAtomicEquals((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
 		}
 	}
 
-	internal unsafe static void orx(QList_customLineEditPtr* a)
+	internal unsafe static void destructor(QList_customLineEditPtr* a)
 	{
 		if (*(int*)a != 0 && !qAtomicDeref((QBasicAtomicInt*)(*(int*)a)))
 		{
-			osi(a, (QListData.Data*)(*(int*)a));
+			free(a, (QListData.Data*)(*(int*)a));
 		}
 	}
 
-	internal unsafe static void orz(QList_customLineEditPtr* a)
+	internal unsafe static void detach_helper(QList_customLineEditPtr* a)
 	{
 		QListData.Data* pData = null;
 		QList_customLineEditPtr.Node* pFrom = (QList_customLineEditPtr.Node*)qListBegin((QListData*)a);
 		pData = qListDetach((QListData*)a);
-		osj(a, (QList_customLineEditPtr.Node*)qListBegin((QListData*)a), (QList_customLineEditPtr.Node*)qListEnd((QListData*)a), pFrom);
+		node_copy(a, (QList_customLineEditPtr.Node*)qListBegin((QListData*)a), (QList_customLineEditPtr.Node*)qListEnd((QListData*)a), pFrom);
 		if (!qAtomicDeref((QBasicAtomicInt*)pData))
 		{
-			osi(a, pData);
+			free(a, pData);
 		}
 	}
 
-	internal unsafe static void osa(QList_customLineEditPtr* a, QList_customLineEditPtr.Node* n, customLineEdit** t)
+	internal unsafe static void node_construct(QList_customLineEditPtr* a, QList_customLineEditPtr.Node* n, customLineEdit** t)
 	{
 		*(int*)n = *(int*)t;
 	}
@@ -749,7 +749,7 @@ internal partial class Module1
 	/// when the hashes are equal.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool osf(QHashNode_QString_QString* a, uint h0, QString* key0)
+	internal unsafe static bool same_key(QHashNode_QString_QString* a, uint h0, QString* key0)
 	{
 		int result;
 		if ((int)h0 == *(int*)((IntPtr)a + 4) && qStringEquals(key0, (QString*)((IntPtr)a + 8)))
@@ -763,7 +763,7 @@ internal partial class Module1
 		return result != 0;
 	}
 
-	internal unsafe static QHashDummyNode_QString_QString* osg(QHashDummyNode_QString_QString* a, QString* key0)
+	internal unsafe static QHashDummyNode_QString_QString* constructor(QHashDummyNode_QString_QString* a, QString* key0)
 	{
 		qStringCopy((QString*)((IntPtr)a + 8), key0);
 		return a;
@@ -773,7 +773,7 @@ internal partial class Module1
 	/// Each node holds a pointer to a heap object. Null entries are skipped, and flag 1 makes the
 	/// destructor also free the object.
 	/// </summary>
-	internal unsafe static void osh(QList_QStyleOptionQ3ListViewItem* a, QList_QStyleOptionQ3ListViewItem.Node* from, QList_QStyleOptionQ3ListViewItem.Node* to)
+	internal unsafe static void node_destruct(QList_QStyleOptionQ3ListViewItem* a, QList_QStyleOptionQ3ListViewItem.Node* from, QList_QStyleOptionQ3ListViewItem.Node* to)
 	{
 		while (from != to)
 		{
@@ -781,21 +781,21 @@ internal partial class Module1
 			QStyleOptionQ3ListViewItem* ptr = (QStyleOptionQ3ListViewItem*)(*(int*)to);
 			if (ptr != null)
 			{
-				osm(ptr, 1u);
+				deletingDestructor(ptr, 1u);
 			}
 		}
 	}
 
-	internal unsafe static void osi(QList_customLineEditPtr* a, QListData.Data* d)
+	internal unsafe static void free(QList_customLineEditPtr* a, QListData.Data* d)
 	{
-		oso(a, (QList_customLineEditPtr.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_customLineEditPtr.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		node_destruct(a, (QList_customLineEditPtr.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_customLineEditPtr.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
 		if (qAtomicEquals((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
 		}
 	}
 
-	internal unsafe static void osj(QList_customLineEditPtr* a, QList_customLineEditPtr.Node* from, QList_customLineEditPtr.Node* to, QList_customLineEditPtr.Node* src)
+	internal unsafe static void node_copy(QList_customLineEditPtr* a, QList_customLineEditPtr.Node* from, QList_customLineEditPtr.Node* to, QList_customLineEditPtr.Node* src)
 	{
 	}
 
@@ -804,7 +804,7 @@ internal partial class Module1
 	/// pointer itself marks the end of a chain, and the next pointer is read before the node is
 	/// freed.
 	/// </summary>
-	internal unsafe static void osk(QHash_QString_QString* a, QHashData* d)
+	internal unsafe static void freeData(QHash_QString_QString* a, QHashData* d)
 	{
 		QHashNode_QString_QString* end = (QHashNode_QString_QString*)d;
 		QHashNode_QString_QString** bucket = (QHashNode_QString_QString**)(*(int*)((IntPtr)d + 4));
@@ -818,14 +818,14 @@ internal partial class Module1
 			while (ptr2 != end)
 			{
 				QHashNode_QString_QString* ptr3 = (QHashNode_QString_QString*)(*(int*)ptr2);
-				osp(a, ptr2);
+				deleteNode(a, ptr2);
 				ptr2 = ptr3;
 			}
 		}
 		qHashDestroyAndFree(d);
 	}
 
-	internal unsafe static void* osm(QStyleOptionQ3ListViewItem* a, uint b)
+	internal unsafe static void* deletingDestructor(QStyleOptionQ3ListViewItem* a, uint b)
 	{
 		qStyleOptionQ3ListViewItemDestroy(a);
 		if ((b & 1u) != 0u)
@@ -835,25 +835,25 @@ internal partial class Module1
 		return a;
 	}
 
-	internal unsafe static QHashNode_QString_QString* osn(QHashData.Node* node)
+	internal unsafe static QHashNode_QString_QString* concrete_QString_QString(QHashData.Node* node)
 	{
 		QHashNode_QString_QString* ptr = (QHashNode_QString_QString*)node;
 		return ptr;
 	}
 
-	internal unsafe static void oso(QList_customLineEditPtr* a, QList_customLineEditPtr.Node* from, QList_customLineEditPtr.Node* to)
+	internal unsafe static void node_destruct(QList_customLineEditPtr* a, QList_customLineEditPtr.Node* from, QList_customLineEditPtr.Node* to)
 	{
 	}
 
-	internal unsafe static void osp(QHash_QString_QString* a, QHashNode_QString_QString* node)
+	internal unsafe static void deleteNode(QHash_QString_QString* a, QHashNode_QString_QString* node)
 	{
-		osq(node, 0u);
+		deletingDestructor(node, 0u);
 		qHashFreeNode((QHashData*)(*(int*)a), node);
 	}
 
-	internal unsafe static void* osq(QHashNode_QString_QString* a, uint b)
+	internal unsafe static void* deletingDestructor(QHashNode_QString_QString* a, uint b)
 	{
-		osr(a);
+		destructor(a);
 		if ((b & 1u) != 0u)
 		{
 			delete(a);
@@ -871,21 +871,21 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static QFlags_QMessageBox_StandardButton* ood(QFlags_QMessageBox_StandardButton* a, QMessageBox.StandardButton f)
+	internal unsafe static QFlags_QMessageBox_StandardButton* constructor(QFlags_QMessageBox_StandardButton* a, QMessageBox.StandardButton f)
 	{
 		*(int*)a = (int)f;
 		return a;
 	}
 
-	internal unsafe static void otx(QHash_QString_QString* a)
+	internal unsafe static void destructor(QHash_QString_QString* a)
 	{
 		if (!qAtomicDeref((QBasicAtomicInt*)(*(int*)a + 8)))
 		{
-			osk(a, (QHashData*)(*(int*)a));
+			freeData(a, (QHashData*)(*(int*)a));
 		}
 	}
 
-	internal unsafe static QFlags_QMessageBox_StandardButton* ood(QFlags_QMessageBox_StandardButton* a, void** b)
+	internal unsafe static QFlags_QMessageBox_StandardButton* constructor(QFlags_QMessageBox_StandardButton* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
@@ -915,7 +915,7 @@ internal partial class Module1
 
 	internal static double pow(double _X, int _Y)
 	{
-		double result = ouk(_X, _Y);
+		double result = _Pow_int(_X, _Y);
 		return result;
 	}
 
@@ -930,7 +930,7 @@ internal partial class Module1
 	/// product by the current square. For 3^5 the bits are 101, so the product picks up 3 and then
 	/// 81, giving 243. A negative exponent returns the reciprocal, so 2^-3 gives 0.125.
 	/// </summary>
-	internal static double ouk(double _X, int _Y)
+	internal static double _Pow_int(double _X, int _Y)
 	{
 		uint num;
 		if (_Y >= 0)
@@ -973,44 +973,44 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void oup(QList_QString* a)
+	internal unsafe static void detach(QList_QString* a)
 	{
 		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1))
 		{
-			oos(a);
+			detach_helper(a);
 		}
 	}
 
-	internal unsafe static void ouq(ok* a)
+	internal unsafe static void detach(ok* a)
 	{
 		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a + 8), 1))
 		{
-			ouw(a);
+			detach_helper(a);
 		}
 	}
 
-	internal unsafe static ok.iterator* our(ok.iterator* a, void* node)
+	internal unsafe static ok.iterator* constructor(ok.iterator* a, void* node)
 	{
 		*(int*)a = (int)node;
 		return a;
 	}
 
-	internal unsafe static void ous(om* a)
+	internal unsafe static void detach(om* a)
 	{
 		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a + 8), 1))
 		{
-			ouz(a);
+			detach_helper(a);
 		}
 	}
 
-	internal unsafe static om.iterator* ouu(om.iterator* a, void* node)
+	internal unsafe static om.iterator* constructor(om.iterator* a, void* node)
 	{
 		*(int*)a = (int)node;
 		return a;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ovd(QHashNode_ok* a, uint h0, QString* key0)
+	internal unsafe static bool same_key(QHashNode_ok* a, uint h0, QString* key0)
 	{
 		int result;
 		if ((int)h0 == *(int*)((IntPtr)a + 4) && qStringEquals(key0, (QString*)((IntPtr)a + 8)))
@@ -1025,7 +1025,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ovf(QHashNode_om* a, uint h0, QString* key0)
+	internal unsafe static bool same_key(QHashNode_om* a, uint h0, QString* key0)
 	{
 		int result;
 		if ((int)h0 == *(int*)((IntPtr)a + 4) && qStringEquals(key0, (QString*)((IntPtr)a + 8)))
@@ -1039,19 +1039,19 @@ internal partial class Module1
 		return result != 0;
 	}
 
-	internal unsafe static QHashDummyNode_ok* ovg(QHashDummyNode_ok* a, QString* key0)
+	internal unsafe static QHashDummyNode_ok* constructor(QHashDummyNode_ok* a, QString* key0)
 	{
 		qStringCopy((QString*)((IntPtr)a + 8), key0);
 		return a;
 	}
 
-	internal unsafe static QHashDummyNode_om* ovh(QHashDummyNode_om* a, QString* key0)
+	internal unsafe static QHashDummyNode_om* constructor(QHashDummyNode_om* a, QString* key0)
 	{
 		qStringCopy((QString*)((IntPtr)a + 8), key0);
 		return a;
 	}
 
-	internal unsafe static void ovi(ok* a, QHashData* d)
+	internal unsafe static void freeData(ok* a, QHashData* d)
 	{
 		QHashNode_ok* end = (QHashNode_ok*)d;
 		QHashNode_ok** bucket = (QHashNode_ok**)(*(int*)((IntPtr)d + 4));
@@ -1063,14 +1063,14 @@ internal partial class Module1
 			while (ptr2 != end)
 			{
 				QHashNode_ok* ptr3 = (QHashNode_ok*)(*(int*)ptr2);
-				ovo(a, ptr2);
+				deleteNode(a, ptr2);
 				ptr2 = ptr3;
 			}
 		}
 		qHashDestroyAndFree(d);
 	}
 
-	internal unsafe static void ovk(om* a, QHashData* d)
+	internal unsafe static void freeData(om* a, QHashData* d)
 	{
 		QHashNode_om* end = (QHashNode_om*)d;
 		QHashNode_om** bucket = (QHashNode_om**)(*(int*)((IntPtr)d + 4));
@@ -1082,40 +1082,40 @@ internal partial class Module1
 			while (ptr2 != end)
 			{
 				QHashNode_om* ptr3 = (QHashNode_om*)(*(int*)ptr2);
-				ovp(a, ptr2);
+				deleteNode(a, ptr2);
 				ptr2 = ptr3;
 			}
 		}
 		qHashDestroyAndFree(d);
 	}
 
-	internal unsafe static QHashNode_ok* ovm(QHashData.Node* node)
+	internal unsafe static QHashNode_ok* concrete_ok(QHashData.Node* node)
 	{
 		QHashNode_ok* ptr = (QHashNode_ok*)node;
 		return ptr;
 	}
 
-	internal unsafe static QHashNode_om* ovn(QHashData.Node* node)
+	internal unsafe static QHashNode_om* concrete_om(QHashData.Node* node)
 	{
 		QHashNode_om* ptr = (QHashNode_om*)node;
 		return ptr;
 	}
 
-	internal unsafe static void ovo(ok* a, QHashNode_ok* node)
+	internal unsafe static void deleteNode(ok* a, QHashNode_ok* node)
 	{
-		ovq(node, 0u);
+		deletingDestructor(node, 0u);
 		qHashFreeNode((QHashData*)(*(int*)a), node);
 	}
 
-	internal unsafe static void ovp(om* a, QHashNode_om* node)
+	internal unsafe static void deleteNode(om* a, QHashNode_om* node)
 	{
-		ovr(node, 0u);
+		deletingDestructor(node, 0u);
 		qHashFreeNode((QHashData*)(*(int*)a), node);
 	}
 
-	internal unsafe static void* ovq(QHashNode_ok* a, uint b)
+	internal unsafe static void* deletingDestructor(QHashNode_ok* a, uint b)
 	{
-		ovs(a);
+		destructor(a);
 		if ((b & 1u) != 0u)
 		{
 			delete(a);
@@ -1123,9 +1123,9 @@ internal partial class Module1
 		return a;
 	}
 
-	internal unsafe static void* ovr(QHashNode_om* a, uint b)
+	internal unsafe static void* deletingDestructor(QHashNode_om* a, uint b)
 	{
-		ovt(a);
+		destructor(a);
 		if ((b & 1u) != 0u)
 		{
 			delete(a);
@@ -1133,19 +1133,19 @@ internal partial class Module1
 		return a;
 	}
 
-	internal unsafe static void ovs(QHashNode_ok* a)
+	internal unsafe static void destructor(QHashNode_ok* a)
 	{
 		qStringDestroy((QString*)((IntPtr)a + 8));
 	}
 
-	internal unsafe static void ovt(QHashNode_om* a)
+	internal unsafe static void destructor(QHashNode_om* a)
 	{
 		qStringDestroy((QString*)((IntPtr)a + 8));
 	}
 
-	internal unsafe static QStringList* ono(QStringList* a)
+	internal unsafe static QStringList* constructor(QStringList* a)
 	{
-		ooc((QList_QString*)a);
+		constructor((QList_QString*)a);
 		return a;
 	}
 
@@ -1255,75 +1255,75 @@ internal partial class Module1
 		return result3;
 	}
 
-	internal unsafe static void owz(QList_int* a)
+	internal unsafe static void detach(QList_int* a)
 	{
 		if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1))
 		{
-			oxf(a);
+			detach_helper(a);
 		}
 	}
 
-	internal unsafe static void oxa(ok* a)
+	internal unsafe static void destructor(ok* a)
 	{
 		if (!qAtomicDeref((QBasicAtomicInt*)(*(int*)a + 8)))
 		{
-			ovi(a, (QHashData*)(*(int*)a));
+			freeData(a, (QHashData*)(*(int*)a));
 		}
 	}
 
-	internal unsafe static void oxb(om* a)
+	internal unsafe static void destructor(om* a)
 	{
 		if (!qAtomicDeref((QBasicAtomicInt*)(*(int*)a + 8)))
 		{
-			ovk(a, (QHashData*)(*(int*)a));
+			freeData(a, (QHashData*)(*(int*)a));
 		}
 	}
 
-	internal unsafe static void oxd(QList_int* a)
+	internal unsafe static void destructor(QList_int* a)
 	{
 		if (*(int*)a != 0 && !qAtomicDeref((QBasicAtomicInt*)(*(int*)a)))
 		{
-			oxj(a, (QListData.Data*)(*(int*)a));
+			free(a, (QListData.Data*)(*(int*)a));
 		}
 	}
 
-	internal unsafe static void oxf(QList_int* a)
+	internal unsafe static void detach_helper(QList_int* a)
 	{
 		QListData.Data* pData = null;
 		QList_int.Node* pFrom = (QList_int.Node*)qListBegin((QListData*)a);
 		pData = qListDetach((QListData*)a);
-		oxk(a, (QList_int.Node*)qListBegin((QListData*)a), (QList_int.Node*)qListEnd((QListData*)a), pFrom);
+		node_copy(a, (QList_int.Node*)qListBegin((QListData*)a), (QList_int.Node*)qListEnd((QListData*)a), pFrom);
 		if (!qAtomicDeref((QBasicAtomicInt*)pData))
 		{
-			oxj(a, pData);
+			free(a, pData);
 		}
 	}
 
-	internal unsafe static void oxg(QList_int* a, QList_int.Node* n, int* t)
+	internal unsafe static void node_construct(QList_int* a, QList_int.Node* n, int* t)
 	{
 		*(int*)n = *(int*)t;
 	}
 
-	internal unsafe static void oxj(QList_int* a, QListData.Data* d)
+	internal unsafe static void free(QList_int* a, QListData.Data* d)
 	{
-		oxl(a, (QList_int.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_int.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
+		node_destruct(a, (QList_int.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 8) * 4), (QList_int.Node*)((IntPtr)d + 20 + *(int*)((IntPtr)d + 12) * 4));
 		if (qAtomicEquals((QBasicAtomicInt*)d, 0))
 		{
 			qFree(d);
 		}
 	}
 
-	internal unsafe static void oxk(QList_int* a, QList_int.Node* from, QList_int.Node* to, QList_int.Node* src)
+	internal unsafe static void node_copy(QList_int* a, QList_int.Node* from, QList_int.Node* to, QList_int.Node* src)
 	{
 	}
 
-	internal unsafe static void oxl(QList_int* a, QList_int.Node* from, QList_int.Node* to)
+	internal unsafe static void node_destruct(QList_int* a, QList_int.Node* from, QList_int.Node* to)
 	{
 	}
 
-	internal unsafe static QStringList* oxo(QStringList* a, QString* str)
+	internal unsafe static QStringList* append(QStringList* a, QString* str)
 	{
-		ouj((QList_QString*)a, str);
+		append((QList_QString*)a, str);
 		QStringList* result = a;
 		return result;
 	}
@@ -1343,9 +1343,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void oyb(QForeachContainer_QStringList* a)
+	internal unsafe static void destructor(QForeachContainer_QStringList* a)
 	{
-		opa((QStringList*)a);
+		destructor((QStringList*)a);
 	}
 
 	/// <summary>
@@ -1367,13 +1367,13 @@ internal partial class Module1
 		pli(a);
 	}
 
-	internal unsafe static QFlags_OpenModeFlag* oon(QFlags_OpenModeFlag* a, QIODevice.OpenModeFlag f)
+	internal unsafe static QFlags_OpenModeFlag* constructor(QFlags_OpenModeFlag* a, QIODevice.OpenModeFlag f)
 	{
 		*(int*)a = (int)f;
 		return a;
 	}
 
-	internal unsafe static ku* ora(ku* a, void** b)
+	internal unsafe static ku* constructor(ku* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
@@ -1385,12 +1385,12 @@ internal partial class Module1
 	/// end iterator.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool oyi(QForeachContainer_QStringList* a)
+	internal unsafe static bool condition(QForeachContainer_QStringList* a)
 	{
 		int num = *(int*)((IntPtr)a + 4);
 		*(int*)((IntPtr)a + 4) = *(int*)((IntPtr)a + 4) + 1;
 		int result;
-		if (num == 0 && oyl((QList_QString.const_iterator*)((IntPtr)a + 8), (QList_QString.const_iterator*)((IntPtr)a + 12)))
+		if (num == 0 && notEquals((QList_QString.const_iterator*)((IntPtr)a + 8), (QList_QString.const_iterator*)((IntPtr)a + 12)))
 		{
 			result = 1;
 		}
@@ -1401,30 +1401,30 @@ internal partial class Module1
 		return result != 0;
 	}
 
-	internal unsafe static QString* oyj(QList_QString.const_iterator* a)
+	internal unsafe static QString* item(QList_QString.const_iterator* a)
 	{
-		QString* result = oym((QList_QString.Node*)(*(int*)a));
+		QString* result = item((QList_QString.Node*)(*(int*)a));
 		return result;
 	}
 
 	/// <summary>
 	/// Moves forward one 4-byte node pointer.
 	/// </summary>
-	internal unsafe static QList_QString.const_iterator* oyk(QList_QString.const_iterator* a)
+	internal unsafe static QList_QString.const_iterator* increment(QList_QString.const_iterator* a)
 	{
 		*(int*)a = *(int*)a + 4;
 		QList_QString.const_iterator* result = a;
 		return result;
 	}
 
-	internal unsafe static QFlags_OpenModeFlag* oon(QFlags_OpenModeFlag* a, void** b)
+	internal unsafe static QFlags_OpenModeFlag* constructor(QFlags_OpenModeFlag* a, void** b)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool oyl(QList_QString.const_iterator* a, QList_QString.const_iterator* o)
+	internal unsafe static bool notEquals(QList_QString.const_iterator* a, QList_QString.const_iterator* o)
 	{
 		int result;
 		if (*(int*)a != *(int*)o)
@@ -1438,33 +1438,33 @@ internal partial class Module1
 		return result != 0;
 	}
 
-	internal unsafe static QStringList* oyo(QStringList* a)
+	internal unsafe static QStringList* qForeachPointer(QStringList* a)
 	{
 		QStringList* result = default(QStringList*);
 		return result;
 	}
 
-	internal unsafe static QForeachContainer_QStringList* oyp(QForeachContainerBase* @base, QStringList* __unnamed001)
+	internal unsafe static QForeachContainer_QStringList* qForeachContainer(QForeachContainerBase* @base, QStringList* __unnamed001)
 	{
 		QForeachContainer_QStringList* ptr = (QForeachContainer_QStringList*)@base;
 		return ptr;
 	}
 
-	internal unsafe static QList_QString.const_iterator* oyr(QList_QString* a, QList_QString.const_iterator* b)
+	internal unsafe static QList_QString.const_iterator* constBegin(QList_QString* a, QList_QString.const_iterator* b)
 	{
-		oyt(b, (QList_QString.Node*)qListBegin((QListData*)a));
+		constructor(b, (QList_QString.Node*)qListBegin((QListData*)a));
 		QList_QString.const_iterator* result = b;
 		return result;
 	}
 
-	internal unsafe static QList_QString.const_iterator* oys(QList_QString* a, QList_QString.const_iterator* b)
+	internal unsafe static QList_QString.const_iterator* constEnd(QList_QString* a, QList_QString.const_iterator* b)
 	{
-		oyt(b, (QList_QString.Node*)qListEnd((QListData*)a));
+		constructor(b, (QList_QString.Node*)qListEnd((QListData*)a));
 		QList_QString.const_iterator* result = b;
 		return result;
 	}
 
-	internal unsafe static QList_QString.const_iterator* oyt(QList_QString.const_iterator* a, QList_QString.Node* n)
+	internal unsafe static QList_QString.const_iterator* constructor(QList_QString.const_iterator* a, QList_QString.Node* n)
 	{
 		*(int*)a = (int)n;
 		return a;

@@ -7,7 +7,7 @@ internal partial class Module1 {
     internal static int okr, okx, olh, ols, oml;
     internal static bool olc, olp, olq, olr, oma;
     internal static CrtImplementationDetails.Progress.State olk, olf, oln, ola;
-    internal static unsafe std._Fac_node* omg;
+    internal static unsafe std._Fac_node* _Fac_head;
     internal static int omk;
     internal static uint omh, __exit_list_size_app_domain;
     // The exit lists' encoded begin and end pointers (delegate*<void>* in the module): held as

@@ -40,14 +40,14 @@ internal partial class Module1 {
         // A 3-pixel margin plus one '9' for each digit of the highest line number.
         int b = 1;
         int c = qBlockCount((QPlainTextEdit*)a);
-        int d = *pir(&b, &c);
+        int d = *max(&b, &c);
         int e = 1;
         while (d >= 10) {
             d /= 10;
             e++;
         }
         QLatin1Char f;
-        return 3 + qFontWidth((QWidget*)a, omv(&f, (sbyte)'9')) * e;
+        return 3 + qFontWidth((QWidget*)a, constructor(&f, (sbyte)'9')) * e;
     }
     internal static unsafe void pig(CodeEditor* a, QPaintEvent* @event) {
         // Lines are one font height apart from the top; each line that reaches into the event's

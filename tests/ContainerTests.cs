@@ -14,18 +14,18 @@ public unsafe class ContainerTests {
         int baseline = liveBlocks;
         QList_QString* a = H.Strings("x", "y");
         QStringList* b = (QStringList*)@new(4);
-        ono(b, (QStringList*)a);
+        constructor(b, (QStringList*)a);
         Assert.Equal(*(int*)a, *(int*)b);
         QString z;
-        oxo(b, qStringFromText(&z, "z"));
+        append(b, qStringFromText(&z, "z"));
         qStringDestroy(&z);
         Assert.NotEqual(*(int*)a, *(int*)b);
         Assert.Equal("x,y", H.Texts(a));
-        ozq((QStringList*)a, b);
+        append((QStringList*)a, b);
         Assert.Equal("x,y,x,y,z", H.Texts(a));
-        Assert.Equal(3, pbb((QList_QString*)b));
-        opa((QStringList*)a);
-        opa(b);
+        Assert.Equal(3, count((QList_QString*)b));
+        destructor((QStringList*)a);
+        destructor(b);
         delete(a);
         delete(b);
         Assert.Equal(baseline, liveBlocks);
@@ -34,22 +34,22 @@ public unsafe class ContainerTests {
     [Fact]
     public void ForeachWalksItsOwnCopyAndStopsOnBreak() {
         QList_QString* a = H.Strings("a", "b", "c");
-        Assert.True(oyo((QStringList*)a) == null);
-        QForeachContainer_QStringList* c = oyp((QForeachContainerBase*)@new(16), oyo((QStringList*)a));
-        ono((QStringList*)c, (QStringList*)a);
+        Assert.True(qForeachPointer((QStringList*)a) == null);
+        QForeachContainer_QStringList* c = qForeachContainer((QForeachContainerBase*)@new(16), qForeachPointer((QStringList*)a));
+        constructor((QStringList*)c, (QStringList*)a);
         *(int*)((nint)c + 4) = 0;
-        oyr((QList_QString*)c, (QList_QString.const_iterator*)((nint)c + 8));
-        oys((QList_QString*)c, (QList_QString.const_iterator*)((nint)c + 12));
-        opa((QStringList*)a);
+        constBegin((QList_QString*)c, (QList_QString.const_iterator*)((nint)c + 8));
+        constEnd((QList_QString*)c, (QList_QString.const_iterator*)((nint)c + 12));
+        destructor((QStringList*)a);
         string seen = "";
-        for (; oyi(c); oyk((QList_QString.const_iterator*)((nint)c + 8))) {
-            seen += qStringText(oyj((QList_QString.const_iterator*)((nint)c + 8)));
+        for (; condition(c); increment((QList_QString.const_iterator*)((nint)c + 8))) {
+            seen += qStringText(item((QList_QString.const_iterator*)((nint)c + 8)));
             if (seen != "ab") {
                 *(int*)((nint)c + 4) -= 1;
             }
         }
         Assert.Equal("ab", seen);
-        oyb(c);
+        destructor(c);
     }
 
     [Fact]
@@ -57,24 +57,24 @@ public unsafe class ContainerTests {
         int baseline = liveBlocks;
         QList_customLineEditPtr* a = (QList_customLineEditPtr*)H.List(11, 22);
         QList_customLineEditPtr* b = (QList_customLineEditPtr*)Share(a, 0);
-        Assert.Equal(2, oqo(a));
-        Assert.True(orm(a, 1) == (customLineEdit*)22 && orm(a, 2) == null && orm(a, -1) == null);
-        orr(b);
+        Assert.Equal(2, size(a));
+        Assert.True(value(a, 1) == (customLineEdit*)22 && value(a, 2) == null && value(a, -1) == null);
+        detach(b);
         customLineEdit* e = (customLineEdit*)33;
-        osa(b, (QList_customLineEditPtr.Node*)qListAt((QListData*)b, 0), &e);
-        Assert.True(orm(a, 0) == (customLineEdit*)11 && orm(b, 0) == e);
+        node_construct(b, (QList_customLineEditPtr.Node*)qListAt((QListData*)b, 0), &e);
+        Assert.True(value(a, 0) == (customLineEdit*)11 && value(b, 0) == e);
         QList_int* c = (QList_int*)H.List(5, 6);
         QList_int* d = (QList_int*)Share(c, 0);
-        owz(d);
+        detach(d);
         int seven = 7;
-        oxg(d, (QList_int.Node*)qListAt((QListData*)d, 1), &seven);
-        Assert.Equal(6, pbw(c, 1));
-        Assert.Equal(7, pbw(d, 1));
-        Assert.Equal(0, pbw(d, 2));
-        orx(a);
-        orx(b);
-        oxd(c);
-        oxd(d);
+        node_construct(d, (QList_int.Node*)qListAt((QListData*)d, 1), &seven);
+        Assert.Equal(6, value(c, 1));
+        Assert.Equal(7, value(d, 1));
+        Assert.Equal(0, value(d, 2));
+        destructor(a);
+        destructor(b);
+        destructor(c);
+        destructor(d);
         foreach (void* list in new void*[] { a, b, c, d }) {
             delete(list);
         }
@@ -97,19 +97,19 @@ public unsafe class ContainerTests {
         int baseline = liveBlocks;
         QList_questionData* a = (QList_questionData*)H.List((int)Question("q"));
         QList_questionData* b = (QList_questionData*)Share(a, 0);
-        pdt(b);
+        detach(b);
         questionData* c = *(questionData**)qListAt((QListData*)b, 0);
         Assert.True(c != *(questionData**)qListAt((QListData*)a, 0));
         Assert.Equal("q8", qStringText((QString*)((nint)c + 8)));
         Assert.Equal(64, *(int*)((nint)c + 24));
         questionData* r = Question("r");
-        pdq(c, r);
-        pdz(r, 1u);
+        assign(c, r);
+        deletingDestructor(r, 1u);
         Assert.Equal("r", qStringText((QString*)((nint)c + 36)));
-        Assert.Equal(1, oqp(b));
+        Assert.Equal(1, size(b));
         foreach (QList_questionData* list in new[] { a, b }) {
             if (!qAtomicDeref(*(QBasicAtomicInt**)list)) {
-                pdw(list, *(QListData.Data**)list);
+                free(list, *(QListData.Data**)list);
             }
             delete(list);
         }
@@ -125,18 +125,18 @@ public unsafe class ContainerTests {
         *(int*)((nint)s + 8) = 3;
         QList_ExtraSelection* a = (QList_ExtraSelection*)H.List((int)s);
         QList_ExtraSelection* b = (QList_ExtraSelection*)Share(a, 0);
-        piu(b);
+        detach(b);
         QTextEdit.ExtraSelection* c = *(QTextEdit.ExtraSelection**)qListAt((QListData*)b, 0);
         Assert.True(c != s && *(int*)c == *(int*)s);
         Assert.Equal(3, *(int*)((nint)c + 8));
         Assert.Equal(2, **(int**)s);
-        piy(c, s);
-        pis(a);
-        pis(b);
+        assign(c, s);
+        destructor(a);
+        destructor(b);
         QStyleOptionQ3ListViewItem* o = (QStyleOptionQ3ListViewItem*)@new(4);
         qStringFromText((QString*)o, "row");
         QList_QStyleOptionQ3ListViewItem* d = (QList_QStyleOptionQ3ListViewItem*)H.List((int)o, 0);
-        orj(d);
+        destructor(d);
         foreach (void* list in new void*[] { a, b, d }) {
             delete(list);
         }
@@ -148,24 +148,24 @@ public unsafe class ContainerTests {
         int baseline = liveBlocks;
         QHash_QString_QString* a = H.Hash("k1", "v1", "k2", "v2");
         QHash_QString_QString* b = (QHash_QString_QString*)Share(a, 8);
-        ors(b);
+        detach(b);
         Assert.NotEqual(*(int*)a, *(int*)b);
         Assert.Equal("k1=v1;k2=v2;", H.HashTexts(*(int*)b));
         int d = *(int*)b;
-        ors(b);
+        detach(b);
         Assert.Equal(d, *(int*)b);
         QHash_QString_QString.const_iterator i, end;
-        pbj(b, &i);
-        pbk(b, &end);
-        Assert.True(pbn(&i, &end));
+        constBegin(b, &i);
+        constEnd(b, &end);
+        Assert.True(notEquals(&i, &end));
         QHashNode_QString_QString* n = (QHashNode_QString_QString*)*(int*)&i;
-        QString* key = pbl(&i);
-        Assert.Equal("k1=v1", qStringText(key) + "=" + qStringText(pbm(&i)));
-        Assert.True(osf(n, qHash(key), key));
-        Assert.False(osf(n, qHash(key) + 1, key) || osf(n, qHash(key), pbm(&i)));
-        Assert.False(pbn(&end, &end));
-        otx(a);
-        otx(b);
+        QString* firstKey = key(&i);
+        Assert.Equal("k1=v1", qStringText(firstKey) + "=" + qStringText(value(&i)));
+        Assert.True(same_key(n, qHash(firstKey), firstKey));
+        Assert.False(same_key(n, qHash(firstKey) + 1, firstKey) || same_key(n, qHash(firstKey), value(&i)));
+        Assert.False(notEquals(&end, &end));
+        destructor(a);
+        destructor(b);
         delete(a);
         delete(b);
         Assert.Equal(baseline, liveBlocks);
@@ -175,16 +175,16 @@ public unsafe class ContainerTests {
     public void HashForeachReadsKeyAndValue() {
         QHash_QString_QString* a = H.Hash("k", "v");
         QForeachContainer_QHash_QString_QString* c = (QForeachContainer_QHash_QString_QString*)Share(a, 8);
-        pbj((QHash_QString_QString*)c, (QHash_QString_QString.const_iterator*)((nint)c + 8));
-        Assert.Equal("k", qStringText(pbh(c)));
-        Assert.Equal("v", qStringText(pbg(c)));
-        ozn(c);
-        otx(a);
+        constBegin((QHash_QString_QString*)c, (QHash_QString_QString.const_iterator*)((nint)c + 8));
+        Assert.Equal("k", qStringText(key(c)));
+        Assert.Equal("v", qStringText(value(c)));
+        destructor(c);
+        destructor(a);
     }
 
     static int Set(QString* key) {
         QHashData* a = qHashCreate();
-        ovg((QHashDummyNode_ok*)qHashAddNode(a, qHash(key), 12), key);
+        constructor((QHashDummyNode_ok*)qHashAddNode(a, qHash(key), 12), key);
         return (int)a;
     }
 
@@ -196,21 +196,21 @@ public unsafe class ContainerTests {
         qStringFromText(&t, "t");
         int data = Set(&s);
         QForeachContainer_ok* b = (QForeachContainer_ok*)Share(&data, 8);
-        ouq((ok*)b);
+        detach((ok*)b);
         Assert.NotEqual(data, *(int*)b);
         ok.const_iterator i, end;
-        QHashNode_ok* n = ovm((QHashData.Node*)*(int*)pbp((ok*)b, &i));
-        Assert.True(ovd(n, qHash(&s), &s) && !ovd(n, qHash(&s), &t));
-        Assert.True(*(int*)pbq((ok*)b, &end) == *(int*)b);
-        pag(b);
-        oxa((ok*)&data);
+        QHashNode_ok* n = concrete_ok((QHashData.Node*)*(int*)constBegin((ok*)b, &i));
+        Assert.True(same_key(n, qHash(&s), &s) && !same_key(n, qHash(&s), &t));
+        Assert.True(*(int*)constEnd((ok*)b, &end) == *(int*)b);
+        destructor(b);
+        destructor((ok*)&data);
         int other = Set(&t);
         om* e = (om*)Share(&other, 8);
-        ous(e);
+        detach(e);
         Assert.NotEqual(other, *(int*)e);
-        Assert.True(ovf(ovn(qHashFirstNode(*(int*)e)), qHash(&t), &t));
-        oxb((om*)&other);
-        oxb(e);
+        Assert.True(same_key(concrete_om(qHashFirstNode(*(int*)e)), qHash(&t), &t));
+        destructor((om*)&other);
+        destructor(e);
         delete(b);
         delete(e);
         qStringDestroy(&s);

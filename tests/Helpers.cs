@@ -7,8 +7,8 @@ internal static unsafe class H {
     // A list block whose items are the given 4-byte slots.
     internal static void* List(params int[] slots) {
         QList_QString* a = (QList_QString*)@new(4);
-        ooc(a);
-        oup(a);
+        constructor(a);
+        detach(a);
         void** b = qListGrow((QListData*)a, slots.Length);
         for (int i = 0; i < slots.Length; i++) {
             b[i] = (void*)slots[i];
@@ -17,18 +17,18 @@ internal static unsafe class H {
     }
     internal static QList_QString* Strings(params string[] items) {
         QList_QString* a = (QList_QString*)@new(4);
-        ooc(a);
+        constructor(a);
         foreach (string item in items) {
             QString b;
-            oxo((QStringList*)a, qStringFromText(&b, item));
+            append((QStringList*)a, qStringFromText(&b, item));
             qStringDestroy(&b);
         }
         return a;
     }
     internal static string Texts(QList_QString* a) {
         string b = "";
-        for (int i = 0; i < pba(a); i++) {
-            b += (i > 0 ? "," : "") + qStringText(pbt(a, i));
+        for (int i = 0; i < size(a); i++) {
+            b += (i > 0 ? "," : "") + qStringText(at(a, i));
         }
         return b;
     }
@@ -40,7 +40,7 @@ internal static unsafe class H {
             QString key;
             qStringFromText(&key, pairs[i]);
             QHashData.Node* b = qHashAddNode(*(QHashData**)a, qHash(&key), 16);
-            osg((QHashDummyNode_QString_QString*)b, &key);
+            constructor((QHashDummyNode_QString_QString*)b, &key);
             qStringFromText((QString*)((nint)b + 12), pairs[i + 1]);
             qStringDestroy(&key);
         }

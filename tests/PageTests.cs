@@ -6,14 +6,14 @@ public unsafe class PageTests {
     [Fact]
     public void FlagValuesCopyTheirBitsAndZeroFormsClear() {
         int a = 5, b = 0x20;
-        Assert.Equal(0x20, *(int*)onw((du*)&a, (du*)&b));
-        Assert.Equal(4, *(int*)ony((QFlags_AlignmentFlag*)&a, (Qt.AlignmentFlag)4));
-        Assert.Equal(0, *(int*)ony((QFlags_AlignmentFlag*)&a, (void**)null));
-        Assert.Equal(0x20, pin((QFlags_KeyboardModifier*)&b));
+        Assert.Equal(0x20, *(int*)constructor((du*)&a, (du*)&b));
+        Assert.Equal(4, *(int*)constructor((QFlags_AlignmentFlag*)&a, (Qt.AlignmentFlag)4));
+        Assert.Equal(0, *(int*)constructor((QFlags_AlignmentFlag*)&a, (void**)null));
+        Assert.Equal(0x20, toInt((QFlags_KeyboardModifier*)&b));
         QLatin1Char c;
-        Assert.Equal(57, *(sbyte*)omv(&c, 57));
+        Assert.Equal(57, *(sbyte*)constructor(&c, 57));
         int x = 1, y = 1;
-        Assert.True(pir(&x, &y) == &x);
+        Assert.True(max(&x, &y) == &x);
         Assert.True(@new(4u, &x) == &x);
     }
 
@@ -23,8 +23,8 @@ public unsafe class PageTests {
         std.runtime_error r;
         stdStringAssign((std.basic_string*)((nint)(&e) + 12), "bad index");
         stdStringAssign((std.basic_string*)((nint)(&r) + 12), "overflow");
-        Assert.Equal("bad index", new string(ona(&e)));
-        Assert.Equal("overflow", new string(ong(&r)));
+        Assert.Equal("bad index", new string(what(&e)));
+        Assert.Equal("overflow", new string(what(&r)));
         stdStringFree((std.basic_string*)((nint)(&e) + 12));
         stdStringFree((std.basic_string*)((nint)(&r) + 12));
     }
@@ -172,7 +172,7 @@ public unsafe class PageTests {
     public void CalculationHelpersHandleEdgeValues() {
         Assert.Equal(new uint[] { 320, 330, 0, 10, 360 }, new[] { owq(null, -400), owq(null, -30), owq(null, -360), owq(null, 370), owq(null, 360) });
         Assert.Equal(new[] { -3, -2, 3 }, new[] { otu(null, -2.7f), otu(null, -2.5f), otu(null, 2.5f) });
-        Assert.Equal(new[] { 243, 0.125, double.PositiveInfinity, 0 }, new[] { ouk(3, 5), ouk(2, -3), ouk(0, -1), ouk(2, int.MinValue) });
+        Assert.Equal(new[] { 243, 0.125, double.PositiveInfinity, 0 }, new[] { _Pow_int(3, 5), _Pow_int(2, -3), _Pow_int(0, -1), _Pow_int(2, int.MinValue) });
         Assert.Equal(1024, pow(2, 10));
         Assert.Equal(new[] { 3, double.NegativeInfinity }, new[] { owm(null, 8), owm(null, 0) });
         Assert.Equal(1, owe(null, double.NaN, 1));

@@ -121,19 +121,19 @@ public unsafe class StartupTests {
     [Fact]
     public void FacetsAreTidiedOnceAtExitAndEachReleased() {
         H.Start();
-        omg = null;
+        _Fac_head = null;
         void* before = __onexitend_app_domain;
         std.locale.facet* f = (std.locale.facet*)@new(8), g = (std.locale.facet*)@new(8);
         *(void**)f = *(void**)g = (delegate*<std.locale.facet*, void>)&Destroy;
         *(int*)((nint)f + 4) = 1;
         *(int*)((nint)g + 4) = 2;
-        ppg(f);
+        _Facet_Register_m(f);
         void* registered = __onexitend_app_domain;
-        ppg(g);
+        _Facet_Register_m(g);
         Assert.True(before != registered && registered == __onexitend_app_domain);
         destroyed = 0;
         _app_exit_callback();
-        Assert.True(omg == null);
+        Assert.True(_Fac_head == null);
         Assert.Equal(1, destroyed);
         Assert.Equal(1, *(int*)((nint)g + 4));
     }
