@@ -41,16 +41,16 @@ internal static unsafe class Program {
             QString text;
             Module1.qSetWindowTitle(page, Module1.qStringFromText(&text, title));
             Module1.qStringDestroy(&text);
-            Module1.pcd(pages, page);
+            Module1.addPage(pages, page);
         }
-        Console.WriteLine("multi-page widget: " + Module1.pcf(pages) + " pages, current " + Module1.pcg(pages));
-        Module1.pci(pages, 1);
+        Console.WriteLine("multi-page widget: " + Module1.count(pages) + " pages, current " + Module1.currentIndex(pages));
+        Module1.setCurrentIndex(pages, 1);
         QString renamed;
-        Module1.pcl(pages, Module1.qStringFromText(&renamed, "Options"));
+        Module1.setPageTitle(pages, Module1.qStringFromText(&renamed, "Options"));
         Module1.qStringDestroy(&renamed);
-        Console.WriteLine("  current " + Module1.pcg(pages) + ", titles: "
+        Console.WriteLine("  current " + Module1.currentIndex(pages) + ", titles: "
             + string.Join(", ", Module1.qtObject((void*)*(int*)((nint)pages + 24)).Items));
-        Module1.pcc(pages);
+        Module1.destructor(pages);
 
         calculate* calc = (calculate*)Module1.qtNew(60);
         foreach (int offset in new[] { 8, 20, 24, 28 }) {
@@ -66,10 +66,10 @@ internal static unsafe class Program {
         for (int i = 0; i < 3; i++) {
             *(double*)((nint)calc + 32 + i * 8) = inputs[i];
         }
-        Module1.qConnect(calc, 0, argv => Console.WriteLine("  signal result(" + *(bool*)argv[1] + ")"));
+        Module1.qConnect(calc, 0, argv => Console.WriteLine("  signal resultReady(" + *(bool*)argv[1] + ")"));
         Module1.qConnect(calc, 1, argv => Console.WriteLine("  signal finished()"));
         Console.WriteLine("calculation on " + string.Join(", ", inputs) + ":");
-        Module1.ovx(calc);
+        Module1.run(calc);
         Console.WriteLine("  error: " + (*(sbyte*)((nint)calc + 56) != 0));
         Module1.qObjectDestroy((QObject*)calc);
         Module1.pox(&support);

@@ -7,7 +7,7 @@ using System.Threading;
 
 internal partial class Module1 {
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool oze(FirstPage* a, QObject* @object, QEvent* @event) {
+    internal static unsafe bool eventFilter(FirstPage* a, QObject* @object, QEvent* @event) {
         bool b;
         // Wheel events are consumed here, so scrolling does not change the watched widgets. Every
         // other event passes on.
@@ -29,11 +29,11 @@ internal partial class Module1 {
     internal static unsafe void destructor(QForeachContainer_ok* a) {
         destructor((ok*)a);
     }
-    internal static unsafe void pao(MCEWizard* a) {
+    internal static unsafe void destructor(MCEWizard* a) {
         qMainWindowDestroy((QWidget*)a);
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool pay(MCEWizard* a, QObject* @object, QEvent* @event) {
+    internal static unsafe bool eventFilter(MCEWizard* a, QObject* @object, QEvent* @event) {
         bool b;
         // Wheel events are swallowed and all other events pass on.
         if (qEventType(@event) == QEvent.Type.Wheel) {
@@ -134,51 +134,51 @@ internal partial class Module1 {
         }
         return b;
     }
-    internal static unsafe void pcc(MultiPageWidget* a) {
+    internal static unsafe void destructor(MultiPageWidget* a) {
         qWidgetDestroy((QWidget*)a);
     }
-    internal static unsafe void pcd(MultiPageWidget* a, QWidget* page) {
-        pch(a, pcf(a), page);
+    internal static unsafe void addPage(MultiPageWidget* a, QWidget* page) {
+        insertPage(a, count(a), page);
     }
-    internal static unsafe void pce(MultiPageWidget* a, int index) {
+    internal static unsafe void removePage(MultiPageWidget* a, int index) {
         // The widget is removed from the stack and the entry at the same index from the list at
         // +24, so the indices stay aligned.
         QWidget* b = qStackWidget(*(int*)((nint)a + 20), index);
         qStackRemove(*(int*)((nint)a + 20), b);
         qComboRemove(*(int*)((nint)a + 24), index);
     }
-    internal static unsafe int pcf(MultiPageWidget* a) {
+    internal static unsafe int count(MultiPageWidget* a) {
         int b = qStackCount(*(int*)((nint)a + 20));
         return b;
     }
-    internal static unsafe int pcg(MultiPageWidget* a) {
+    internal static unsafe int currentIndex(MultiPageWidget* a) {
         int b = qStackCurrentIndex(*(int*)((nint)a + 20));
         return b;
     }
-    internal static unsafe void pci(MultiPageWidget* a, int index) {
-        // Selecting the current index again does nothing, so pmb is not raised for a repeated
-        // selection.
-        if (index != pcg(a)) {
+    internal static unsafe void setCurrentIndex(MultiPageWidget* a, int index) {
+        // Selecting the current index again does nothing, so currentIndexChanged is not raised for a
+        // repeated selection.
+        if (index != currentIndex(a)) {
             // The page stack at +20 and the list at +24 are switched to the same index, keeping
             // them in step.
             qStackSetCurrentIndex(*(int*)((nint)a + 20), index);
             qComboSetCurrentIndex(*(int*)((nint)a + 24), index);
-            pmb(a, index);
+            currentIndexChanged(a, index);
         }
     }
-    internal static unsafe QWidget* pcj(MultiPageWidget* a, int index) {
+    internal static unsafe QWidget* widget(MultiPageWidget* a, int index) {
         QWidget* b = qStackWidget(*(int*)((nint)a + 20), index);
         return b;
     }
-    internal static unsafe void pcl(MultiPageWidget* a, QString* newTitle) {
+    internal static unsafe void setPageTitle(MultiPageWidget* a, QString* newTitle) {
         // The title is changed in three places for the current page: the list entry, the current
-        // widget, and then pmc.
-        qComboSetItemText(*(int*)((nint)a + 24), pcg(a), newTitle);
+        // widget, and then pageTitleChanged.
+        qComboSetItemText(*(int*)((nint)a + 24), currentIndex(a), newTitle);
         qSetWindowTitle(qStackCurrentWidget(*(int*)((nint)a + 20)), newTitle);
-        pmc(a, newTitle);
+        pageTitleChanged(a, newTitle);
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool pcm(MultiPageWidget* a, QObject* @object, QEvent* @event) {
+    internal static unsafe bool eventFilter(MultiPageWidget* a, QObject* @object, QEvent* @event) {
         bool b;
         // Wheel events are consumed so the pages under the cursor do not react to scrolling.
         if (qEventType(@event) == QEvent.Type.Wheel) {
@@ -188,21 +188,21 @@ internal partial class Module1 {
         }
         return b;
     }
-    internal static unsafe void pcw(frontPage* a) {
+    internal static unsafe void destructor(frontPage* a) {
         qWidgetDestroy((QWidget*)a);
     }
-    internal static unsafe void pda(textAnswerPage* a) {
+    internal static unsafe void destructor(textAnswerPage* a) {
         qWidgetDestroy((QWidget*)a);
     }
-    internal static unsafe void pdd(checkAndCalc* a) {
+    internal static unsafe void destructor(checkAndCalc* a) {
         qWidgetDestroy((QWidget*)a);
     }
-    internal static unsafe void pdg(checkAndCalc* a, [MarshalAs(UnmanagedType.U1)] bool status) {
+    internal static unsafe void setButtonEnabled(checkAndCalc* a, [MarshalAs(UnmanagedType.U1)] bool status) {
         // The field at offset 20+28 gets the status flag.
         qSetEnabled(*(int*)((nint)a + 20 + 28), status);
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool pdh(frontPage* a, QObject* @object, QEvent* @event) {
+    internal static unsafe bool eventFilter(frontPage* a, QObject* @object, QEvent* @event) {
         bool b;
         // Wheel events are swallowed and all other events pass through.
         if (qEventType(@event) == QEvent.Type.Wheel) {
@@ -220,7 +220,7 @@ internal partial class Module1 {
         *(int*)a = 0;
         return a;
     }
-    internal static unsafe void pdo(questionTree* a) {
+    internal static unsafe void destructor(questionTree* a) {
         qObjectDestroy((QObject*)a);
     }
     /// <summary>
@@ -293,44 +293,44 @@ internal partial class Module1 {
         void* c = (void*)a;
         return c;
     }
-    internal static unsafe QSize* peh(LineNumberArea* a, QSize* b) {
-        // The width comes from phz on the editor at +20. The height is 0.
-        qSizeConstruct(b, phz((CodeEditor*)(*(int*)((nint)a + 20))), 0);
+    internal static unsafe QSize* sizeHint(LineNumberArea* a, QSize* b) {
+        // The width comes from lineNumberAreaWidth on the editor at +20. The height is 0.
+        qSizeConstruct(b, lineNumberAreaWidth((CodeEditor*)(*(int*)((nint)a + 20))), 0);
         QSize* c = b;
         return c;
     }
-    internal static unsafe void pei(LineNumberArea* a, QPaintEvent* @event) {
-        pig((CodeEditor*)(*(int*)((nint)a + 20)), @event);
+    internal static unsafe void paintEvent(LineNumberArea* a, QPaintEvent* @event) {
+        lineNumberAreaPaintEvent((CodeEditor*)(*(int*)((nint)a + 20)), @event);
     }
-    internal static unsafe void pek(LineNumberArea* a) {
+    internal static unsafe void destructor(LineNumberArea* a) {
         qWidgetDestroy((QWidget*)a);
     }
-    internal static unsafe void pgg(scriptPage* a, int index) {
+    internal static unsafe void saveIndex(scriptPage* a, int index) {
         // The index is stored only while the byte flag at 440 equals 1.
         if (*(byte*)((nint)a + 440) == 1) {
             *(int*)((nint)a + 444) = index;
         }
     }
-    internal static unsafe void pgh(scriptPage* a, int pos) {
+    internal static unsafe void saveFirstPosition(scriptPage* a, int pos) {
         *(int*)((nint)a + 448) = pos;
     }
-    internal static unsafe void pgi(scriptPage* a, int pos) {
+    internal static unsafe void saveSecondPosition(scriptPage* a, int pos) {
         *(int*)((nint)a + 452) = pos;
     }
-    internal static unsafe void pgj(scriptPage* a, int min, int max) {
+    internal static unsafe void restoreFirstPosition(scriptPage* a, int min, int max) {
         // -1 means no saved position. The saved value is restored as it is, and min and max are
         // not used.
         if (*(int*)((nint)a + 20) != 0 && *(int*)((nint)a + 448) != -1) {
             qSetValue(*(int*)((nint)a + 20), *(int*)((nint)a + 448));
         }
     }
-    internal static unsafe void pgk(scriptPage* a, int min, int max) {
+    internal static unsafe void restoreSecondPosition(scriptPage* a, int min, int max) {
         // This works the same for the widget at +24 and the position at +452.
         if (*(int*)((nint)a + 24) != 0 && *(int*)((nint)a + 452) != -1) {
             qSetValue(*(int*)((nint)a + 24), *(int*)((nint)a + 452));
         }
     }
-    internal static unsafe void pgy(scriptPage* a) {
+    internal static unsafe void enableControls(scriptPage* a) {
         // Each field from +132 to +240 and from +252 to +360 gets qSetEnabled with true. Fields +244 and
         // +248 are not included.
         qSetEnabled(*(int*)((nint)a + 132), true);
@@ -391,7 +391,7 @@ internal partial class Module1 {
         qSetEnabled(*(int*)((nint)a + 360), true);
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool phu(scriptPage* a, QObject* @object, QEvent* @event) {
+    internal static unsafe bool eventFilter(scriptPage* a, QObject* @object, QEvent* @event) {
         bool b;
         // Wheel events are swallowed and all other events pass through.
         if (qEventType(@event) == QEvent.Type.Wheel) {
@@ -401,19 +401,19 @@ internal partial class Module1 {
         }
         return b;
     }
-    internal static unsafe void phy(CodeEditor* a) {
+    internal static unsafe void destructor(CodeEditor* a) {
         qPlainTextEditDestroy((QPlainTextEdit*)a);
     }
-    internal static unsafe void pia(CodeEditor* a, int newBlockCount) {
-        // The left viewport margin follows phz. newBlockCount is not read, and the width is
-        // recomputed on each change.
-        qSetViewportMargins((QAbstractScrollArea*)a, phz(a), 0, 0, 0);
+    internal static unsafe void updateLineNumberAreaWidth(CodeEditor* a, int newBlockCount) {
+        // The left viewport margin follows lineNumberAreaWidth. newBlockCount is not read, and the width
+        // is recomputed on each change.
+        qSetViewportMargins((QAbstractScrollArea*)a, lineNumberAreaWidth(a), 0, 0, 0);
     }
-    internal static unsafe QCompleter* pii(CodeEditor* a) {
+    internal static unsafe QCompleter* completer(CodeEditor* a) {
         QCompleter* b = *(QCompleter**)((nint)a + 24);
         return b;
     }
-    internal static unsafe void pil(CodeEditor* a, QFocusEvent* e) {
+    internal static unsafe void focusInEvent(CodeEditor* a, QFocusEvent* e) {
         // On focus, the completer at +24, when present, is bound to this editor, so its popup
         // serves the editor that has focus.
         if (*(int*)((nint)a + 24) != 0) {
@@ -502,7 +502,7 @@ internal partial class Module1 {
         void* c = (void*)a;
         return c;
     }
-    internal static unsafe int pji(aboutDialog* a, QMetaObject.Call b, int c, void** d) {
+    internal static unsafe int qt_metacall(aboutDialog* a, QMetaObject.Call b, int c, void** d) {
         // Both branches return c, so the base result passes through unchanged.
         c = qWidgetMetacall((QWidget*)a, b, c, d);
         int e;
@@ -513,7 +513,7 @@ internal partial class Module1 {
         }
         return e;
     }
-    internal static unsafe int plm(FirstPage* a, QMetaObject.Call b, int c, void** d) {
+    internal static unsafe int qt_metacall(FirstPage* a, QMetaObject.Call b, int c, void** d) {
         // After the base call, c is relative to this class's slots. Slots 0 and 1 are handled
         // here, and 2 is subtracted so the rest of the chain sees its own range.
         c = qWidgetMetacall((QWidget*)a, b, c, d);
@@ -525,10 +525,10 @@ internal partial class Module1 {
                 e = c;
                 switch (e) {
                 case 0:
-                    oza(a);
+                    chooseFirst(a);
                     break;
                 case 1:
-                    ozb(a);
+                    chooseSecond(a);
                     break;
                 }
                 c = c - 2;
@@ -537,7 +537,7 @@ internal partial class Module1 {
         }
         return f;
     }
-    internal static unsafe int pmk(textAnswerPage* a, QMetaObject.Call b, int c, void** d) {
+    internal static unsafe int qt_metacall(textAnswerPage* a, QMetaObject.Call b, int c, void** d) {
         c = qWidgetMetacall((QWidget*)a, b, c, d);
         int e;
         if (c < 0) {
@@ -547,7 +547,7 @@ internal partial class Module1 {
         }
         return e;
     }
-    internal static unsafe int pmz(resultsDialog* a, QMetaObject.Call b, int c, void** d) {
+    internal static unsafe int qt_metacall(resultsDialog* a, QMetaObject.Call b, int c, void** d) {
         c = qWidgetMetacall((QWidget*)a, b, c, d);
         int e;
         if (c < 0) {

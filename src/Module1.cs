@@ -279,16 +279,16 @@ internal partial class Module1
 		destructor((QList_QString*)a);
 	}
 
-	internal unsafe static void opj(advancedPage* a)
+	internal unsafe static void destructor(advancedPage* a)
 	{
-		pjt(a);
+		baseDestructor(a);
 	}
 
 	/// <summary>
 	/// The index is stored only when the byte flag at offset 60 equals 1; any other value drops the
 	/// call.
 	/// </summary>
-	internal unsafe static void opk(advancedPage* a, int index)
+	internal unsafe static void saveIndex(advancedPage* a, int index)
 	{
 		if (*(sbyte*)((IntPtr)a + 60) == 1)
 		{
@@ -296,22 +296,22 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void opl(advancedPage* a, int pos)
+	internal unsafe static void saveFirstPosition(advancedPage* a, int pos)
 	{
 		*(int*)((IntPtr)a + 72) = pos;
 	}
 
-	internal unsafe static void opm(advancedPage* a, int pos)
+	internal unsafe static void saveSecondPosition(advancedPage* a, int pos)
 	{
 		*(int*)((IntPtr)a + 76) = pos;
 	}
 
-	internal unsafe static void opn(advancedPage* a, int pos)
+	internal unsafe static void saveThirdPosition(advancedPage* a, int pos)
 	{
 		*(int*)((IntPtr)a + 80) = pos;
 	}
 
-	internal unsafe static void opo(advancedPage* a, int pos)
+	internal unsafe static void saveFourthPosition(advancedPage* a, int pos)
 	{
 		*(int*)((IntPtr)a + 84) = pos;
 	}
@@ -320,7 +320,7 @@ internal partial class Module1
 	/// Restores the saved position only when the widget at offset 28 exists and a position has been
 	/// stored, since -1 means unset. The min and max arguments are not used.
 	/// </summary>
-	internal unsafe static void opp(advancedPage* a, int min, int max)
+	internal unsafe static void restoreFirstPosition(advancedPage* a, int min, int max)
 	{
 		if (*(int*)((IntPtr)a + 28) != 0 && *(int*)((IntPtr)a + 72) != -1)
 		{
@@ -328,7 +328,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void opq(advancedPage* a, int min, int max)
+	internal unsafe static void restoreSecondPosition(advancedPage* a, int min, int max)
 	{
 		if (*(int*)((IntPtr)a + 32) != 0 && *(int*)((IntPtr)a + 76) != -1)
 		{
@@ -336,7 +336,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void opr(advancedPage* a, int min, int max)
+	internal unsafe static void restoreThirdPosition(advancedPage* a, int min, int max)
 	{
 		if (*(int*)((IntPtr)a + 36) != 0 && *(int*)((IntPtr)a + 80) != -1)
 		{
@@ -344,7 +344,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void ops(advancedPage* a, int min, int max)
+	internal unsafe static void restoreFourthPosition(advancedPage* a, int min, int max)
 	{
 		if (*(int*)((IntPtr)a + 40) != 0 && *(int*)((IntPtr)a + 84) != -1)
 		{
@@ -357,7 +357,7 @@ internal partial class Module1
 	/// controls. Every other event is passed on.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool opw(advancedPage* a, QObject* @object, QEvent* @event)
+	internal unsafe static bool eventFilter(advancedPage* a, QObject* @object, QEvent* @event)
 	{
 		bool result;
 		if (qEventType(@event) == QEvent.Type.Wheel)
@@ -865,7 +865,7 @@ internal partial class Module1
 	/// Rounds half up by adding 0.5 and rounding down: 2.5 gives 3, -2.7 gives -3, and -2.5 gives
 	/// -2.
 	/// </summary>
-	internal unsafe static int otu(answerHandler* a, float value)
+	internal unsafe static int round(answerHandler* a, float value)
 	{
 		int result = (int)Math.Floor(value + 0.5);
 		return result;
@@ -895,16 +895,16 @@ internal partial class Module1
 	/// The flag at offset 20 is set before the handler is called so the handler can already see the
 	/// new state.
 	/// </summary>
-	internal unsafe static void oud(buttonPresses* a)
+	internal unsafe static void press(buttonPresses* a)
 	{
 		*(int*)((IntPtr)a + 20) = 1;
-		pkq(a);
+		pressed(a);
 	}
 
-	internal unsafe static void oue(buttonPresses* a)
+	internal unsafe static void release(buttonPresses* a)
 	{
 		*(int*)((IntPtr)a + 20) = 0;
-		pkr(a);
+		released(a);
 	}
 
 	internal static float acosf(float _X)
@@ -1152,41 +1152,42 @@ internal partial class Module1
 	/// <summary>
 	/// Runs the calculation steps in order. The flag at offset 56 is cleared first and is checked
 	/// again after each later step, so a step that sets it stops everything after it, including the
-	/// final plc and pld calls.
+	/// final resultReady and finished calls.
 	/// </summary>
-	internal unsafe static void ovx(calculate* a)
+	internal unsafe static void run(calculate* a)
 	{
 		*(sbyte*)((IntPtr)a + 56) = 0;
 		owx(*(int*)((IntPtr)a + 20));
 		owu(*(int*)((IntPtr)a + 8));
 		owy(*(int*)((IntPtr)a + 24));
 		owy(*(int*)((IntPtr)a + 28));
-		owc(a);
-		// Checked again after every step because owc, ovy and ovz may each set the flag.
+		firstStage(a);
+		// Checked again after every step because firstStage, checkSecondInput and checkThirdInput may
+		// each set the flag.
 		if (*(sbyte*)((IntPtr)a + 56) == 0)
 		{
-			ovy(a);
+			checkSecondInput(a);
 		}
 		if (*(sbyte*)((IntPtr)a + 56) == 0)
 		{
-			ovz(a);
+			checkThirdInput(a);
 		}
 		if (*(sbyte*)((IntPtr)a + 56) == 0)
 		{
-			plc(a, true);
-			pld(a);
+			resultReady(a, true);
+			finished(a);
 		}
 	}
 
-	internal unsafe static void owc(calculate* a)
+	internal unsafe static void firstStage(calculate* a)
 	{
-		ouh(a);
+		checkFirstInput(a);
 	}
 
 	/// <summary>
 	/// Smaller of two values. When either value is NaN the comparison is false and two is returned.
 	/// </summary>
-	internal unsafe static double owe(calculate* a, double one, double two)
+	internal unsafe static double min(calculate* a, double one, double two)
 	{
 		double result;
 		if (one < two)
@@ -1203,7 +1204,7 @@ internal partial class Module1
 	/// <summary>
 	/// Larger of two values. With NaN the comparison is false and two is returned.
 	/// </summary>
-	internal unsafe static double owf(calculate* a, double one, double two)
+	internal unsafe static double max(calculate* a, double one, double two)
 	{
 		double result;
 		if (one > two)
@@ -1221,7 +1222,7 @@ internal partial class Module1
 	/// Base-2 logarithm by change of base, so 8 gives 3. Zero gives negative infinity and a
 	/// negative input gives NaN.
 	/// </summary>
-	internal unsafe static double owm(calculate* a, double input)
+	internal unsafe static double log2(calculate* a, double input)
 	{
 		double result = Math.Log(input) / Math.Log(2.0);
 		return result;
@@ -1232,7 +1233,7 @@ internal partial class Module1
 	/// and -400 gives 320. Inputs above 360 use the remainder, so 370 gives 10 and 720 gives 0;
 	/// exactly 360 is returned unchanged.
 	/// </summary>
-	internal unsafe static uint owq(calculate* a, int rawAngle)
+	internal unsafe static uint normalizeAngle(calculate* a, int rawAngle)
 	{
 		uint result3;
 		if (rawAngle < 0)
@@ -1329,7 +1330,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool oxv(combinePage* a, QObject* @object, QEvent* @event)
+	internal unsafe static bool eventFilter(combinePage* a, QObject* @object, QEvent* @event)
 	{
 		bool result;
 		if (qEventType(@event) == QEvent.Type.Wheel)
@@ -1352,7 +1353,7 @@ internal partial class Module1
 	/// Enables or disables both dependent controls together, following the state of the controlling
 	/// widget, and then refreshes the page.
 	/// </summary>
-	internal unsafe static void oyg(combinePage* a, int b)
+	internal unsafe static void updateControls(combinePage* a, int b)
 	{
 		if (qIsChecked(*(int*)((IntPtr)a + 28 + 88)))
 		{
@@ -1364,7 +1365,7 @@ internal partial class Module1
 			qSetEnabled(*(int*)((IntPtr)a + 28 + 96), false);
 			qSetEnabled(*(int*)((IntPtr)a + 28 + 100), false);
 		}
-		pli(a);
+		controlsChanged(a);
 	}
 
 	internal unsafe static QFlags_OpenModeFlag* constructor(QFlags_OpenModeFlag* a, QIODevice.OpenModeFlag f)

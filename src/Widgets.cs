@@ -3,7 +3,7 @@ using System;
 // Members of the program's classes that the two pieces call: the multi-page widget, signals,
 // the code editor's line numbers, resources, and the bodies the pieces show only as calls.
 internal partial class Module1 {
-    internal static unsafe void pch(MultiPageWidget* a, int index, QWidget* page) {
+    internal static unsafe void insertPage(MultiPageWidget* a, int index, QWidget* page) {
         // The page goes into the stack at +20 and its window title into the combo box at +24, at
         // the same index.
         qStackInsert(*(int*)((nint)a + 20), index, page);
@@ -12,31 +12,31 @@ internal partial class Module1 {
         qComboInsert(*(int*)((nint)a + 24), index, &b);
         qStringDestroy(&b);
     }
-    internal static unsafe void pmb(MultiPageWidget* a, int index) {
+    internal static unsafe void currentIndexChanged(MultiPageWidget* a, int index) {
         void** b = stackalloc void*[2] { null, &index };
         qActivate(a, 0, b);
     }
-    internal static unsafe void pmc(MultiPageWidget* a, QString* title) {
+    internal static unsafe void pageTitleChanged(MultiPageWidget* a, QString* title) {
         void** b = stackalloc void*[2] { null, title };
         qActivate(a, 1, b);
     }
-    internal static unsafe void pkq(buttonPresses* a) {
+    internal static unsafe void pressed(buttonPresses* a) {
         qActivate(a, 0, null);
     }
-    internal static unsafe void pkr(buttonPresses* a) {
+    internal static unsafe void released(buttonPresses* a) {
         qActivate(a, 1, null);
     }
-    internal static unsafe void plc(calculate* a, bool status) {
+    internal static unsafe void resultReady(calculate* a, bool status) {
         void** b = stackalloc void*[2] { null, &status };
         qActivate(a, 0, b);
     }
-    internal static unsafe void pld(calculate* a) {
+    internal static unsafe void finished(calculate* a) {
         qActivate(a, 1, null);
     }
-    internal static unsafe void pli(combinePage* a) {
+    internal static unsafe void controlsChanged(combinePage* a) {
         qActivate(a, 0, null);
     }
-    internal static unsafe int phz(CodeEditor* a) {
+    internal static unsafe int lineNumberAreaWidth(CodeEditor* a) {
         // A 3-pixel margin plus one '9' for each digit of the highest line number.
         int b = 1;
         int c = qBlockCount((QPlainTextEdit*)a);
@@ -49,7 +49,7 @@ internal partial class Module1 {
         QLatin1Char f;
         return 3 + qFontWidth((QWidget*)a, constructor(&f, (sbyte)'9')) * e;
     }
-    internal static unsafe void pig(CodeEditor* a, QPaintEvent* @event) {
+    internal static unsafe void lineNumberAreaPaintEvent(CodeEditor* a, QPaintEvent* @event) {
         // Lines are one font height apart from the top; each line that reaches into the event's
         // rectangle (top at +8, bottom at +16) gets its number drawn on the area at +20.
         int b = qFontHeight((QWidget*)a);
@@ -72,13 +72,13 @@ internal partial class Module1 {
         qUnregisterResourceData(1, null, null, null);
         return 1;
     }
-    internal static unsafe void pjt(advancedPage* a) {
+    internal static unsafe void baseDestructor(advancedPage* a) {
         qWidgetDestroy((QWidget*)a);
     }
-    internal static unsafe void oza(FirstPage* a) {
+    internal static unsafe void chooseFirst(FirstPage* a) {
         *(int*)((nint)a + 20) = 0;
     }
-    internal static unsafe void ozb(FirstPage* a) {
+    internal static unsafe void chooseSecond(FirstPage* a) {
         *(int*)((nint)a + 20) = 1;
     }
     internal static void owu(int a) {
@@ -97,13 +97,13 @@ internal partial class Module1 {
             *(sbyte*)((nint)a + 56) = 1;
         }
     }
-    internal static unsafe void ouh(calculate* a) {
+    internal static unsafe void checkFirstInput(calculate* a) {
         checkInput(a, 32);
     }
-    internal static unsafe void ovy(calculate* a) {
+    internal static unsafe void checkSecondInput(calculate* a) {
         checkInput(a, 40);
     }
-    internal static unsafe void ovz(calculate* a) {
+    internal static unsafe void checkThirdInput(calculate* a) {
         checkInput(a, 48);
     }
 }

@@ -31,17 +31,17 @@ public unsafe class PageTests {
 
     [Fact]
     public void WheelEventsAreConsumedAndOthersPassOn() {
-        foreach (int type in new[] { 31, 12 }) {
+        foreach (int type in new[] { (int)QEvent.Type.Wheel, 12 }) {
             QEvent e;
             *(int*)&e = type;
-            bool wheel = type == 31;
-            Assert.Equal(wheel, opw(null, null, &e));
-            Assert.Equal(wheel, oxv(null, null, &e));
-            Assert.Equal(wheel, oze(null, null, &e));
-            Assert.Equal(wheel, pay(null, null, &e));
-            Assert.Equal(wheel, pcm(null, null, &e));
-            Assert.Equal(wheel, pdh(null, null, &e));
-            Assert.Equal(wheel, phu(null, null, &e));
+            bool wheel = type == (int)QEvent.Type.Wheel;
+            Assert.Equal(wheel, eventFilter((advancedPage*)null, null, &e));
+            Assert.Equal(wheel, eventFilter((combinePage*)null, null, &e));
+            Assert.Equal(wheel, eventFilter((FirstPage*)null, null, &e));
+            Assert.Equal(wheel, eventFilter((MCEWizard*)null, null, &e));
+            Assert.Equal(wheel, eventFilter((MultiPageWidget*)null, null, &e));
+            Assert.Equal(wheel, eventFilter((frontPage*)null, null, &e));
+            Assert.Equal(wheel, eventFilter((scriptPage*)null, null, &e));
         }
     }
 
@@ -49,31 +49,31 @@ public unsafe class PageTests {
     public void SavedScrollPositionsAreRestoredUnlessUnset() {
         advancedPage* a = H.With<advancedPage>(88, 28, 32, 36);
         *(sbyte*)((nint)a + 60) = 1;
-        opk(a, 5);
+        saveIndex(a, 5);
         *(sbyte*)((nint)a + 60) = 2;
-        opk(a, 9);
+        saveIndex(a, 9);
         Assert.Equal(5, *(int*)((nint)a + 64));
-        opl(a, 10);
-        opm(a, -1);
-        opn(a, 30);
-        opo(a, 40);
-        opp(a, 0, 0);
-        opq(a, 0, 0);
-        opr(a, 0, 0);
-        ops(a, 0, 0);
+        saveFirstPosition(a, 10);
+        saveSecondPosition(a, -1);
+        saveThirdPosition(a, 30);
+        saveFourthPosition(a, 40);
+        restoreFirstPosition(a, 0, 0);
+        restoreSecondPosition(a, 0, 0);
+        restoreThirdPosition(a, 0, 0);
+        restoreFourthPosition(a, 0, 0);
         Assert.Equal("10,0,30", H.At(a, 28).Value + "," + H.At(a, 32).Value + "," + H.At(a, 36).Value);
         scriptPage* s = H.With<scriptPage>(456, 20);
         *(byte*)((nint)s + 440) = 1;
-        pgg(s, 3);
+        saveIndex(s, 3);
         Assert.Equal(3, *(int*)((nint)s + 444));
-        pgh(s, 7);
-        pgi(s, 8);
-        pgj(s, 0, 0);
-        pgk(s, 0, 0);
+        saveFirstPosition(s, 7);
+        saveSecondPosition(s, 8);
+        restoreFirstPosition(s, 0, 0);
+        restoreSecondPosition(s, 0, 0);
         Assert.Equal(7, H.At(s, 20).Value);
-        pgh(s, -1);
+        saveFirstPosition(s, -1);
         H.At(s, 20).Value = 1;
-        pgj(s, 0, 0);
+        restoreFirstPosition(s, 0, 0);
         Assert.Equal(1, H.At(s, 20).Value);
     }
 
@@ -82,21 +82,21 @@ public unsafe class PageTests {
         combinePage* a = H.With<combinePage>(132, 116, 124, 128);
         H.Seen changed = H.Watch(a, 0);
         H.At(a, 116).Checked = true;
-        oyg(a, 0);
+        updateControls(a, 0);
         Assert.True(H.At(a, 124).Enabled && H.At(a, 128).Enabled);
         H.At(a, 116).Checked = false;
-        oyg(a, 0);
+        updateControls(a, 0);
         Assert.False(H.At(a, 124).Enabled || H.At(a, 128).Enabled);
         Assert.Equal(2, changed.Count);
         checkAndCalc* c = H.With<checkAndCalc>(52, 48);
-        pdg(c, false);
+        setButtonEnabled(c, false);
         Assert.False(H.At(c, 48).Enabled);
         scriptPage* s = (scriptPage*)qtNew(456);
         for (int offset = 132; offset <= 360; offset += 4) {
             *(int*)((nint)s + offset) = (int)qtNew(20);
             H.At(s, offset).Enabled = false;
         }
-        pgy(s);
+        enableControls(s);
         Assert.True(H.At(s, 132).Enabled && H.At(s, 240).Enabled && H.At(s, 252).Enabled && H.At(s, 360).Enabled);
         Assert.False(H.At(s, 244).Enabled || H.At(s, 248).Enabled);
     }
@@ -107,26 +107,26 @@ public unsafe class PageTests {
         QWidget* one = (QWidget*)qtNew(20), two = (QWidget*)qtNew(20);
         qtObject(one).Title = "One";
         qtObject(two).Title = "Two";
-        pcd(a, one);
-        pcd(a, two);
-        Assert.Equal(2, pcf(a));
-        Assert.True(pcj(a, 1) == two);
-        Assert.Equal(0, pcg(a));
+        addPage(a, one);
+        addPage(a, two);
+        Assert.Equal(2, count(a));
+        Assert.True(widget(a, 1) == two);
+        Assert.Equal(0, currentIndex(a));
         H.Seen index = H.Watch(a, 0);
         string title = null;
         qConnect(a, 1, argv => title = qStringText((QString*)argv[1]));
-        pci(a, 1);
-        pci(a, 1);
+        setCurrentIndex(a, 1);
+        setCurrentIndex(a, 1);
         Assert.Equal(1, index.Count);
         Assert.Equal(1, index.Arg);
         Assert.Equal(1, H.At(a, 24).Current);
         QString renamed;
-        pcl(a, qStringFromText(&renamed, "Renamed"));
+        setPageTitle(a, qStringFromText(&renamed, "Renamed"));
         Assert.Equal("Renamed", title);
         Assert.Equal("Renamed", qtObject(two).Title);
         Assert.Equal("One,Renamed", string.Join(",", H.At(a, 24).Items));
-        pce(a, 0);
-        Assert.True(pcf(a) == 1 && pcj(a, 0) == two);
+        removePage(a, 0);
+        Assert.True(count(a) == 1 && widget(a, 0) == two);
         Assert.Equal("Renamed", string.Join(",", H.At(a, 24).Items));
     }
 
@@ -138,17 +138,17 @@ public unsafe class PageTests {
         *(int*)((nint)area + 20) = (int)e;
         qtObject(e).Text = "a\nb\nc\nd\ne\nf\ng\nh\ni\nj\nk\nl";
         QSize size;
-        peh(area, &size);
+        sizeHint(area, &size);
         Assert.Equal(3 + 8 * 2, *(int*)&size);
-        pia(e, 12);
+        updateLineNumberAreaWidth(e, 12);
         Assert.Equal(19, qtObject(e).Margins[0]);
         int* paint = stackalloc int[5] { 12, 0, 20, 100, 50 };
-        pei(area, (QPaintEvent*)paint);
+        paintEvent(area, (QPaintEvent*)paint);
         Assert.Equal("2,3,4", string.Join(",", qtObject(area).Drawn));
-        pil(e, null);
+        focusInEvent(e, null);
         Assert.Equal((int)e, H.At(e, 24).Widget);
         Assert.True(qtObject(e).Focused);
-        Assert.True(pii(e) == (QCompleter*)*(int*)((nint)e + 24));
+        Assert.True(completer(e) == (QCompleter*)*(int*)((nint)e + 24));
     }
 
     [Fact]
@@ -159,7 +159,7 @@ public unsafe class PageTests {
             *(double*)((nint)a + 32) = 1.0;
             *(double*)((nint)a + 40) = second;
             *(double*)((nint)a + 48) = 3.0;
-            ovx(a);
+            run(a);
         }
         Assert.Equal(1, *(sbyte*)((nint)a + 56));
         Assert.Equal(1, result.Count);
@@ -170,14 +170,14 @@ public unsafe class PageTests {
 
     [Fact]
     public void CalculationHelpersHandleEdgeValues() {
-        Assert.Equal(new uint[] { 320, 330, 0, 10, 360 }, new[] { owq(null, -400), owq(null, -30), owq(null, -360), owq(null, 370), owq(null, 360) });
-        Assert.Equal(new[] { -3, -2, 3 }, new[] { otu(null, -2.7f), otu(null, -2.5f), otu(null, 2.5f) });
+        Assert.Equal(new uint[] { 320, 330, 0, 10, 360 }, new[] { normalizeAngle(null, -400), normalizeAngle(null, -30), normalizeAngle(null, -360), normalizeAngle(null, 370), normalizeAngle(null, 360) });
+        Assert.Equal(new[] { -3, -2, 3 }, new[] { round(null, -2.7f), round(null, -2.5f), round(null, 2.5f) });
         Assert.Equal(new[] { 243, 0.125, double.PositiveInfinity, 0 }, new[] { _Pow_int(3, 5), _Pow_int(2, -3), _Pow_int(0, -1), _Pow_int(2, int.MinValue) });
         Assert.Equal(1024, pow(2, 10));
-        Assert.Equal(new[] { 3, double.NegativeInfinity }, new[] { owm(null, 8), owm(null, 0) });
-        Assert.Equal(1, owe(null, double.NaN, 1));
-        Assert.True(double.IsNaN(owf(null, 1, double.NaN)));
-        Assert.Equal(new[] { 1.0, 2.0 }, new[] { owe(null, 1, 2), owf(null, 1, 2) });
+        Assert.Equal(new[] { 3, double.NegativeInfinity }, new[] { log2(null, 8), log2(null, 0) });
+        Assert.Equal(1, min(null, double.NaN, 1));
+        Assert.True(double.IsNaN(max(null, 1, double.NaN)));
+        Assert.Equal(new[] { 1.0, 2.0 }, new[] { min(null, 1, 2), max(null, 1, 2) });
         Assert.Equal((float)Math.PI, acos(-1), 5);
         Assert.Equal(0, acosf(1));
     }
@@ -186,10 +186,10 @@ public unsafe class PageTests {
     public void PressAndReleaseSetTheFlagAndSignal() {
         buttonPresses* a = (buttonPresses*)qtNew(24);
         H.Seen pressed = H.Watch(a, 0), released = H.Watch(a, 1);
-        oud(a);
+        press(a);
         Assert.Equal(1, *(int*)((nint)a + 20));
         Assert.Equal(1, pressed.Count);
-        oue(a);
+        release(a);
         Assert.Equal(0, *(int*)((nint)a + 20));
         Assert.Equal(1, released.Count);
     }
@@ -198,21 +198,21 @@ public unsafe class PageTests {
     public void MetaCallsReachTheBaseFirstThenTheirOwnSlots() {
         FirstPage* a = (FirstPage*)qtNew(24);
         *(int*)((nint)a + 20) = 7;
-        Assert.Equal(-1, plm(a, QMetaObject.Call.InvokeMetaMethod, 3, null));
+        Assert.Equal(-1, qt_metacall(a, QMetaObject.Call.InvokeMetaMethod, 3, null));
         Assert.Equal(1, *(int*)((nint)a + 20));
-        plm(a, QMetaObject.Call.InvokeMetaMethod, 2, null);
+        qt_metacall(a, QMetaObject.Call.InvokeMetaMethod, 2, null);
         Assert.Equal(0, *(int*)((nint)a + 20));
         bool off = false;
         void** argv = stackalloc void*[2] { null, &off };
         *(int*)((nint)a + 20) = 7;
-        Assert.Equal(-2, plm(a, QMetaObject.Call.InvokeMetaMethod, 0, argv));
+        Assert.Equal(-2, qt_metacall(a, QMetaObject.Call.InvokeMetaMethod, 0, argv));
         Assert.False(qtObject(a).Enabled);
         Assert.Equal(7, *(int*)((nint)a + 20));
-        Assert.Equal(-1, plm(a, QMetaObject.Call.InvokeMetaMethod, -1, null));
+        Assert.Equal(-1, qt_metacall(a, QMetaObject.Call.InvokeMetaMethod, -1, null));
         Assert.Equal(new[] { 2, 2, 2 }, new[] {
-            pji((aboutDialog*)a, QMetaObject.Call.InvokeMetaMethod, 4, null),
-            pmk((textAnswerPage*)a, QMetaObject.Call.InvokeMetaMethod, 4, null),
-            pmz((resultsDialog*)a, QMetaObject.Call.InvokeMetaMethod, 4, null) });
+            qt_metacall((aboutDialog*)a, QMetaObject.Call.InvokeMetaMethod, 4, null),
+            qt_metacall((textAnswerPage*)a, QMetaObject.Call.InvokeMetaMethod, 4, null),
+            qt_metacall((resultsDialog*)a, QMetaObject.Call.InvokeMetaMethod, 4, null) });
     }
 
     [Fact]
@@ -221,15 +221,15 @@ public unsafe class PageTests {
         for (int i = 0; i < a.Length; i++) {
             a[i] = (int)qtNew(88);
         }
-        pcc((MultiPageWidget*)a[0]);
-        pcw((frontPage*)a[1]);
-        pda((textAnswerPage*)a[2]);
-        pdd((checkAndCalc*)a[3]);
-        pek((LineNumberArea*)a[4]);
-        phy((CodeEditor*)a[5]);
-        pao((MCEWizard*)a[6]);
-        opj((advancedPage*)a[7]);
-        pdo((questionTree*)a[8]);
+        destructor((MultiPageWidget*)a[0]);
+        destructor((frontPage*)a[1]);
+        destructor((textAnswerPage*)a[2]);
+        destructor((checkAndCalc*)a[3]);
+        destructor((LineNumberArea*)a[4]);
+        destructor((CodeEditor*)a[5]);
+        destructor((MCEWizard*)a[6]);
+        destructor((advancedPage*)a[7]);
+        destructor((questionTree*)a[8]);
         Assert.All(a, o => Assert.False(qtObjects.ContainsKey(o)));
     }
 }
