@@ -1,15 +1,15 @@
 using System;
 using System.Globalization;
 
-// The start: loads the module as its host does (pov, pou), then does what the rest of the
-// program does first, printing what comes back at each step. Numbers among the arguments are
-// the calculation's three inputs.
+// The start: loads the module as its host does (the LanguageSupport constructor, then Initialize),
+// then does what the rest of the program does first, printing what comes back at each step. Numbers
+// among the arguments are the calculation's three inputs.
 internal static unsafe class Program {
     static void Main(string[] args) {
         CrtImplementationDetails.LanguageSupport support;
-        Module1.pov(&support);
-        Module1.pou(&support);
-        Console.WriteLine("module started: " + (Module1.olh == 1) + ", resource trees registered: " + Module1.qtResources.Count);
+        Module1.constructor(&support);
+        Module1.Initialize(&support);
+        Console.WriteLine("module started: " + (Module1.domainInitialized == 1) + ", resource trees registered: " + Module1.qtResources.Count);
 
         QStringList list;
         Module1.constructor(&list);
@@ -72,6 +72,6 @@ internal static unsafe class Program {
         Module1.run(calc);
         Console.WriteLine("  error: " + (*(sbyte*)((nint)calc + 56) != 0));
         Module1.qObjectDestroy((QObject*)calc);
-        Module1.pox(&support);
+        Module1.destructor(&support);
     }
 }

@@ -70,7 +70,8 @@ internal partial class Module1 {
         return a;
     }
     internal static unsafe QHash_QString_QString.const_iterator* constBegin(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
-        // The count field is turned into a node pointer by qHashFirstNode and used as the iterator position.
+        // The count field is turned into a node pointer by qHashFirstNode and used as the iterator
+        // position.
         constructor(b, (void*)qHashFirstNode(*(int*)a));
         QHash_QString_QString.const_iterator* c = b;
         return c;
@@ -156,8 +157,8 @@ internal partial class Module1 {
         return b;
     }
     internal static unsafe void setCurrentIndex(MultiPageWidget* a, int index) {
-        // Selecting the current index again does nothing, so currentIndexChanged is not raised for a
-        // repeated selection.
+        // Selecting the current index again does nothing, so currentIndexChanged is not raised for
+        // a repeated selection.
         if (index != currentIndex(a)) {
             // The page stack at +20 and the list at +24 are switched to the same index, keeping
             // them in step.
@@ -240,16 +241,16 @@ internal partial class Module1 {
         return c;
     }
     internal static unsafe void detach(QList_questionData* a) {
-        // Detaching runs only when qAtomicNotEquals on the data with 1 returns true. Otherwise the list is left
-        // as it is.
+        // Detaching runs only when qAtomicNotEquals on the data with 1 returns true. Otherwise the
+        // list is left as it is.
         if (qAtomicNotEquals((QBasicAtomicInt*)(*(int*)a), 1)) {
             detach_helper(a);
         }
     }
     internal static unsafe void detach_helper(QList_questionData* a) {
         QListData.Data* b;
-        // c holds the old node start, taken before qListDetach swaps in new data, so node_copy copies
-        // from the old nodes into the new ones.
+        // c holds the old node start, taken before qListDetach swaps in new data, so node_copy
+        // copies from the old nodes into the new ones.
         QList_questionData.Node* c = (QList_questionData.Node*)qListBegin((QListData*)a);
         b = qListDetach((QListData*)a);
         node_copy(a, (QList_questionData.Node*)qListBegin((QListData*)a), (QList_questionData.Node*)qListEnd((QListData*)a), c);
@@ -331,8 +332,8 @@ internal partial class Module1 {
         }
     }
     internal static unsafe void enableControls(scriptPage* a) {
-        // Each field from +132 to +240 and from +252 to +360 gets qSetEnabled with true. Fields +244 and
-        // +248 are not included.
+        // Each field from +132 to +240 and from +252 to +360 gets qSetEnabled with true. Fields
+        // +244 and +248 are not included.
         qSetEnabled(*(int*)((nint)a + 132), true);
         qSetEnabled(*(int*)((nint)a + 136), true);
         qSetEnabled(*(int*)((nint)a + 140), true);
@@ -405,8 +406,8 @@ internal partial class Module1 {
         qPlainTextEditDestroy((QPlainTextEdit*)a);
     }
     internal static unsafe void updateLineNumberAreaWidth(CodeEditor* a, int newBlockCount) {
-        // The left viewport margin follows lineNumberAreaWidth. newBlockCount is not read, and the width
-        // is recomputed on each change.
+        // The left viewport margin follows lineNumberAreaWidth. newBlockCount is not read, and the
+        // width is recomputed on each change.
         qSetViewportMargins((QAbstractScrollArea*)a, lineNumberAreaWidth(a), 0, 0, 0);
     }
     internal static unsafe QCompleter* completer(CodeEditor* a) {
@@ -464,8 +465,8 @@ internal partial class Module1 {
         }
     }
     internal static unsafe void free(QList_ExtraSelection* a, QListData.Data* d) {
-        // This uses the same layout as the questionData list's free: slots from d+20, with begin and
-        // end indices at d+8 and d+12, each ExtraSelection destroyed from the end back.
+        // This uses the same layout as the questionData list's free: slots from d+20, with begin
+        // and end indices at d+8 and d+12, each ExtraSelection destroyed from the end back.
         node_destruct(a, (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
         if (qAtomicEquals((QBasicAtomicInt*)d, 0)) {
             qFree((void*)d);
@@ -557,17 +558,17 @@ internal partial class Module1 {
         }
         return e;
     }
-    internal static void pnk() {
-        okr = qInitResources_mcewizard();
+    internal static void initResourcesVariable() {
+        qInitResources_mcewizard__init_variable__ = qInitResources_mcewizard();
     }
-    internal static unsafe qCleanupResources_mcewizard__dest_class__* pnm(qCleanupResources_mcewizard__dest_class__* a) {
+    internal static unsafe qCleanupResources_mcewizard__dest_class__* constructor(qCleanupResources_mcewizard__dest_class__* a) {
         return a;
     }
-    internal static unsafe void pnn(qCleanupResources_mcewizard__dest_class__* a) {
+    internal static unsafe void destructor(qCleanupResources_mcewizard__dest_class__* a) {
         qCleanupResources_mcewizard();
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool pnp() {
+    internal static bool IsInDllMain() {
         int a;
         if (__native_dllmain_reason == uint.MaxValue) {
             a = 0;
@@ -577,15 +578,15 @@ internal partial class Module1 {
         return (byte)a != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool pnq() {
+    internal static bool IsInProcessAttach() {
         return (byte)(__native_dllmain_reason == 1u ? 1 : 0) != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool pnr() {
+    internal static bool IsInProcessDetach() {
         return (byte)(__native_dllmain_reason == 0u ? 1 : 0) != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool pns() {
+    internal static bool IsInVcclrit() {
         int a;
         if (__native_vcclrit_reason == uint.MaxValue) {
             a = 0;
@@ -595,7 +596,7 @@ internal partial class Module1 {
         return (byte)a != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool pnt() {
+    internal static bool IsSafeForManagedCode() {
         int b;
         if (__native_dllmain_reason == uint.MaxValue) {
             b = 0;
@@ -624,17 +625,17 @@ internal partial class Module1 {
         }
         return (byte)a != 0;
     }
-    internal static unsafe int pnu(void* cookie) {
+    internal static unsafe int DoNothing(void* cookie) {
         // This keeps an object alive and returns 0. The cookie is not read.
         GC.KeepAlive((object)int.MaxValue);
         return 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool pnx() {
+    internal static bool NeedsInitialization() {
         int a;
-        // && binds tighter than ||. The state check applies only to the pnw branch, not to the pnv
-        // branch.
-        if (pnv() && !olp || pnw() && !olr && __native_startup_state == __enative_startup_state.__uninitialized) {
+        // && binds tighter than ||. The state check applies only to the
+        // NeedsAppDomainInitialization branch, not to the NeedsNativeInitialization branch.
+        if (NeedsNativeInitialization() && !nativeInitialized || NeedsAppDomainInitialization() && !appDomainInitialized && __native_startup_state == __enative_startup_state.__uninitialized) {
             a = 1;
         } else {
             a = 0;
@@ -645,11 +646,11 @@ internal partial class Module1 {
     internal static bool pny() {
         return olq;
     }
-    internal static void poa() {
-        olh = 0;
+    internal static void ResetDomainInitialized() {
+        domainInitialized = 0;
     }
-    internal static void pob() {
-        okx = 0;
+    internal static void ResetDomainUninitialized() {
+        domainUninitialized = 0;
     }
     internal static void poc() {
         olc = false;
@@ -666,112 +667,113 @@ internal partial class Module1 {
     internal static void pog() {
         ola = CrtImplementationDetails.Progress.State.NoneRequested;
     }
-    internal static unsafe void poi(CrtImplementationDetails.LanguageSupport* a) {
-        ppa((gcroot_String*)a, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        pnz();
+    internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* a) {
+        assign((gcroot_String*)a, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        InitializeDefaultDomain();
     }
     [DebuggerStepThrough]
-    internal static unsafe void pom(CrtImplementationDetails.LanguageSupport* a) {
-        ppa((gcroot_String*)a, "The C++ module failed to load during registration for the unload events.\n");
-        qhj(new EventHandler(por));
+    internal static unsafe void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* a) {
+        assign((gcroot_String*)a, "The C++ module failed to load during registration for the unload events.\n");
+        RegisterModuleUninitializer(new EventHandler(DomainUnload));
     }
-    internal static void poo() {
+    internal static void UninitializeCurrentDomain() {
         _app_exit_callback();
     }
-    internal static unsafe int pop(void* cookie) {
+    internal static unsafe int UninitializeDefaultDomain(void* cookie) {
         _exit_callback();
-        olp = false;
-        // The C runtime exit runs only when oma is set, and oma is cleared after that, so a second
-        // call skips it.
-        if (oma) {
+        nativeInitialized = false;
+        // The C runtime exit runs only when cRuntimeInitialized is set, and cRuntimeInitialized is
+        // cleared after that, so a second call skips it.
+        if (cRuntimeInitialized) {
             _cexit();
             __native_startup_state = __enative_startup_state.__uninitialized;
-            oma = false;
+            cRuntimeInitialized = false;
         }
-        olr = false;
+        appDomainInitialized = false;
         return 0;
     }
     [PrePrepareMethod]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static void por(object source, EventArgs arguments) {
-        // okx is exchanged to 1, so this body runs at most once even if several unload events
-        // arrive. It runs only when olh is nonzero. The exit callback always runs here, but poq
-        // runs only for the caller whose decrement brings ols to zero.
-        if (olh != 0 && Interlocked.Exchange(ref okx, 1) == 0) {
-            bool a = Interlocked.Decrement(ref ols) == 0;
+    internal static void DomainUnload(object source, EventArgs arguments) {
+        // domainUninitialized is exchanged to 1, so this body runs at most once even if several
+        // unload events arrive. It runs only when domainInitialized is nonzero. The exit callback
+        // always runs here, but UninitializeDefaultDomain runs only for the caller whose decrement
+        // brings domainCount to zero.
+        if (domainInitialized != 0 && Interlocked.Exchange(ref domainUninitialized, 1) == 0) {
+            bool a = Interlocked.Decrement(ref domainCount) == 0;
             _app_exit_callback();
             if ((byte)(a ? 1 : 0) != 0) {
-                poq();
+                UninitializeDefaultDomain();
             }
         }
     }
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static unsafe void pot(CrtImplementationDetails.LanguageSupport* a, Exception innerException) {
+    internal static unsafe void Cleanup(CrtImplementationDetails.LanguageSupport* a, Exception innerException) {
         try {
-            // The decrement happens before the exit callback. Whether ols reached zero is taken at
-            // that point, and poq runs only in that case.
-            bool c = (byte)(Interlocked.Decrement(ref ols) == 0 ? 1 : 0) != 0;
-            poo();
+            // The decrement happens before the exit callback. Whether domainCount reached zero is
+            // taken at that point, and UninitializeDefaultDomain runs only in that case.
+            bool c = (byte)(Interlocked.Decrement(ref domainCount) == 0 ? 1 : 0) != 0;
+            UninitializeCurrentDomain();
             if (c) {
-                poq();
+                UninitializeDefaultDomain();
             }
         } catch (Exception b) {
-            qhi(innerException, b);
+            ThrowNestedModuleLoadException(innerException, b);
         } catch {
-            qhi(innerException, null);
+            ThrowNestedModuleLoadException(innerException, null);
         }
     }
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
-    internal static unsafe void pou(CrtImplementationDetails.LanguageSupport* a) {
+    internal static unsafe void Initialize(CrtImplementationDetails.LanguageSupport* a) {
         bool b = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         // The increment sits in the finally of an empty try, so an asynchronous abort cannot land
-        // between the increment of ols and setting b. Then b tells the handlers whether ols must
-        // be taken back down.
+        // between the increment of domainCount and setting b. Then b tells the handlers whether
+        // domainCount must be taken back down.
         try {
-            // The handle's text is set before each risky step. When a step throws, ppb reads back
-            // the message for the step that failed.
-            ppa((gcroot_String*)a, "The C++ module failed to load.\n");
+            // The handle's text is set before each risky step. When a step throws, target reads
+            // back the message for the step that failed.
+            assign((gcroot_String*)a, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try {
             } finally {
-                Interlocked.Increment(ref ols);
+                Interlocked.Increment(ref domainCount);
                 b = true;
             }
-            pon(a);
+            _Initialize(a);
         } catch (Exception c) {
-            // pot is called only when ols was incremented, so a failure before the increment never
-            // decrements ols.
+            // Cleanup is called only when domainCount was incremented, so a failure before the
+            // increment never decrements domainCount.
             if (b) {
-                pot(a, c);
+                Cleanup(a, c);
             }
-            qhg(ppb((gcroot_String*)a), c);
+            ThrowModuleLoadException(target((gcroot_String*)a), c);
         } catch {
             if (b) {
-                pot(a, null);
+                Cleanup(a, null);
             }
-            qhg(ppb((gcroot_String*)a), (Exception)null);
+            ThrowModuleLoadException(target((gcroot_String*)a), (Exception)null);
         }
     }
-    internal static unsafe CrtImplementationDetails.LanguageSupport* pov(CrtImplementationDetails.LanguageSupport* a) {
-        poy((gcroot_String*)a);
+    internal static unsafe CrtImplementationDetails.LanguageSupport* constructor(CrtImplementationDetails.LanguageSupport* a) {
+        constructor((gcroot_String*)a);
         return a;
     }
-    internal static unsafe void pox(CrtImplementationDetails.LanguageSupport* a) {
-        poz((gcroot_String*)a);
+    internal static unsafe void destructor(CrtImplementationDetails.LanguageSupport* a) {
+        destructor((gcroot_String*)a);
     }
     [DebuggerStepThrough]
-    internal static unsafe gcroot_String* poy(gcroot_String* a) {
-        // The handle starts with a null target. ppa later sets a message string on it, and poz
-        // must free it exactly once.
+    internal static unsafe gcroot_String* constructor(gcroot_String* a) {
+        // The handle starts with a null target. assign later sets a message string on it, and its
+        // destructor must free it exactly once.
         nint b = (nint)GCHandle.Alloc((object)null);
         *(void**)a = ((IntPtr)b).ToPointer();
         return a;
     }
     [DebuggerStepThrough]
-    internal static unsafe void poz(gcroot_String* a) {
+    internal static unsafe void destructor(gcroot_String* a) {
         nint b = new IntPtr(*(int*)a);
         GCHandle c = (GCHandle)b;
         // The slot is zeroed after freeing, so a stale handle value is not reused.
@@ -779,13 +781,13 @@ internal partial class Module1 {
         *(int*)a = 0;
     }
     [DebuggerStepThrough]
-    internal static unsafe gcroot_String* ppa(gcroot_String* a, string t) {
+    internal static unsafe gcroot_String* assign(gcroot_String* a, string t) {
         nint b = new IntPtr(*(int*)a);
         GCHandle c = (GCHandle)b;
         c.Target = (object)t;
         return a;
     }
-    internal static unsafe string ppb(gcroot_String* a) {
+    internal static unsafe string target(gcroot_String* a) {
         nint b = new IntPtr(*(int*)a);
         GCHandle c = (GCHandle)b;
         return (string)c.Target;
@@ -814,8 +816,8 @@ internal partial class Module1 {
                 stdLock(b);
                 c = true;
             }
-            // The head is advanced before the old node is destroyed, so _Fac_head never points at freed
-            // memory while the loop runs.
+            // The head is advanced before the old node is destroyed, so _Fac_head never points at
+            // freed memory while the loop runs.
             while (_Fac_head != null) {
                 a = _Fac_head;
                 _Fac_head = *(std._Fac_node**)_Fac_head;
@@ -832,8 +834,8 @@ internal partial class Module1 {
         }
     }
     /// <summary>
-    /// Same flag rule as questionData's deletingDestructor: bit 1 frees the node after its destructor
-    /// runs.
+    /// Same flag rule as questionData's deletingDestructor: bit 1 frees the node after its
+    /// destructor runs.
     /// </summary>
     internal static unsafe void* deletingDestructor(std._Fac_node* a, uint b) {
         destructor(a);
@@ -876,24 +878,24 @@ internal partial class Module1 {
         return a;
     }
     [DebuggerStepThrough]
-    internal static unsafe ValueType ppi() {
-        if (omk != 0) {
-            nint a = new IntPtr(omk);
+    internal static unsafe ValueType getLockHandle() {
+        if (lockHandle != 0) {
+            nint a = new IntPtr(lockHandle);
             return (ValueType)GCHandle.FromIntPtr(a);
         }
         return null;
     }
     [DebuggerStepThrough]
-    internal static unsafe void ppj(object value) {
-        // omk is cleared before ppk stores the new value.
-        omk = 0;
-        ppk(value);
+    internal static unsafe void setLockObject(object value) {
+        // lockHandle is cleared before allocLockHandle stores the new value.
+        lockHandle = 0;
+        allocLockHandle(value);
     }
     [DebuggerStepThrough]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ppn() {
+    internal static bool isLockAllocated() {
         int a;
-        if (ppl() == null) {
+        if (getLockObject() == null) {
             a = 0;
         } else {
             a = 1;
@@ -901,83 +903,83 @@ internal partial class Module1 {
         return (byte)a != 0;
     }
     [DebuggerStepThrough]
-    internal static unsafe void ppo() {
-        // The lock object is created only when none exists. The use count oml restarts at 0 before
-        // the increment below, so the first user leaves it at 1.
-        if (!ppn()) {
+    internal static unsafe void addLockUser() {
+        // The lock object is created only when none exists. The use count lockUseCount restarts at
+        // 0 before the increment below, so the first user leaves it at 1.
+        if (!isLockAllocated()) {
             object a = new object();
-            omk = 0;
-            ppk(a);
-            oml = 0;
+            lockHandle = 0;
+            allocLockHandle(a);
+            lockUseCount = 0;
         }
-        oml = oml + 1;
+        lockUseCount = lockUseCount + 1;
     }
     [DebuggerStepThrough]
-    internal static void ppp() {
-        // When the last user releases, ppm runs. Calls must pair with ppo, or oml goes negative
-        // and ppm never runs.
-        oml = oml - 1;
-        if (oml == 0) {
-            ppm();
+    internal static void removeLockUser() {
+        // When the last user releases, freeLockHandle runs. Calls must pair with addLockUser, or
+        // lockUseCount goes negative and freeLockHandle never runs.
+        lockUseCount = lockUseCount - 1;
+        if (lockUseCount == 0) {
+            freeLockHandle();
         }
     }
     [DebuggerStepThrough]
-    internal static void ppq() {
-        Monitor.Enter(ppl());
+    internal static void enterLock() {
+        Monitor.Enter(getLockObject());
     }
     [DebuggerStepThrough]
-    internal static void ppr() {
-        Monitor.Exit(ppl());
+    internal static void exitLock() {
+        Monitor.Exit(getLockObject());
     }
     [DebuggerStepThrough]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool pps() {
+    internal static bool enterLockIfAllocated() {
         bool a = false;
         // Enter and exit happen only while a lock object exists. The result tells the caller
-        // whether the lock was actually taken, so it can pair with ppt.
-        if (ppn()) {
-            Monitor.Enter(ppl());
+        // whether the lock was actually taken, so it can pair with exitLockIfAllocated.
+        if (isLockAllocated()) {
+            Monitor.Enter(getLockObject());
             a = true;
         }
         return a;
     }
     [DebuggerStepThrough]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ppt() {
+    internal static bool exitLockIfAllocated() {
         bool a = false;
-        if (ppn()) {
-            Monitor.Exit(ppl());
+        if (isLockAllocated()) {
+            Monitor.Exit(getLockObject());
             a = true;
         }
         return a;
     }
     [DebuggerStepThrough]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ppu() {
-        ppo();
-        return ppn();
+    internal static bool allocGlobalLock() {
+        addLockUser();
+        return isLockAllocated();
     }
     [DebuggerStepThrough]
-    internal static void ppv() {
-        oml = oml - 1;
-        if (oml == 0) {
-            ppm();
+    internal static void deallocGlobalLock() {
+        lockUseCount = lockUseCount - 1;
+        if (lockUseCount == 0) {
+            freeLockHandle();
         }
     }
     [DebuggerStepThrough]
     internal static unsafe int _initatexit_m() {
         bool c = true;
-        // The result is 1 only when ppu succeeded. The app-domain variant below returns 1 whatever
-        // ppu gives.
+        // The result is 1 only when allocGlobalLock succeeded. The app-domain variant below returns
+        // 1 whatever allocGlobalLock gives.
         int b = 0;
-        if (ppu() == c) {
-            // 128 bytes hold 32 four-byte function pointers, which matches omh = 32. The begin
-            // pointer is stored encoded.
+        if (allocGlobalLock() == c) {
+            // 128 bytes hold 32 four-byte function pointers, which matches __exit_list_size = 32.
+            // The begin pointer is stored encoded.
             IntPtr a = Marshal.AllocHGlobal(128);
-            omi = (delegate*<void>*)_encode_pointer(a.ToPointer());
+            __onexitbegin_m = (delegate*<void>*)_encode_pointer(a.ToPointer());
             // Begin and end start equal, which means an empty exit list.
-            omj = omi;
-            omh = 32u;
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32u;
             b = 1;
         }
         return b;
@@ -985,7 +987,7 @@ internal partial class Module1 {
     [DebuggerStepThrough]
     internal static unsafe int _initatexit_app_domain() {
         bool b = true;
-        if (ppu() == b) {
+        if (allocGlobalLock() == b) {
             IntPtr a = Marshal.AllocHGlobal(128);
             __onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(a.ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;

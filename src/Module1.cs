@@ -1162,8 +1162,8 @@ internal partial class Module1
 		owy(*(int*)((IntPtr)a + 24));
 		owy(*(int*)((IntPtr)a + 28));
 		firstStage(a);
-		// Checked again after every step because firstStage, checkSecondInput and checkThirdInput may
-		// each set the flag.
+		// Checked again after every step because firstStage, checkSecondInput and checkThirdInput
+		// may each set the flag.
 		if (*(sbyte*)((IntPtr)a + 56) == 0)
 		{
 			checkSecondInput(a);

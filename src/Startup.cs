@@ -4,81 +4,81 @@ using System.Runtime.InteropServices;
 
 // The module's start-up and exit state and the members its start-up and exit code call.
 internal partial class Module1 {
-    internal static int okr, okx, olh, ols, oml;
-    internal static bool olc, olp, olq, olr, oma;
+    internal static int qInitResources_mcewizard__init_variable__, domainUninitialized, domainInitialized, domainCount, lockUseCount;
+    internal static bool olc, nativeInitialized, olq, appDomainInitialized, cRuntimeInitialized;
     internal static CrtImplementationDetails.Progress.State olk, olf, oln, ola;
     internal static unsafe std._Fac_node* _Fac_head;
-    internal static int omk;
-    internal static uint omh, __exit_list_size_app_domain;
+    internal static int lockHandle;
+    internal static uint __exit_list_size, __exit_list_size_app_domain;
     // The exit lists' encoded begin and end pointers (delegate*<void>* in the module): held as
     // void*, since Mono 6.8 cannot lay out a static field of that type.
-    internal static unsafe void* omi, omj, __onexitbegin_app_domain, __onexitend_app_domain;
+    internal static unsafe void* __onexitbegin_m, __onexitend_m, __onexitbegin_app_domain, __onexitend_app_domain;
     internal static uint __native_dllmain_reason = uint.MaxValue, __native_vcclrit_reason = uint.MaxValue;
     internal static __enative_startup_state __native_startup_state;
-    // The static object whose destructor (pnn) cleans the resource tree up at exit.
+    // The static object whose destructor cleans the resource tree up at exit.
     static qCleanupResources_mcewizard__dest_class__ resourceCleanup;
 
-    internal static unsafe void pon(CrtImplementationDetails.LanguageSupport* a) {
-        poi(a);
-        if (pnv()) {
-            ppa((gcroot_String*)a, "The C++ module failed to load during native initialization.\n");
+    internal static unsafe void _Initialize(CrtImplementationDetails.LanguageSupport* a) {
+        InitializeDefaultAppDomain(a);
+        if (NeedsNativeInitialization()) {
+            assign((gcroot_String*)a, "The C++ module failed to load during native initialization.\n");
             if (__native_startup_state == __enative_startup_state.__initializing) {
                 throw new InvalidOperationException("Native initialization is already in progress.");
             }
             __native_startup_state = __enative_startup_state.__initializing;
             _initatexit_m();
-            pnk();
-            olp = true;
-            oma = true;
+            initResourcesVariable();
+            nativeInitialized = true;
+            cRuntimeInitialized = true;
             __native_startup_state = __enative_startup_state.__initialized;
         }
-        if (pnw()) {
-            ppa((gcroot_String*)a, "The C++ module failed to load during appdomain initialization.\n");
+        if (NeedsAppDomainInitialization()) {
+            assign((gcroot_String*)a, "The C++ module failed to load during appdomain initialization.\n");
             _initatexit_app_domain();
             // The resource tree's clean-up is exit work; the exit list it goes in exists only now.
             fixed (qCleanupResources_mcewizard__dest_class__* b = &resourceCleanup) {
-                pnm(b);
+                constructor(b);
             }
             _AtModuleExit_m(&resourceCleanupExit);
-            olr = true;
+            appDomainInitialized = true;
         }
-        pom(a);
-        olh = 1;
+        InitializeUninitializer(a);
+        domainInitialized = 1;
     }
     static unsafe void resourceCleanupExit() {
         fixed (qCleanupResources_mcewizard__dest_class__* a = &resourceCleanup) {
-            pnn(a);
+            destructor(a);
         }
     }
-    internal static unsafe void pnz() {
-        pnu(null);
+    internal static unsafe void InitializeDefaultDomain() {
+        DoNothing(null);
     }
-    internal static unsafe void poq() {
-        pop(null);
+    internal static unsafe void UninitializeDefaultDomain() {
+        UninitializeDefaultDomain(null);
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool pnv() {
+    internal static bool NeedsNativeInitialization() {
         return __native_startup_state != __enative_startup_state.__initialized;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool pnw() {
-        return !olr;
+    internal static bool NeedsAppDomainInitialization() {
+        return !appDomainInitialized;
     }
-    internal static void ppk(object value) {
-        omk = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToInt32();
+    internal static void allocLockHandle(object value) {
+        lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToInt32();
     }
-    internal static object ppl() {
-        return omk == 0 ? null : GCHandle.FromIntPtr(new IntPtr(omk)).Target;
+    internal static object getLockObject() {
+        return lockHandle == 0 ? null : GCHandle.FromIntPtr(new IntPtr(lockHandle)).Target;
     }
-    internal static void ppm() {
-        if (omk != 0) {
-            GCHandle.FromIntPtr(new IntPtr(omk)).Free();
-            omk = 0;
+    internal static void freeLockHandle() {
+        if (lockHandle != 0) {
+            GCHandle.FromIntPtr(new IntPtr(lockHandle)).Free();
+            lockHandle = 0;
         }
     }
     internal static unsafe int _atexit_m_appdomain(delegate*<void> pf) {
         // The list holds encoded pointers and grows to twice its size when full.
-        bool a = pps();
+        bool a = enterLockIfAllocated();
         try {
             if (__onexitbegin_app_domain == null) {
                 return -1;
@@ -101,13 +101,13 @@ internal partial class Module1 {
             return 0;
         } finally {
             if (a) {
-                ppt();
+                exitLockIfAllocated();
             }
         }
     }
     /// <summary>
-    /// Runs an exit list newest first, each entry decoded, then frees it and gives back the
-    /// lock user the list held (ppv). The list is taken before it runs, so it runs once.
+    /// Runs an exit list newest first, each entry decoded, then frees it and gives back the lock
+    /// user the list held (deallocGlobalLock). The list is taken before it runs, so it runs once.
     /// </summary>
     static unsafe void runExitList(ref void* begin, ref void* end) {
         if (begin == null) {
@@ -122,24 +122,24 @@ internal partial class Module1 {
             ((delegate*<void>)_decode_pointer(*b))();
         }
         Marshal.FreeHGlobal((IntPtr)a);
-        ppv();
+        deallocGlobalLock();
     }
     internal static unsafe void _app_exit_callback() {
         runExitList(ref __onexitbegin_app_domain, ref __onexitend_app_domain);
         __exit_list_size_app_domain = 0;
     }
     internal static unsafe void _exit_callback() {
-        runExitList(ref omi, ref omj);
-        omh = 0;
+        runExitList(ref __onexitbegin_m, ref __onexitend_m);
+        __exit_list_size = 0;
     }
-    internal static void qhg(string message, Exception innerException) {
+    internal static void ThrowModuleLoadException(string message, Exception innerException) {
         throw new Exception(message, innerException);
     }
-    internal static void qhi(Exception innerException, Exception nestedException) {
+    internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException) {
         throw new AggregateException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n",
             new[] { innerException, nestedException }.Where(e => e != null));
     }
-    internal static void qhj(EventHandler handler) {
+    internal static void RegisterModuleUninitializer(EventHandler handler) {
         AppDomain.CurrentDomain.DomainUnload += handler;
         AppDomain.CurrentDomain.ProcessExit += handler;
     }

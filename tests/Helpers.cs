@@ -79,13 +79,13 @@ internal static unsafe class H {
     // Starts the module afresh, as its load does.
     internal static CrtImplementationDetails.LanguageSupport* Start() {
         _app_exit_callback();
-        poq();
-        poa();
-        pob();
-        ols = 0;
+        UninitializeDefaultDomain();
+        ResetDomainInitialized();
+        ResetDomainUninitialized();
+        domainCount = 0;
         CrtImplementationDetails.LanguageSupport* a = (CrtImplementationDetails.LanguageSupport*)@new(4);
-        pov(a);
-        pou(a);
+        constructor(a);
+        Initialize(a);
         return a;
     }
 }

@@ -18,65 +18,65 @@ public unsafe class StartupTests {
     [Fact]
     public void StartUpRunsEveryStageAndUnloadRunsTheExitListsOnceAndReleasesWhatItTook() {
         CrtImplementationDetails.LanguageSupport* a = H.Start();
-        Assert.Equal(1, olh);
-        Assert.Equal(1, ols);
-        Assert.True(olp && oma && olr);
+        Assert.Equal(1, domainInitialized);
+        Assert.Equal(1, domainCount);
+        Assert.True(nativeInitialized && cRuntimeInitialized && appDomainInitialized);
         Assert.Equal(__enative_startup_state.__initialized, __native_startup_state);
-        Assert.Equal(1, okr);
-        Assert.False(pnx());
+        Assert.Equal(1, qInitResources_mcewizard__init_variable__);
+        Assert.False(NeedsInitialization());
         ran.Clear();
         Assert.Equal(0, _atexit_m_appdomain(&First));
-        por(null, EventArgs.Empty);
-        por(null, EventArgs.Empty);
+        DomainUnload(null, EventArgs.Empty);
+        DomainUnload(null, EventArgs.Empty);
         Assert.Equal(new[] { 1 }, ran);
-        Assert.Equal(0, ols);
+        Assert.Equal(0, domainCount);
         Assert.Equal(__enative_startup_state.__uninitialized, __native_startup_state);
-        Assert.True(pnx());
+        Assert.True(NeedsInitialization());
         Assert.Empty(qtResources);
-        Assert.Equal(0, oml);
-        Assert.False(ppn());
-        pox(a);
+        Assert.Equal(0, lockUseCount);
+        Assert.False(isLockAllocated());
+        destructor(a);
         a = H.Start();
         Assert.Single(qtResources);
-        por(null, EventArgs.Empty);
+        DomainUnload(null, EventArgs.Empty);
         Assert.Empty(qtResources);
-        Assert.Equal(0, oml);
-        Assert.False(ppn());
-        pox(a);
+        Assert.Equal(0, lockUseCount);
+        Assert.False(isLockAllocated());
+        destructor(a);
     }
 
     [Fact]
     public void AFailingStageThrowsItsMessageAndTakesTheCountBack() {
         H.Start();
-        poq();
-        ols = 0;
+        UninitializeDefaultDomain();
+        domainCount = 0;
         __native_startup_state = __enative_startup_state.__initializing;
         CrtImplementationDetails.LanguageSupport* a = (CrtImplementationDetails.LanguageSupport*)@new(4);
-        pov(a);
-        Exception e = Assert.Throws<Exception>(() => pou(a));
+        constructor(a);
+        Exception e = Assert.Throws<Exception>(() => Initialize(a));
         Assert.Equal("The C++ module failed to load during native initialization.\n", e.Message);
         Assert.IsType<InvalidOperationException>(e.InnerException);
-        Assert.Equal(0, ols);
-        Assert.False(olr);
+        Assert.Equal(0, domainCount);
+        Assert.False(appDomainInitialized);
         __native_startup_state = __enative_startup_state.__uninitialized;
     }
 
     [Fact]
     public void EntryReasonsDecideWhatStartUpReports() {
-        Assert.True(pnt());
+        Assert.True(IsSafeForManagedCode());
         __native_dllmain_reason = 1;
-        Assert.True(pnp() && pnq() && !pnr());
-        Assert.False(pnt());
+        Assert.True(IsInDllMain() && IsInProcessAttach() && !IsInProcessDetach());
+        Assert.False(IsSafeForManagedCode());
         __native_dllmain_reason = 2;
-        Assert.True(pnt());
+        Assert.True(IsSafeForManagedCode());
         __native_vcclrit_reason = 0;
-        Assert.True(pns() && pnt());
+        Assert.True(IsInVcclrit() && IsSafeForManagedCode());
         __native_dllmain_reason = __native_vcclrit_reason = uint.MaxValue;
-        olh = 1;
+        domainInitialized = 1;
         olk = (CrtImplementationDetails.Progress.State)2;
-        poa();
+        ResetDomainInitialized();
         pod();
-        Assert.Equal(0, olh);
+        Assert.Equal(0, domainInitialized);
         Assert.Equal(CrtImplementationDetails.Progress.State.NoneRequested, olk);
     }
 
@@ -98,24 +98,24 @@ public unsafe class StartupTests {
 
     [Fact]
     public void TheLockObjectLivesWhileItHasUsers() {
-        ppm();
-        oml = 0;
-        Assert.Null(ppi());
-        Assert.False(pps());
-        Assert.True(ppu());
-        object a = ppl();
-        Assert.True(pps());
+        freeLockHandle();
+        lockUseCount = 0;
+        Assert.Null(getLockHandle());
+        Assert.False(enterLockIfAllocated());
+        Assert.True(allocGlobalLock());
+        object a = getLockObject();
+        Assert.True(enterLockIfAllocated());
         Assert.True(Monitor.IsEntered(a));
-        Assert.True(ppt());
-        ppo();
-        Assert.Same(a, ppl());
-        ppp();
-        Assert.True(ppn());
-        ppv();
-        Assert.False(ppn());
-        ppj("kept");
-        Assert.Equal("kept", ((GCHandle)ppi()).Target);
-        ppm();
+        Assert.True(exitLockIfAllocated());
+        addLockUser();
+        Assert.Same(a, getLockObject());
+        removeLockUser();
+        Assert.True(isLockAllocated());
+        deallocGlobalLock();
+        Assert.False(isLockAllocated());
+        setLockObject("kept");
+        Assert.Equal("kept", ((GCHandle)getLockHandle()).Target);
+        freeLockHandle();
     }
 
     [Fact]
@@ -141,11 +141,11 @@ public unsafe class StartupTests {
     [Fact]
     public void TheResourceTreeIsRegisteredUntilCleanUp() {
         qtResources.Clear();
-        pnk();
-        Assert.Equal(1, okr);
+        initResourcesVariable();
+        Assert.Equal(1, qInitResources_mcewizard__init_variable__);
         Assert.Single(qtResources);
         qCleanupResources_mcewizard__dest_class__ a;
-        pnn(pnm(&a));
+        destructor(constructor(&a));
         Assert.Empty(qtResources);
     }
 }
