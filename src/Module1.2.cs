@@ -23,8 +23,7 @@ internal partial class Module1 {
     }
     internal static unsafe QStringList* append(QStringList* a, QStringList* b) {
         append((QList_QString*)a, (QList_QString*)b);
-        QStringList* c = a;
-        return c;
+        return a;
     }
     internal static unsafe void destructor(QForeachContainer_ok* a) {
         destructor((ok*)a);
@@ -44,12 +43,10 @@ internal partial class Module1 {
         return b;
     }
     internal static unsafe int size(QList_QString* a) {
-        int b = qListSize((QListData*)a);
-        return b;
+        return qListSize((QListData*)a);
     }
     internal static unsafe int count(QList_QString* a) {
-        int b = qListSize((QListData*)a);
-        return b;
+        return qListSize((QListData*)a);
     }
     internal static unsafe QFlags_QDialogButtonBox_StandardButton* constructor(QFlags_QDialogButtonBox_StandardButton* a, QDialogButtonBox.StandardButton f) {
         *(int*)a = (int)f;
@@ -57,13 +54,11 @@ internal partial class Module1 {
     }
     internal static unsafe QString* value(QForeachContainer_QHash_QString_QString* a) {
         qt_noop();
-        QString* b = value((QHash_QString_QString.const_iterator*)((nint)a + 8));
-        return b;
+        return value((QHash_QString_QString.const_iterator*)((nint)a + 8));
     }
     internal static unsafe QString* key(QForeachContainer_QHash_QString_QString* a) {
         qt_noop();
-        QString* b = key((QHash_QString_QString.const_iterator*)((nint)a + 8));
-        return b;
+        return key((QHash_QString_QString.const_iterator*)((nint)a + 8));
     }
     internal static unsafe QFlags_QDialogButtonBox_StandardButton* constructor(QFlags_QDialogButtonBox_StandardButton* a, void** b) {
         *(int*)a = 0;
@@ -72,23 +67,19 @@ internal partial class Module1 {
     internal static unsafe QHash_QString_QString.const_iterator* constBegin(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
         // The count field is turned into a node pointer by qHashFirstNode and used as the iterator
         // position.
-        constructor(b, (void*)qHashFirstNode(*(int*)a));
-        QHash_QString_QString.const_iterator* c = b;
-        return c;
+        constructor(b, qHashFirstNode(*(int*)a));
+        return b;
     }
     internal static unsafe QHash_QString_QString.const_iterator* constEnd(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
         constructor(b, *(void**)a);
-        QHash_QString_QString.const_iterator* c = b;
-        return c;
+        return b;
     }
     internal static unsafe QString* key(QHash_QString_QString.const_iterator* a) {
         // The node's key QString is read at offset 8, and value reads the value at offset 12.
-        QString* b = (QString*)((nint)concrete_QString_QString((QHashData.Node*)(*(int*)a)) + 8);
-        return b;
+        return (QString*)((nint)concrete_QString_QString((QHashData.Node*)(*(int*)a)) + 8);
     }
     internal static unsafe QString* value(QHash_QString_QString.const_iterator* a) {
-        QString* b = (QString*)((nint)concrete_QString_QString((QHashData.Node*)(*(int*)a)) + 12);
-        return b;
+        return (QString*)((nint)concrete_QString_QString((QHashData.Node*)(*(int*)a)) + 12);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool notEquals(QHash_QString_QString.const_iterator* a, QHash_QString_QString.const_iterator* o) {
@@ -99,18 +90,15 @@ internal partial class Module1 {
         } else {
             c = 0;
         }
-        bool b = c != 0;
-        return b;
+        return c != 0;
     }
     internal static unsafe ok.const_iterator* constBegin(ok* a, ok.const_iterator* b) {
-        constructor(b, (void*)qHashFirstNode(*(int*)a));
-        ok.const_iterator* c = b;
-        return c;
+        constructor(b, qHashFirstNode(*(int*)a));
+        return b;
     }
     internal static unsafe ok.const_iterator* constEnd(ok* a, ok.const_iterator* b) {
         constructor(b, *(void**)a);
-        ok.const_iterator* c = b;
-        return c;
+        return b;
     }
     internal static unsafe QHash_QString_QString.const_iterator* constructor(QHash_QString_QString.const_iterator* a, void* node) {
         *(void**)a = node;
@@ -122,8 +110,7 @@ internal partial class Module1 {
     }
     internal static unsafe QString* at(QList_QString* a, int i) {
         qt_noop();
-        QString* b = item((QList_QString.Node*)qListAt((QListData*)a, i));
-        return b;
+        return item((QList_QString.Node*)qListAt((QListData*)a, i));
     }
     internal static unsafe int value(QList_int* a, int i) {
         int b;
@@ -149,12 +136,10 @@ internal partial class Module1 {
         qComboRemove(*(int*)((nint)a + 24), index);
     }
     internal static unsafe int count(MultiPageWidget* a) {
-        int b = qStackCount(*(int*)((nint)a + 20));
-        return b;
+        return qStackCount(*(int*)((nint)a + 20));
     }
     internal static unsafe int currentIndex(MultiPageWidget* a) {
-        int b = qStackCurrentIndex(*(int*)((nint)a + 20));
-        return b;
+        return qStackCurrentIndex(*(int*)((nint)a + 20));
     }
     internal static unsafe void setCurrentIndex(MultiPageWidget* a, int index) {
         // Selecting the current index again does nothing, so currentIndexChanged is not raised for
@@ -168,8 +153,7 @@ internal partial class Module1 {
         }
     }
     internal static unsafe QWidget* widget(MultiPageWidget* a, int index) {
-        QWidget* b = qStackWidget(*(int*)((nint)a + 20), index);
-        return b;
+        return qStackWidget(*(int*)((nint)a + 20), index);
     }
     internal static unsafe void setPageTitle(MultiPageWidget* a, QString* newTitle) {
         // The title is changed in three places for the current page: the list entry, the current
@@ -237,8 +221,7 @@ internal partial class Module1 {
         qStringAssign((QString*)((nint)a + 20), (QString*)((nint)b + 20));
         qPixmapAssign((QPixmap*)((nint)a + 24), (QPixmap*)((nint)b + 24));
         qStringAssign((QString*)((nint)a + 36), (QString*)((nint)b + 36));
-        questionData* c = a;
-        return c;
+        return a;
     }
     internal static unsafe void detach(QList_questionData* a) {
         // Detaching runs only when qAtomicNotEquals on the data with 1 returns true. Otherwise the
@@ -265,20 +248,17 @@ internal partial class Module1 {
         node_destruct(a, (QList_questionData.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_questionData.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
         // The block itself is freed only when qAtomicEquals on its count with 0 returns true.
         if (qAtomicEquals((QBasicAtomicInt*)d, 0)) {
-            qFree((void*)d);
+            qFree(d);
         }
     }
     internal static unsafe void node_destruct(QList_questionData* a, QList_questionData.Node* from, QList_questionData.Node* to) {
         // Slots are walked from the end back toward the start. Each non-null questionData is
         // destroyed and its memory freed. Null slots are skipped.
-        while ((nint)from != (nint)to) {
+        while (from != to) {
             to = (QList_questionData.Node*)((nint)to - 4);
             questionData* b = *(questionData**)to;
-            void* c;
             if (b != null) {
-                c = deletingDestructor(b, 1u);
-            } else {
-                c = null;
+                deletingDestructor(b, 1u);
             }
         }
     }
@@ -289,16 +269,14 @@ internal partial class Module1 {
     internal static unsafe void* deletingDestructor(questionData* a, uint b) {
         destructor(a);
         if ((b & 1u) != 0u) {
-            delete((void*)a);
+            delete(a);
         }
-        void* c = (void*)a;
-        return c;
+        return a;
     }
     internal static unsafe QSize* sizeHint(LineNumberArea* a, QSize* b) {
         // The width comes from lineNumberAreaWidth on the editor at +20. The height is 0.
         qSizeConstruct(b, lineNumberAreaWidth((CodeEditor*)(*(int*)((nint)a + 20))), 0);
-        QSize* c = b;
-        return c;
+        return b;
     }
     internal static unsafe void paintEvent(LineNumberArea* a, QPaintEvent* @event) {
         lineNumberAreaPaintEvent((CodeEditor*)(*(int*)((nint)a + 20)), @event);
@@ -411,8 +389,7 @@ internal partial class Module1 {
         qSetViewportMargins((QAbstractScrollArea*)a, lineNumberAreaWidth(a), 0, 0, 0);
     }
     internal static unsafe QCompleter* completer(CodeEditor* a) {
-        QCompleter* b = *(QCompleter**)((nint)a + 24);
-        return b;
+        return *(QCompleter**)((nint)a + 24);
     }
     internal static unsafe void focusInEvent(CodeEditor* a, QFocusEvent* e) {
         // On focus, the completer at +24, when present, is bound to this editor, so its popup
@@ -427,8 +404,7 @@ internal partial class Module1 {
         return a;
     }
     internal static unsafe int toInt(QFlags_KeyboardModifier* a) {
-        int b = *(int*)a;
-        return b;
+        return *(int*)a;
     }
     internal static unsafe QFlags_KeyboardModifier* constructor(QFlags_KeyboardModifier* a, void** b) {
         *(int*)a = 0;
@@ -469,7 +445,7 @@ internal partial class Module1 {
         // and end indices at d+8 and d+12, each ExtraSelection destroyed from the end back.
         node_destruct(a, (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 8) * 4), (QList_ExtraSelection.Node*)((nint)d + 20 + *(int*)((nint)d + 12) * 4));
         if (qAtomicEquals((QBasicAtomicInt*)d, 0)) {
-            qFree((void*)d);
+            qFree(d);
         }
     }
     internal static unsafe QTextEdit.ExtraSelection* assign(QTextEdit.ExtraSelection* a, QTextEdit.ExtraSelection* b) {
@@ -477,18 +453,14 @@ internal partial class Module1 {
         // is returned for chaining.
         qTextCursorAssign((QTextCursor*)a, (QTextCursor*)b);
         qTextCharFormatAssign((QTextCharFormat*)((nint)a + 4), (QTextCharFormat*)((nint)b + 4));
-        QTextEdit.ExtraSelection* c = a;
-        return c;
+        return a;
     }
     internal static unsafe void node_destruct(QList_ExtraSelection* a, QList_ExtraSelection.Node* from, QList_ExtraSelection.Node* to) {
-        while ((nint)from != (nint)to) {
+        while (from != to) {
             to = (QList_ExtraSelection.Node*)((nint)to - 4);
             QTextEdit.ExtraSelection* b = *(QTextEdit.ExtraSelection**)to;
-            void* c;
             if (b != null) {
-                c = deletingDestructor(b, 1u);
-            } else {
-                c = null;
+                deletingDestructor(b, 1u);
             }
         }
     }
@@ -498,10 +470,9 @@ internal partial class Module1 {
     internal static unsafe void* deletingDestructor(QTextEdit.ExtraSelection* a, uint b) {
         destructor(a);
         if ((b & 1u) != 0u) {
-            delete((void*)a);
+            delete(a);
         }
-        void* c = (void*)a;
-        return c;
+        return a;
     }
     internal static unsafe int qt_metacall(aboutDialog* a, QMetaObject.Call b, int c, void** d) {
         // Both branches return c, so the base result passes through unchanged.
@@ -575,15 +546,15 @@ internal partial class Module1 {
         } else {
             a = 1;
         }
-        return (byte)a != 0;
+        return a != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsInProcessAttach() {
-        return (byte)(__native_dllmain_reason == 1u ? 1 : 0) != 0;
+        return __native_dllmain_reason == 1u;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsInProcessDetach() {
-        return (byte)(__native_dllmain_reason == 0u ? 1 : 0) != 0;
+        return __native_dllmain_reason == 0u;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsInVcclrit() {
@@ -593,7 +564,7 @@ internal partial class Module1 {
         } else {
             a = 1;
         }
-        return (byte)a != 0;
+        return a != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsSafeForManagedCode() {
@@ -603,7 +574,7 @@ internal partial class Module1 {
         } else {
             b = 1;
         }
-        if ((byte)b == 0) {
+        if (b == 0) {
             return true;
         }
         int c;
@@ -612,22 +583,22 @@ internal partial class Module1 {
         } else {
             c = 1;
         }
-        if ((byte)c != 0) {
+        if (c != 0) {
             return true;
         }
         int a;
         // This is true only when the DLL entry reason is known and is neither 1 nor 0. An unknown
-        // reason, or a known vclrit reason, returns true earlier.
-        if ((byte)(__native_dllmain_reason == 1u ? 1 : 0) == 0 && (byte)(__native_dllmain_reason == 0u ? 1 : 0) == 0) {
+        // reason, or a known vcclrit reason, returns true earlier.
+        if (__native_dllmain_reason != 1u && __native_dllmain_reason != 0u) {
             a = 1;
         } else {
             a = 0;
         }
-        return (byte)a != 0;
+        return a != 0;
     }
     internal static unsafe int DoNothing(void* cookie) {
         // This keeps an object alive and returns 0. The cookie is not read.
-        GC.KeepAlive((object)int.MaxValue);
+        GC.KeepAlive(int.MaxValue);
         return 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
@@ -640,7 +611,7 @@ internal partial class Module1 {
         } else {
             a = 0;
         }
-        return (byte)a != 0;
+        return a != 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool pny() {
@@ -702,7 +673,7 @@ internal partial class Module1 {
         if (domainInitialized != 0 && Interlocked.Exchange(ref domainUninitialized, 1) == 0) {
             bool a = Interlocked.Decrement(ref domainCount) == 0;
             _app_exit_callback();
-            if ((byte)(a ? 1 : 0) != 0) {
+            if (a) {
                 UninitializeDefaultDomain();
             }
         }
@@ -713,7 +684,7 @@ internal partial class Module1 {
         try {
             // The decrement happens before the exit callback. Whether domainCount reached zero is
             // taken at that point, and UninitializeDefaultDomain runs only in that case.
-            bool c = (byte)(Interlocked.Decrement(ref domainCount) == 0 ? 1 : 0) != 0;
+            bool c = Interlocked.Decrement(ref domainCount) == 0;
             UninitializeCurrentDomain();
             if (c) {
                 UninitializeDefaultDomain();
@@ -768,7 +739,7 @@ internal partial class Module1 {
     internal static unsafe gcroot_String* constructor(gcroot_String* a) {
         // The handle starts with a null target. assign later sets a message string on it, and its
         // destructor must free it exactly once.
-        nint b = (nint)GCHandle.Alloc((object)null);
+        nint b = (nint)GCHandle.Alloc(null);
         *(void**)a = ((IntPtr)b).ToPointer();
         return a;
     }
@@ -784,7 +755,7 @@ internal partial class Module1 {
     internal static unsafe gcroot_String* assign(gcroot_String* a, string t) {
         nint b = new IntPtr(*(int*)a);
         GCHandle c = (GCHandle)b;
-        c.Target = (object)t;
+        c.Target = t;
         return a;
     }
     internal static unsafe string target(gcroot_String* a) {
@@ -821,11 +792,7 @@ internal partial class Module1 {
             while (_Fac_head != null) {
                 a = _Fac_head;
                 _Fac_head = *(std._Fac_node**)_Fac_head;
-                void* d;
-                std._Fac_node* e;
-                std._Fac_node* f = a;
-                e = a;
-                d = deletingDestructor(a, 1u);
+                deletingDestructor(a, 1u);
             }
         } finally {
             if (c) {
@@ -840,9 +807,9 @@ internal partial class Module1 {
     internal static unsafe void* deletingDestructor(std._Fac_node* a, uint b) {
         destructor(a);
         if ((b & 1u) != 0u) {
-            delete((void*)a);
+            delete(a);
         }
-        return (void*)a;
+        return a;
     }
     internal static unsafe void _Facet_Register_m(std.locale.facet* a) {
         // The tidy routine is registered only while the list is empty, that is, once for the first
@@ -868,7 +835,7 @@ internal partial class Module1 {
             // d stays false only if the code above throws. In that case the freshly allocated node
             // is released.
             if (!d) {
-                delete((void*)b);
+                delete(b);
             }
         }
         _Fac_head = c;
@@ -900,7 +867,7 @@ internal partial class Module1 {
         } else {
             a = 1;
         }
-        return (byte)a != 0;
+        return a != 0;
     }
     [DebuggerStepThrough]
     internal static unsafe void addLockUser() {

@@ -16,8 +16,7 @@ internal partial class Module1
 
 	internal unsafe static void* @new(uint __unnamed000, void* _Where)
 	{
-		void* ptr = _Where;
-		return ptr;
+		return _Where;
 	}
 
 	internal unsafe static void delete(void* a, void* b)
@@ -32,14 +31,12 @@ internal partial class Module1
 
 	internal unsafe static sbyte* what(std.logic_error* a)
 	{
-		sbyte* result = stdStringCStr((std.basic_string*)((IntPtr)a + 12));
-		return result;
+		return stdStringCStr((std.basic_string*)((IntPtr)a + 12));
 	}
 
 	internal unsafe static sbyte* what(std.runtime_error* a)
 	{
-		sbyte* result = stdStringCStr((std.basic_string*)((IntPtr)a + 12));
-		return result;
+		return stdStringCStr((std.basic_string*)((IntPtr)a + 12));
 	}
 
 	[SpecialName]
@@ -447,14 +444,12 @@ internal partial class Module1
 
 	internal unsafe static int size(QList_customLineEditPtr* a)
 	{
-		int result = qListSize((QListData*)a);
-		return result;
+		return qListSize((QListData*)a);
 	}
 
 	internal unsafe static int size(QList_questionData* a)
 	{
-		int result = qListSize((QListData*)a);
-		return result;
+		return qListSize((QListData*)a);
 	}
 
 	internal unsafe static QFlags_MatchFlag* constructor(QFlags_MatchFlag* a, void** b)
@@ -837,8 +832,7 @@ internal partial class Module1
 
 	internal unsafe static QHashNode_QString_QString* concrete_QString_QString(QHashData.Node* node)
 	{
-		QHashNode_QString_QString* ptr = (QHashNode_QString_QString*)node;
-		return ptr;
+		return (QHashNode_QString_QString*)node;
 	}
 
 	internal unsafe static void node_destruct(QList_customLineEditPtr* a, QList_customLineEditPtr.Node* from, QList_customLineEditPtr.Node* to)
@@ -867,8 +861,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int round(answerHandler* a, float value)
 	{
-		int result = (int)Math.Floor(value + 0.5);
-		return result;
+		return (int)Math.Floor(value + 0.5);
 	}
 
 	internal unsafe static QFlags_QMessageBox_StandardButton* constructor(QFlags_QMessageBox_StandardButton* a, QMessageBox.StandardButton f)
@@ -909,20 +902,17 @@ internal partial class Module1
 
 	internal static float acosf(float _X)
 	{
-		float result = (float)Math.Acos((double)_X);
-		return result;
+		return (float)Math.Acos(_X);
 	}
 
 	internal static double pow(double _X, int _Y)
 	{
-		double result = _Pow_int(_X, _Y);
-		return result;
+		return _Pow_int(_X, _Y);
 	}
 
 	internal static float acos(float _X)
 	{
-		float result = acosf(_X);
-		return result;
+		return acosf(_X);
 	}
 
 	/// <summary>
@@ -1091,14 +1081,12 @@ internal partial class Module1
 
 	internal unsafe static QHashNode_ok* concrete_ok(QHashData.Node* node)
 	{
-		QHashNode_ok* ptr = (QHashNode_ok*)node;
-		return ptr;
+		return (QHashNode_ok*)node;
 	}
 
 	internal unsafe static QHashNode_om* concrete_om(QHashData.Node* node)
 	{
-		QHashNode_om* ptr = (QHashNode_om*)node;
-		return ptr;
+		return (QHashNode_om*)node;
 	}
 
 	internal unsafe static void deleteNode(ok* a, QHashNode_ok* node)
@@ -1224,8 +1212,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static double log2(calculate* a, double input)
 	{
-		double result = Math.Log(input) / Math.Log(2.0);
-		return result;
+		return Math.Log(input) / Math.Log(2.0);
 	}
 
 	/// <summary>
@@ -1325,8 +1312,7 @@ internal partial class Module1
 	internal unsafe static QStringList* append(QStringList* a, QString* str)
 	{
 		append((QList_QString*)a, str);
-		QStringList* result = a;
-		return result;
+		return a;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1404,8 +1390,7 @@ internal partial class Module1
 
 	internal unsafe static QString* item(QList_QString.const_iterator* a)
 	{
-		QString* result = item((QList_QString.Node*)(*(int*)a));
-		return result;
+		return item((QList_QString.Node*)(*(int*)a));
 	}
 
 	/// <summary>
@@ -1414,8 +1399,7 @@ internal partial class Module1
 	internal unsafe static QList_QString.const_iterator* increment(QList_QString.const_iterator* a)
 	{
 		*(int*)a = *(int*)a + 4;
-		QList_QString.const_iterator* result = a;
-		return result;
+		return a;
 	}
 
 	internal unsafe static QFlags_OpenModeFlag* constructor(QFlags_OpenModeFlag* a, void** b)
@@ -1441,28 +1425,24 @@ internal partial class Module1
 
 	internal unsafe static QStringList* qForeachPointer(QStringList* a)
 	{
-		QStringList* result = default(QStringList*);
-		return result;
+		return default(QStringList*);
 	}
 
 	internal unsafe static QForeachContainer_QStringList* qForeachContainer(QForeachContainerBase* @base, QStringList* __unnamed001)
 	{
-		QForeachContainer_QStringList* ptr = (QForeachContainer_QStringList*)@base;
-		return ptr;
+		return (QForeachContainer_QStringList*)@base;
 	}
 
 	internal unsafe static QList_QString.const_iterator* constBegin(QList_QString* a, QList_QString.const_iterator* b)
 	{
 		constructor(b, (QList_QString.Node*)qListBegin((QListData*)a));
-		QList_QString.const_iterator* result = b;
-		return result;
+		return b;
 	}
 
 	internal unsafe static QList_QString.const_iterator* constEnd(QList_QString* a, QList_QString.const_iterator* b)
 	{
 		constructor(b, (QList_QString.Node*)qListEnd((QListData*)a));
-		QList_QString.const_iterator* result = b;
-		return result;
+		return b;
 	}
 
 	internal unsafe static QList_QString.const_iterator* constructor(QList_QString.const_iterator* a, QList_QString.Node* n)
