@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Sets up Debian's 32-bit Mono in .mono32/ when it is missing (shared/GAPS.md section 1),
+# Sets up Debian's 32-bit Mono in .mono32/ when it is missing,
 # then runs the given .exe under it: tools/mono32.sh program.exe [args...]
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
