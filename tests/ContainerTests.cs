@@ -12,7 +12,7 @@ public unsafe class ContainerTests {
     [Fact]
     public void StringListCopiesShareUntilWrittenAndFreeOnce() {
         int baseline = liveBlocks;
-        QList_QString* a = H.Strings("x", "y");
+        QList_QString* a = Helpers.Strings("x", "y");
         QStringList* b = (QStringList*)@new(4);
         constructor(b, (QStringList*)a);
         Assert.Equal(*(int*)a, *(int*)b);
@@ -20,9 +20,9 @@ public unsafe class ContainerTests {
         append(b, qStringFromText(&z, "z"));
         qStringDestroy(&z);
         Assert.NotEqual(*(int*)a, *(int*)b);
-        Assert.Equal("x,y", H.Texts(a));
+        Assert.Equal("x,y", Helpers.Texts(a));
         append((QStringList*)a, b);
-        Assert.Equal("x,y,x,y,z", H.Texts(a));
+        Assert.Equal("x,y,x,y,z", Helpers.Texts(a));
         Assert.Equal(3, count((QList_QString*)b));
         destructor((QStringList*)a);
         destructor(b);
@@ -33,7 +33,7 @@ public unsafe class ContainerTests {
 
     [Fact]
     public void ForeachWalksItsOwnCopyAndStopsOnBreak() {
-        QList_QString* a = H.Strings("a", "b", "c");
+        QList_QString* a = Helpers.Strings("a", "b", "c");
         Assert.True(qForeachPointer((QStringList*)a) == null);
         QForeachContainer_QStringList* c = qForeachContainer((QForeachContainerBase*)@new(16), qForeachPointer((QStringList*)a));
         constructor((QStringList*)c, (QStringList*)a);
@@ -55,7 +55,7 @@ public unsafe class ContainerTests {
     [Fact]
     public void PointerAndIntListsDetachBeforeWriteAndGuardTheirIndex() {
         int baseline = liveBlocks;
-        QList_customLineEditPtr* a = (QList_customLineEditPtr*)H.List(11, 22);
+        QList_customLineEditPtr* a = (QList_customLineEditPtr*)Helpers.List(11, 22);
         QList_customLineEditPtr* b = (QList_customLineEditPtr*)Share(a, 0);
         Assert.Equal(2, size(a));
         Assert.True(value(a, 1) == (customLineEdit*)22 && value(a, 2) == null && value(a, -1) == null);
@@ -63,7 +63,7 @@ public unsafe class ContainerTests {
         customLineEdit* e = (customLineEdit*)33;
         node_construct(b, (QList_customLineEditPtr.Node*)qListAt((QListData*)b, 0), &e);
         Assert.True(value(a, 0) == (customLineEdit*)11 && value(b, 0) == e);
-        QList_int* c = (QList_int*)H.List(5, 6);
+        QList_int* c = (QList_int*)Helpers.List(5, 6);
         QList_int* d = (QList_int*)Share(c, 0);
         detach(d);
         int seven = 7;
@@ -95,7 +95,7 @@ public unsafe class ContainerTests {
     [Fact]
     public void QuestionListsCopyEachItemOnDetachAndFreeEveryCopy() {
         int baseline = liveBlocks;
-        QList_questionData* a = (QList_questionData*)H.List((int)Question("q"));
+        QList_questionData* a = (QList_questionData*)Helpers.List((int)Question("q"));
         QList_questionData* b = (QList_questionData*)Share(a, 0);
         detach(b);
         questionData* c = *(questionData**)qListAt((QListData*)b, 0);
@@ -123,7 +123,7 @@ public unsafe class ContainerTests {
         sharedNew((int*)s, 4)[1] = 7;
         sharedNew((int*)((nint)s + 4), 0);
         *(int*)((nint)s + 8) = 3;
-        QList_ExtraSelection* a = (QList_ExtraSelection*)H.List((int)s);
+        QList_ExtraSelection* a = (QList_ExtraSelection*)Helpers.List((int)s);
         QList_ExtraSelection* b = (QList_ExtraSelection*)Share(a, 0);
         detach(b);
         QTextEdit.ExtraSelection* c = *(QTextEdit.ExtraSelection**)qListAt((QListData*)b, 0);
@@ -135,7 +135,7 @@ public unsafe class ContainerTests {
         destructor(b);
         QStyleOptionQ3ListViewItem* o = (QStyleOptionQ3ListViewItem*)@new(4);
         qStringFromText((QString*)o, "row");
-        QList_QStyleOptionQ3ListViewItem* d = (QList_QStyleOptionQ3ListViewItem*)H.List((int)o, 0);
+        QList_QStyleOptionQ3ListViewItem* d = (QList_QStyleOptionQ3ListViewItem*)Helpers.List((int)o, 0);
         destructor(d);
         foreach (void* list in new void*[] { a, b, d }) {
             delete(list);
@@ -146,11 +146,11 @@ public unsafe class ContainerTests {
     [Fact]
     public void HashCopiesDetachBeforeWriteAndFreeOnce() {
         int baseline = liveBlocks;
-        QHash_QString_QString* a = H.Hash("k1", "v1", "k2", "v2");
+        QHash_QString_QString* a = Helpers.Hash("k1", "v1", "k2", "v2");
         QHash_QString_QString* b = (QHash_QString_QString*)Share(a, 8);
         detach(b);
         Assert.NotEqual(*(int*)a, *(int*)b);
-        Assert.Equal("k1=v1;k2=v2;", H.HashTexts(*(int*)b));
+        Assert.Equal("k1=v1;k2=v2;", Helpers.HashTexts(*(int*)b));
         int d = *(int*)b;
         detach(b);
         Assert.Equal(d, *(int*)b);
@@ -173,7 +173,7 @@ public unsafe class ContainerTests {
 
     [Fact]
     public void HashForeachReadsKeyAndValue() {
-        QHash_QString_QString* a = H.Hash("k", "v");
+        QHash_QString_QString* a = Helpers.Hash("k", "v");
         QForeachContainer_QHash_QString_QString* c = (QForeachContainer_QHash_QString_QString*)Share(a, 8);
         constBegin((QHash_QString_QString*)c, (QHash_QString_QString.const_iterator*)((nint)c + 8));
         Assert.Equal("k", qStringText(key(c)));

@@ -3,7 +3,7 @@ using static Module1;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-internal static unsafe class H {
+internal static unsafe class Helpers {
     // A list block whose items are the given 4-byte slots.
     internal static void* List(params int[] slots) {
         QList_QString* a = (QList_QString*)@new(4);

@@ -47,7 +47,7 @@ public unsafe class PageTests {
 
     [Fact]
     public void SavedScrollPositionsAreRestoredUnlessUnset() {
-        advancedPage* a = H.With<advancedPage>(88, 28, 32, 36);
+        advancedPage* a = Helpers.With<advancedPage>(88, 28, 32, 36);
         *(sbyte*)((nint)a + 60) = 1;
         saveIndex(a, 5);
         *(sbyte*)((nint)a + 60) = 2;
@@ -61,8 +61,8 @@ public unsafe class PageTests {
         restoreSecondPosition(a, 0, 0);
         restoreThirdPosition(a, 0, 0);
         restoreFourthPosition(a, 0, 0);
-        Assert.Equal("10,0,30", H.At(a, 28).Value + "," + H.At(a, 32).Value + "," + H.At(a, 36).Value);
-        scriptPage* s = H.With<scriptPage>(456, 20);
+        Assert.Equal("10,0,30", Helpers.At(a, 28).Value + "," + Helpers.At(a, 32).Value + "," + Helpers.At(a, 36).Value);
+        scriptPage* s = Helpers.With<scriptPage>(456, 20);
         *(byte*)((nint)s + 440) = 1;
         saveIndex(s, 3);
         Assert.Equal(3, *(int*)((nint)s + 444));
@@ -70,40 +70,40 @@ public unsafe class PageTests {
         saveSecondPosition(s, 8);
         restoreFirstPosition(s, 0, 0);
         restoreSecondPosition(s, 0, 0);
-        Assert.Equal(7, H.At(s, 20).Value);
+        Assert.Equal(7, Helpers.At(s, 20).Value);
         saveFirstPosition(s, -1);
-        H.At(s, 20).Value = 1;
+        Helpers.At(s, 20).Value = 1;
         restoreFirstPosition(s, 0, 0);
-        Assert.Equal(1, H.At(s, 20).Value);
+        Assert.Equal(1, Helpers.At(s, 20).Value);
     }
 
     [Fact]
     public void ControlsFollowTheirSwitch() {
-        combinePage* a = H.With<combinePage>(132, 116, 124, 128);
-        H.Seen changed = H.Watch(a, 0);
-        H.At(a, 116).Checked = true;
+        combinePage* a = Helpers.With<combinePage>(132, 116, 124, 128);
+        Helpers.Seen changed = Helpers.Watch(a, 0);
+        Helpers.At(a, 116).Checked = true;
         updateControls(a, 0);
-        Assert.True(H.At(a, 124).Enabled && H.At(a, 128).Enabled);
-        H.At(a, 116).Checked = false;
+        Assert.True(Helpers.At(a, 124).Enabled && Helpers.At(a, 128).Enabled);
+        Helpers.At(a, 116).Checked = false;
         updateControls(a, 0);
-        Assert.False(H.At(a, 124).Enabled || H.At(a, 128).Enabled);
+        Assert.False(Helpers.At(a, 124).Enabled || Helpers.At(a, 128).Enabled);
         Assert.Equal(2, changed.Count);
-        checkAndCalc* c = H.With<checkAndCalc>(52, 48);
+        checkAndCalc* c = Helpers.With<checkAndCalc>(52, 48);
         setButtonEnabled(c, false);
-        Assert.False(H.At(c, 48).Enabled);
+        Assert.False(Helpers.At(c, 48).Enabled);
         scriptPage* s = (scriptPage*)qtNew(456);
         for (int offset = 132; offset <= 360; offset += 4) {
             *(int*)((nint)s + offset) = (int)qtNew(20);
-            H.At(s, offset).Enabled = false;
+            Helpers.At(s, offset).Enabled = false;
         }
         enableControls(s);
-        Assert.True(H.At(s, 132).Enabled && H.At(s, 240).Enabled && H.At(s, 252).Enabled && H.At(s, 360).Enabled);
-        Assert.False(H.At(s, 244).Enabled || H.At(s, 248).Enabled);
+        Assert.True(Helpers.At(s, 132).Enabled && Helpers.At(s, 240).Enabled && Helpers.At(s, 252).Enabled && Helpers.At(s, 360).Enabled);
+        Assert.False(Helpers.At(s, 244).Enabled || Helpers.At(s, 248).Enabled);
     }
 
     [Fact]
     public void PagesAreAddedSelectedRenamedAndRemoved() {
-        MultiPageWidget* a = H.With<MultiPageWidget>(32, 20, 24);
+        MultiPageWidget* a = Helpers.With<MultiPageWidget>(32, 20, 24);
         QWidget* one = (QWidget*)qtNew(20), two = (QWidget*)qtNew(20);
         qtObject(one).Title = "One";
         qtObject(two).Title = "Two";
@@ -112,27 +112,27 @@ public unsafe class PageTests {
         Assert.Equal(2, count(a));
         Assert.True(widget(a, 1) == two);
         Assert.Equal(0, currentIndex(a));
-        H.Seen index = H.Watch(a, 0);
+        Helpers.Seen index = Helpers.Watch(a, 0);
         string title = null;
         qConnect(a, 1, argv => title = qStringText((QString*)argv[1]));
         setCurrentIndex(a, 1);
         setCurrentIndex(a, 1);
         Assert.Equal(1, index.Count);
         Assert.Equal(1, index.Arg);
-        Assert.Equal(1, H.At(a, 24).Current);
+        Assert.Equal(1, Helpers.At(a, 24).Current);
         QString renamed;
         setPageTitle(a, qStringFromText(&renamed, "Renamed"));
         Assert.Equal("Renamed", title);
         Assert.Equal("Renamed", qtObject(two).Title);
-        Assert.Equal("One,Renamed", string.Join(",", H.At(a, 24).Items));
+        Assert.Equal("One,Renamed", string.Join(",", Helpers.At(a, 24).Items));
         removePage(a, 0);
         Assert.True(count(a) == 1 && widget(a, 0) == two);
-        Assert.Equal("Renamed", string.Join(",", H.At(a, 24).Items));
+        Assert.Equal("Renamed", string.Join(",", Helpers.At(a, 24).Items));
     }
 
     [Fact]
     public void LineNumbersAreSizedAndPaintedForTheLinesInView() {
-        CodeEditor* e = H.With<CodeEditor>(28, 24);
+        CodeEditor* e = Helpers.With<CodeEditor>(28, 24);
         LineNumberArea* area = (LineNumberArea*)qtNew(24);
         *(int*)((nint)e + 20) = (int)area;
         *(int*)((nint)area + 20) = (int)e;
@@ -146,15 +146,15 @@ public unsafe class PageTests {
         paintEvent(area, (QPaintEvent*)paint);
         Assert.Equal("2,3,4", string.Join(",", qtObject(area).Drawn));
         focusInEvent(e, null);
-        Assert.Equal((int)e, H.At(e, 24).Widget);
+        Assert.Equal((int)e, Helpers.At(e, 24).Widget);
         Assert.True(qtObject(e).Focused);
         Assert.True(completer(e) == (QCompleter*)*(int*)((nint)e + 24));
     }
 
     [Fact]
     public void ACalculationRunsItsStagesAndSignalsOnlyWhenAllPass() {
-        calculate* a = H.With<calculate>(60, 8, 20, 24, 28);
-        H.Seen result = H.Watch(a, 0), finished = H.Watch(a, 1);
+        calculate* a = Helpers.With<calculate>(60, 8, 20, 24, 28);
+        Helpers.Seen result = Helpers.Watch(a, 0), finished = Helpers.Watch(a, 1);
         foreach (double second in new[] { 2.0, 0.0, double.PositiveInfinity }) {
             *(double*)((nint)a + 32) = 1.0;
             *(double*)((nint)a + 40) = second;
@@ -165,7 +165,7 @@ public unsafe class PageTests {
         Assert.Equal(1, result.Count);
         Assert.Equal(1, result.Arg & 0xff);
         Assert.Equal(1, finished.Count);
-        Assert.False(H.At(a, 8).Enabled || H.At(a, 20).Enabled || H.At(a, 24).Enabled || H.At(a, 28).Enabled);
+        Assert.False(Helpers.At(a, 8).Enabled || Helpers.At(a, 20).Enabled || Helpers.At(a, 24).Enabled || Helpers.At(a, 28).Enabled);
     }
 
     [Fact]
@@ -185,7 +185,7 @@ public unsafe class PageTests {
     [Fact]
     public void PressAndReleaseSetTheFlagAndSignal() {
         buttonPresses* a = (buttonPresses*)qtNew(24);
-        H.Seen pressed = H.Watch(a, 0), released = H.Watch(a, 1);
+        Helpers.Seen pressed = Helpers.Watch(a, 0), released = Helpers.Watch(a, 1);
         press(a);
         Assert.Equal(1, *(int*)((nint)a + 20));
         Assert.Equal(1, pressed.Count);

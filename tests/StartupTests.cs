@@ -17,7 +17,7 @@ public unsafe class StartupTests {
 
     [Fact]
     public void StartUpRunsEveryStageAndUnloadRunsTheExitListsOnceAndReleasesWhatItTook() {
-        CrtImplementationDetails.LanguageSupport* a = H.Start();
+        CrtImplementationDetails.LanguageSupport* a = Helpers.Start();
         Assert.Equal(1, domainInitialized);
         Assert.Equal(1, domainCount);
         Assert.True(nativeInitialized && cRuntimeInitialized && appDomainInitialized);
@@ -36,7 +36,7 @@ public unsafe class StartupTests {
         Assert.Equal(0, lockUseCount);
         Assert.False(isLockAllocated());
         destructor(a);
-        a = H.Start();
+        a = Helpers.Start();
         Assert.Single(qtResources);
         DomainUnload(null, EventArgs.Empty);
         Assert.Empty(qtResources);
@@ -47,7 +47,7 @@ public unsafe class StartupTests {
 
     [Fact]
     public void AFailingStageThrowsItsMessageAndTakesTheCountBack() {
-        H.Start();
+        Helpers.Start();
         UninitializeDefaultDomain();
         domainCount = 0;
         __native_startup_state = __enative_startup_state.__initializing;
@@ -82,7 +82,7 @@ public unsafe class StartupTests {
 
     [Fact]
     public void ExitListsGrowWhenFullAndRunNewestFirstOnce() {
-        H.Start();
+        Helpers.Start();
         ran.Clear();
         Assert.Equal(0, _atexit_m_appdomain(&First));
         for (int i = 0; i < 32; i++) {
@@ -120,7 +120,7 @@ public unsafe class StartupTests {
 
     [Fact]
     public void FacetsAreTidiedOnceAtExitAndEachReleased() {
-        H.Start();
+        Helpers.Start();
         _Fac_head = null;
         void* before = __onexitend_app_domain;
         std.locale.facet* f = (std.locale.facet*)@new(8), g = (std.locale.facet*)@new(8);
