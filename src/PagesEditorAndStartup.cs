@@ -65,7 +65,7 @@ internal partial class Module1 {
         return a;
     }
     internal static unsafe QHash_QString_QString.const_iterator* constBegin(QHash_QString_QString* a, QHash_QString_QString.const_iterator* b) {
-        // The count field is turned into a node pointer by qHashFirstNode and used as the iterator
+        // The data pointer is turned into its first node by qHashFirstNode and used as the iterator
         // position.
         constructor(b, qHashFirstNode(*(int*)a));
         return b;
@@ -263,7 +263,7 @@ internal partial class Module1 {
         }
     }
     /// <summary>
-    /// Bit 1 of b asks for the memory to be freed after destruction. Without it, only the
+    /// Bit 0 of b asks for the memory to be freed after destruction. Without it, only the
     /// destructor runs and the pointer is returned.
     /// </summary>
     internal static unsafe void* deletingDestructor(questionData* a, uint b) {
@@ -465,7 +465,7 @@ internal partial class Module1 {
         }
     }
     /// <summary>
-    /// Same flag rule: bit 1 deletes the selection after its destructor runs.
+    /// Same flag rule: bit 0 deletes the selection after its destructor runs.
     /// </summary>
     internal static unsafe void* deletingDestructor(QTextEdit.ExtraSelection* a, uint b) {
         destructor(a);
@@ -704,8 +704,8 @@ internal partial class Module1 {
         // between the increment of domainCount and setting b. Then b tells the handlers whether
         // domainCount must be taken back down.
         try {
-            // The handle's text is set before each risky step. When a step throws, target reads
-            // back the message for the step that failed.
+            // The handle's text is set before each risky step. When a step throws,
+            // target() reads back the message for the step that failed.
             assign((gcroot_String*)a, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try {
@@ -737,7 +737,7 @@ internal partial class Module1 {
     }
     [DebuggerStepThrough]
     internal static unsafe gcroot_String* constructor(gcroot_String* a) {
-        // The handle starts with a null target. assign later sets a message string on it, and its
+        // The handle starts with a null target. Later, assign sets a message string on it, and its
         // destructor must free it exactly once.
         nint b = (nint)GCHandle.Alloc(null);
         *(void**)a = ((IntPtr)b).ToPointer();
@@ -801,7 +801,7 @@ internal partial class Module1 {
         }
     }
     /// <summary>
-    /// Same flag rule as questionData's deletingDestructor: bit 1 frees the node after its
+    /// Same flag rule as questionData's deletingDestructor: bit 0 frees the node after its
     /// destructor runs.
     /// </summary>
     internal static unsafe void* deletingDestructor(std._Fac_node* a, uint b) {

@@ -73,7 +73,7 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct QForeachContainer_QHash_QString_QString { }
 [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct QForeachContainer_ok { }
 
-// Flag values.
+// Flag values: a QFlags of one enum each, named after the enum where the code names it.
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct du { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dr { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct QFlags_AlignmentFlag { }
