@@ -4,7 +4,8 @@ using System.Runtime.InteropServices;
 
 // The module's start-up and exit state and the members its start-up and exit code call.
 internal partial class Module1 {
-    internal static int qInitResources_mcewizard__init_variable__, domainUninitialized, domainInitialized, domainCount, lockUseCount;
+    internal static int qInitResources_mcewizard__init_variable__;
+    internal static int domainUninitialized, domainInitialized, domainCount, lockUseCount;
     internal static bool olc, nativeInitialized, olq, appDomainInitialized, cRuntimeInitialized;
     internal static CrtImplementationDetails.Progress.State olk, olf, oln, ola;
     internal static unsafe std._Fac_node* _Fac_head;
@@ -12,7 +13,8 @@ internal partial class Module1 {
     internal static uint __exit_list_size, __exit_list_size_app_domain;
     // The exit lists' encoded begin and end pointers (delegate*<void>* in the module): held as
     // void*, since Mono 6.8 cannot lay out a static field of that type.
-    internal static unsafe void* __onexitbegin_m, __onexitend_m, __onexitbegin_app_domain, __onexitend_app_domain;
+    internal static unsafe void* __onexitbegin_m, __onexitend_m;
+    internal static unsafe void* __onexitbegin_app_domain, __onexitend_app_domain;
     internal static uint __native_dllmain_reason = uint.MaxValue, __native_vcclrit_reason = uint.MaxValue;
     internal static __enative_startup_state __native_startup_state;
     // The static object whose destructor cleans the resource tree up at exit.
